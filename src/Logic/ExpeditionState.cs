@@ -1,0 +1,11 @@
+namespace ElleLia.VF.Raids.Logic {
+    /// <summary>
+    /// Lifecycle states of a single expedition.
+    /// </summary>
+    public enum ExpeditionState {
+        Waiting,
+        Running,
+        Resetting,
+        Done
+    }
+}
