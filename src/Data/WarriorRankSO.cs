@@ -1,6 +1,5 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.VF.Items.Data;
-using ElleLia.VF.Save.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Localization;

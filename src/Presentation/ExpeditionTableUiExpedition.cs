@@ -4,7 +4,6 @@ using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Logic;
 using ElleLia.Core.Localization.Logic;
 using ElleLia.Core.UI.Logic;
-using ElleLia.VF.Combat.Presentation;
 using ElleLia.Core.Architecture.Data;
 using System.Dynamic;
 using ElleLia.VF.Items.Inventory.Equipment.Logic;

@@ -4,7 +4,6 @@ using TMPro;
 using ElleLia.VF.Raids.Logic;
 using ElleLia.Core.Localization.Logic;
 using ElleLia.Core.UI.Logic;
-using ElleLia.Core.Audio.Data;
 
 namespace ElleLia.VF.Raids.Presentation
 {

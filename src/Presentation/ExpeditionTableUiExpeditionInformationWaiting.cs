@@ -6,7 +6,6 @@ using ElleLia.VF.Gods.Logic;
 using ElleLia.VF.Raids.Logic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.UI.Logic;
-using ElleLia.Core.Audio.Data;
 using UnityEngine.UI;
 using UnityEngine;
 

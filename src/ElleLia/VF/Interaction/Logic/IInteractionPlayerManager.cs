@@ -1,0 +1,17 @@
+using System;
+using ElleLia.Core.Architecture.Data;
+using ElleLia.Core.Architecture.Logic;
+using UnityEngine;
+
+namespace ElleLia.VF.Interaction.Logic
+{
+    /// <summary>
+    /// The player's interactions: the one running now and the start of each new one.
+    /// </summary>
+    public interface IInteractionPlayerManager : ILogicManager<IObjectContainer>, IInteractionObjectManager
+    {
+        Interaction CurrentInteraction { get; }
+
+        event Action<IInteractableObjectManager, RaycastHit> OnStartInteraction;
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for the Unity engine's UI Slider: a value kept between minValue and maxValue.
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [SerializeField] private float _minValue = 0f;
+        [SerializeField] private float _maxValue = 1f;
+        [SerializeField] private float _value = 0f;
+
+        public float minValue
+        {
+            get => _minValue;
+            set => _minValue = value;
+        }
+
+        public float maxValue
+        {
+            get => _maxValue;
+            set => _maxValue = value;
+        }
+
+        public float value
+        {
+            get => _value;
+            set => _value = Mathf.Clamp(value, _minValue, _maxValue);
+        }
+    }
+}

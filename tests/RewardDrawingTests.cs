@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using ElleLia.VF.Items.Data;
+using ElleLia.VF.Raids.Data;
+using ElleLia.VF.Raids.Logic;
+using UnityEngine;
+using Xunit;
+using static ElleLia.VF.Raids.Tests.TestAssets;
+
+namespace ElleLia.VF.Raids.Tests
+{
+    public class RewardDrawingTests
+    {
+        private readonly AssetLoader _assets = Load(
+            Item("Axe", 1), Item("Fur", 2), Item("Mead", 3), Item("Amber", 4), Item("Silver", 393216),
+            Asset("ElleLia.VF.Raids.Data.ExpeditionRewardsItemListConfigSO", "Rewards", $@"{{
+                ""_limitedAssortment"": {{ ""_items"": [{Reward("Axe", 1)}, {Reward("Fur", 2)}] }},
+                ""_repeatableAssortment"": {{ ""_items"": [{Reward("Mead", 3)}, {Reward("Silver", 20)}] }},
+                ""_additionalAssortment"": {{ ""_items"": [{Reward("Amber", 5)}], ""_totalItemsAmountRange"": {{ ""x"": 4, ""y"": 5 }} }} }}"),
+            Asset("ElleLia.VF.Raids.Data.ExpeditionDefintionSO", "Raid", @"{ ""_elementID"": 7, ""_limitWinningChance"": 100,
+                ""_rewardAssortment"": ""Rewards"", ""_time"": { ""_minutes"": 10 } }"));
+
+        private ItemSchemeSO Scheme(string p_name) => _assets.Get<ItemSchemeSO>(p_name);
+
+        [Fact]
+        public void DrawSkipsDrawnLimitedItemsGivesRepeatablesAndFillsAdditionalUpToTheRange()
+        {
+            var rewards = _assets.Get<ExpeditionRewardsItemListConfigSO>("Rewards");
+
+            List<(ItemSchemeSO, int)> drawn = rewards.DrawItems(new HashSet<ItemSchemeSO> { Scheme("Axe") }, null);
+
+            // Range 4..5 draws 4 stacks in all; three are taken, so the additional list adds one.
+            Assert.Equal(new[] { (Scheme("Fur"), 2), (Scheme("Mead"), 3), (Scheme("Silver"), 20), (Scheme("Amber"), 1) }, drawn);
+        }
+
+        [Fact]
+        public void LockedItemsAreLeftOutOfEveryList()
+        {
+            var rewards = _assets.Get<ExpeditionRewardsItemListConfigSO>("Rewards");
+
+            List<(ItemSchemeSO, int)> drawn = rewards.DrawItems(new HashSet<ItemSchemeSO>(), new HashSet<ItemSchemeSO> { Scheme("Fur"), Scheme("Mead"), Scheme("Amber") });
+
+            Assert.Equal(new[] { (Scheme("Axe"), 1), (Scheme("Silver"), 20) }, drawn);
+        }
+
+        [Fact]
+        public void StartScalesSilverByTheSilverBonuses()
+        {
+            var definition = _assets.Get<ExpeditionDefintionSO>("Raid");
+            var expedition = new ExpeditionController(definition, ExpeditionDifficulty.Low, ScriptableObject.CreateInstance<RaidsSceneConfigSO>());
+            expedition.OnGetSilverRewardMultiplier += () => 0.2f;
+            expedition.OnGetSilverRewardMultiplier += () => 0.1f;
+
+            expedition.Start(new ExpeditionCreationParameters { Warriors = new WarriorController[0] });
+
+            Assert.Contains((Scheme("Silver"), 26), expedition.Reward);
+            Assert.Contains((Scheme("Mead"), 3), expedition.Reward);
+        }
+    }
+}
