@@ -99,7 +99,7 @@ namespace ElleLia.VF.Raids.Logic
         private void Reset()
         {
             _unpaidPeriod = 0;
-            _penalty = 0;
+            _penalty = 1;
         }
 
         internal void Save(ISaveRegisterController p_register)
