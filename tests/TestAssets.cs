@@ -1,6 +1,17 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using ElleLia.VF.Interaction.Logic;
+using ElleLia.VF.Raids.Data;
+using ElleLia.VF.Raids.Example;
+using ElleLia.VF.Raids.Logic;
+using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using Xunit;
+
+// The engine stand-in and the dialogue's Lua registry are shared by every scene, as in one game.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ElleLia.VF.Raids.Tests
 {
@@ -21,6 +32,49 @@ namespace ElleLia.VF.Raids.Tests
             AssetLoader assets = AssetLoader.LoadAll(folder);
             Directory.Delete(folder, true);
             return assets;
+        }
+
+        /// <summary>
+        /// The raids scene with the Barracks built and the first settlers recruited through the
+        /// dialogue.
+        /// </summary>
+        public static RaidsScene SceneWithWarriors(int p_warriors)
+        {
+            var scene = new RaidsScene(RaidsScene.FindAssets());
+            scene.Build("Barracks");
+            foreach (var settler in scene.Settlers.Take(p_warriors))
+            {
+                scene.Talk(settler);
+                Lua.Run("recruitWarrior()");
+                scene.Get<InteractionPlayerManager>().CurrentInteraction.FinishInteraction();
+            }
+            return scene;
+        }
+
+        /// <summary>
+        /// Sends the warriors on the expedition, as the send button does, and returns it.
+        /// </summary>
+        public static ExpeditionController Send(RaidsScene p_scene, string p_expedition, params WarriorController[] p_warriors)
+        {
+            var definition = p_scene.Assets.Get<ExpeditionDefintionSO>(p_expedition);
+            foreach (WarriorController warrior in p_warriors) warrior.Drafted = true;
+            p_scene.Raids.StartExpedition(definition, new ExpeditionCreationParameters { Warriors = p_warriors });
+            return p_scene.Raids.GetExpeditionController(definition);
+        }
+
+        /// <summary>
+        /// Sets a serialized field, as editing the asset in the inspector would.
+        /// </summary>
+        public static void SetField(object p_target, string p_field, object p_value)
+        {
+            for (Type type = p_target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(p_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field == null) continue;
+                field.SetValue(p_target, p_value);
+                return;
+            }
+            throw new MissingFieldException(p_target.GetType().Name, p_field);
         }
 
         public static string Asset(string p_type, string p_name, string p_fields) =>

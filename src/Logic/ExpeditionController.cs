@@ -373,6 +373,7 @@ namespace ElleLia.VF.Raids.Logic
             p_register.SetValue(7, _isRaided);
             p_register.SetValue(8, _isLose);
             p_register.SetValue(9, _timer);
+            p_register.SetValue(10, _time);
         }
 
         internal void Load(ILoadRegisterController p_register, ISceneContainer p_container, List<WarriorController> p_warriorsList)
@@ -387,6 +388,7 @@ namespace ElleLia.VF.Raids.Logic
             _isRaided = p_register.GetValue<bool>(7);
             _isLose = p_register.GetValue<bool>(8);
             _timer = p_register.GetValue<float>(9);
+            _time = p_register.GetValue<float>(10);
 
             // The list stays null if nothing loads, so a saved empty reward loads as null.
             _reward?.Clear();

@@ -1,0 +1,57 @@
+using System.IO;
+using System.Linq;
+using ElleLia.VF.DateTime.Logic;
+using ElleLia.VF.Raids.Data;
+using ElleLia.VF.Raids.Example;
+using ElleLia.VF.Raids.Logic;
+using ElleLia.VF.Save.Logic;
+using ElleLia.VF.Settlement.Logic;
+using Xunit;
+using static ElleLia.VF.Raids.Tests.TestAssets;
+
+namespace ElleLia.VF.Raids.Tests
+{
+    public class SaveLoadTests
+    {
+        private static object State(RaidsScene p_scene)
+        {
+            IRaidsSceneManager raids = p_scene.Raids;
+            return new
+            {
+                Minutes = p_scene.Get<DateTimeSceneManager>().Day.TotalGameMinutes,
+                Warriors = string.Join("; ", raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} {w.Rank.name} {w.Level} {w.Experience} {w.PowerPoints} {w.DefencePoints} {w.IsOnExpedition} {w.BecomingWarriorMinute}")),
+                Sectors = string.Join("; ", raids.Sectors.Select(s => $"{s.Definition.name} {s.IsLocked}: " + string.Join(", ",
+                    s.Expeditions.Select(e => $"{e.Definition.name} {e.State} {e.IsLocked} {e.IsRaided} {e.IsLose} {e.Time} {e.Progress} {e.PowerPoints} {e.WinningChance} {e.Warriors?.Length ?? 0}")))),
+                Boats = string.Join(", ", raids.BoatsController.Boats.Select(b => b.Expedition?.Definition.name)),
+                Rewards = string.Join(", ", raids.Rewards.Select(r => $"{r.Amount} {r.Item.Name}")),
+                raids.WageController.Penalty,
+            };
+        }
+
+        [Fact]
+        public void TheWholeRaidsStateComesBackFromTheSaveFile()
+        {
+            RaidsScene scene = SceneWithWarriors(3);
+            Send(scene, "Coastal_Village", scene.Raids.Warriors[0], scene.Raids.Warriors[1]);
+            scene.PassMinutes(240);
+            Send(scene, "Fishing_Camp", scene.Raids.Warriors[2]);
+            scene.PassMinutes(90);
+            scene.Get<TaxesSceneManager>().CollectTaxes(1);
+            string file = Path.GetTempFileName();
+
+            scene.Get<SaveSceneManager>().Save(file);
+            var loaded = new RaidsScene(RaidsScene.FindAssets());
+            loaded.Get<SaveSceneManager>().Load(file);
+            File.Delete(file);
+
+            Assert.Equal(State(scene).ToString(), State(loaded).ToString());
+            Assert.Contains("Fishing_Camp Running False True False 30 0.75", State(loaded).ToString());
+
+            // The loaded run goes on: its warrior comes back when its time is up.
+            loaded.PassMinutes(30);
+            ExpeditionController camp = loaded.Raids.GetExpeditionController(loaded.Assets.Get<ExpeditionDefintionSO>("Fishing_Camp"));
+            Assert.True(camp.IsResetting);
+            Assert.False(loaded.Raids.Warriors.Any(warrior => warrior.IsOnExpedition));
+        }
+    }
+}
