@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using ElleLia.VF.Items.Data;
+using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Logic;
 using ElleLia.VF.Interaction.Logic;
@@ -43,6 +45,18 @@ namespace ElleLia.VF.Raids.Example
                 Console.WriteLine($"{settler.BaseInfo.Name}: isWarriorRecruited() = {Lua.Run("return isWarriorRecruited()").AsBool}");
                 scene.Get<InteractionPlayerManager>().CurrentInteraction.FinishInteraction();
             }
+
+            Console.WriteLine("\n-- Equipping a warrior from the player's inventory");
+            var playerInventory = scene.Player.GetElement<IInventoryObjectManager>();
+            playerInventory.Add(scene.Assets.Get<ItemSchemeSO>("Item_Sword").CreateEntityInstance(scene.Scene), out ItemStack swordStack);
+            WarriorController armed = raids.Warriors[0];
+            float powerBefore = armed.PowerPoints;
+            // As the warriors tab does on a pick: out of the player's inventory, onto the warrior, points recomputed.
+            playerInventory.Remove(swordStack.Item, 1);
+            armed.SetMainWeapon((ToolItem)swordStack.Item);
+            raids.UpdateWarriorPowerPoints(armed);
+            raids.UpdateWarriorDefencePoints(armed);
+            Console.WriteLine($"{armed.Settler.BaseInfo.Name} takes the {swordStack.Item.Name}: power {powerBefore} -> {armed.PowerPoints}, swords left with the player: {playerInventory.GetItemAmount(swordStack.Item.Scheme)}");
 
             Console.WriteLine("\n-- Sending an expedition");
             ExpeditionDefintionSO village = scene.Assets.Get<ExpeditionDefintionSO>("Coastal_Village");
