@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using ElleLia.Core.Architecture.Data;
@@ -12,12 +13,15 @@ using ElleLia.Core.Localization.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.Core.Time.Logic;
 using ElleLia.Core.Tools.Logic;
+using ElleLia.VF.Achievements.Data;
+using ElleLia.VF.Achievements.Logic;
 using ElleLia.VF.Combat.Data;
 using ElleLia.VF.Combat.Logic;
 using ElleLia.VF.Construction.Data;
 using ElleLia.VF.Construction.Logic;
 using ElleLia.VF.DateTime.Logic;
 using ElleLia.VF.Gods.Logic;
+using ElleLia.VF.Interaction.Data;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Items.Inventory.Equipment.Logic;
 using ElleLia.VF.Items.Inventory.Logic;
@@ -72,8 +76,10 @@ namespace ElleLia.VF.Raids.Example
             new HappinessSceneManager(Scene, Assets.Get<HappinessSceneConfigSO>("Happiness_Scene_Config"));
             new TaxesSceneManager(Scene);
             new ConstructionSceneManager(Scene);
+            new InteractionSceneManager(Scene, Assets.Get<InteractionSceneConfigSO>("Interaction_Scene_Config"));
             new CombatSceneManager(Scene, Assets.Get<CombatSceneConfigSO>("Combat_Scene_Config"));
             Assets.Get<ScriptableObjectInstaller>("Raids_Scene_Installer").InstallInto(zenject);
+            new AchievementsSceneManager(Scene, Assets.GetAll<AchievementSchemeSO>().ToArray(), Assets.Get<SaveContainerElementRefSO>("Achievements_Save_Reference"));
 
             Player = CreateObject("Player");
             new InteractionPlayerManager(Player);
@@ -138,18 +144,12 @@ namespace ElleLia.VF.Raids.Example
         }
 
         /// <summary>
-        /// The repository's assets folder, found upwards from the current folder or the program.
+        /// The repository's assets folder; the build records where the repository is.
         /// </summary>
         public static string FindAssets()
         {
-            foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-            {
-                for (var folder = new DirectoryInfo(start); folder != null; folder = folder.Parent)
-                {
-                    if (File.Exists(Path.Combine(folder.FullName, "Raids.sln"))) return Path.Combine(folder.FullName, "assets");
-                }
-            }
-            return Path.GetFullPath("assets");
+            string root = typeof(RaidsScene).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(x => x.Key == "RepositoryRoot").Value;
+            return Path.GetFullPath(Path.Combine(root, "assets"));
         }
     }
 }

@@ -8,8 +8,8 @@ namespace ElleLia.VF.Construction.Logic
 {
     /// <summary>
     /// The construction of a building, living in the building's object container. It starts under
-    /// construction; the scene's ConstructionSceneManager.Build finishes it. Built upgrades are
-    /// kept and handed to the upgrade listeners.
+    /// construction; the scene's ConstructionSceneManager.Build finishes it, which builds its
+    /// functional objects. Built upgrades are kept and handed to the upgrade listeners.
     /// </summary>
     public class ConstructionObjectManager : LogicManager<IObjectContainer>, IConstruction
     {
@@ -19,12 +19,7 @@ namespace ElleLia.VF.Construction.Logic
         public ConstructionBlueprintSO Blueprint { get; }
         public ConstructionState State { get; private set; } = ConstructionState.UNDER_CONSTRUCTION;
 
-        /// <summary>
-        /// Functional objects are not built yet (a later issue adds them), so nothing raises it.
-        /// </summary>
-#pragma warning disable CS0067
         public event Action<FunctionalObject, ObjectInstaller> OnFunctionalObjectBuilt;
-#pragma warning restore CS0067
 
         public ConstructionObjectManager(IObjectContainer p_container, ConstructionBlueprintSO p_blueprint) : base(p_container)
         {
@@ -66,9 +61,24 @@ namespace ElleLia.VF.Construction.Logic
             }
         }
 
+        /// <summary>
+        /// Sets the construction BUILDED, then builds each functional object in the building's
+        /// hierarchy, in hierarchy order: a functional object waits inactive until then, and
+        /// building it shows it and installs the ObjectInstaller on its object into the scene.
+        /// </summary>
         internal void SetBuilt()
         {
             State = ConstructionState.BUILDED;
+
+            foreach (FunctionalObject functionalObject in Container.GameObject.GetComponentsInChildren<FunctionalObject>(true))
+            {
+                ObjectInstaller installer = functionalObject.GetComponent<ObjectInstaller>();
+
+                functionalObject.gameObject.SetActive(true);
+                installer.Install(Container.Scene);
+
+                OnFunctionalObjectBuilt?.Invoke(functionalObject, installer);
+            }
         }
     }
 }
