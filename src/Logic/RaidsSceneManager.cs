@@ -788,10 +788,10 @@ namespace ElleLia.VF.Raids.Logic
 
         public float GetExpeditionTimeModifier()
         {
-            // With no subscribers the sum defaults to 1, giving 1 - 1 = 0, which the Max lifts to
-            // 1. The result is never below 1.
-            float modifier = OnGetExpeditionTimeModifier?.InvokeAllMembers() ?? 1;
-            return Mathf.Max(1, 1 - modifier);
+            // Subscribers return time reductions; with none the sum is 0 and the multiplier is
+            // exactly 1. The result is never below 0.
+            float modifier = OnGetExpeditionTimeModifier?.InvokeAllMembers() ?? 0;
+            return Mathf.Max(0, 1 - modifier);
         }
 
         private void WorkplaceChangedHandler(WorkplaceAiManager p_workplaceSettlerManager)

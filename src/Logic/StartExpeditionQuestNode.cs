@@ -39,9 +39,9 @@ namespace ElleLia.VF.Raids.Logic
         private void ExpeditionStateChangedHandler(ExpeditionController p_expeditionController)
         {
             if (_expeditionDefinition != p_expeditionController.Definition) return;
-            // Only the change into Running counts; finishing an expedition fires the same event
-            // and is ignored.
-            if (p_expeditionController.State != ExpeditionState.Running) return;
+            // Only the change into Running counts; finishing an expedition, and the raid roll of a
+            // running one, fire the same event and are ignored.
+            if (p_expeditionController.State != ExpeditionState.Running || p_expeditionController.IsRaided) return;
             
             _counter++;
             PublishOnUpdate();

@@ -30,7 +30,9 @@ namespace ElleLia.Core.Quests.Logic
         protected ILocalizationProjectManager LocalizationManager { get; private set; }
 
         /// <summary>
-        /// The id of this node's save register, or null when it saves nothing.
+        /// The kind of this node's save register, or null when it saves nothing. The quest system
+        /// creates a runtime register of this kind for each node (node types saving the same
+        /// data may share a kind) and runs Save and Load on it.
         /// </summary>
         public string SaveGuid => SaveRegisterGuid();
 

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using ElleLia.Core.Architecture.Data;
+using ElleLia.Core.Architecture.Logic;
+using ElleLia.Core.Save.Data;
+using ElleLia.Core.Save.Logic;
+using ElleLia.VF.Achievements.Data;
+using ElleLia.VF.Save.Logic;
+
+namespace ElleLia.VF.Achievements.Logic
+{
+    /// <summary>
+    /// Runs the scene's achievements: creates a controller from each scheme, initializes and
+    /// attaches it, and records the achievements it unlocks. Saved in the register the reference
+    /// names: slot 0 the names of the unlocked schemes, slot 1 the runtime register of each
+    /// controller that keeps progress (GetSaveRegisterID not null), by scheme name. Schemes are
+    /// named by their asset name, the plainest stable key they have.
+    /// </summary>
+    public class AchievementsSceneManager : LogicManager<ISceneContainer>, IInitializeElement, IDisposeElement
+    {
+        private readonly AchievementSchemeSO[] _schemes;
+        private readonly SaveContainerElementRefSO _saveReference;
+        private readonly Dictionary<AchievementSchemeSO, AchievementController> _controllers = new Dictionary<AchievementSchemeSO, AchievementController>();
+        private readonly HashSet<string> _unlocked = new HashSet<string>();
+
+        private ISaveSceneManager _saveManager;
+
+        public AchievementsSceneManager(ISceneContainer p_container, AchievementSchemeSO[] p_schemes, SaveContainerElementRefSO p_saveReference) : base(p_container)
+        {
+            _schemes = p_schemes;
+            _saveReference = p_saveReference;
+        }
+
+        public void InitializeElement()
+        {
+            foreach (AchievementSchemeSO scheme in _schemes)
+            {
+                AchievementController controller = scheme.CreateController(new AchievementControllerArgs(Container));
+                controller.OnUnlocked += _ => _unlocked.Add(scheme.name);
+                controller.Initialize();
+                controller.AttachEvents();
+                _controllers.Add(scheme, controller);
+            }
+
+            _saveManager = Container.GetElement<ISaveSceneManager>(true);
+            _saveManager.SubscribeRegister(_saveReference, Save, Load);
+        }
+
+        public void DisposeElement()
+        {
+            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
+
+            foreach (AchievementController controller in _controllers.Values)
+            {
+                controller.DetachEvents();
+                controller.Dispose();
+            }
+
+            _controllers.Clear();
+        }
+
+        /// <summary>
+        /// Host entry point: whether the scheme's achievement was unlocked, in this session or in
+        /// a loaded one.
+        /// </summary>
+        public bool IsUnlocked(AchievementSchemeSO p_scheme)
+        {
+            return _unlocked.Contains(p_scheme.name);
+        }
+
+        private void Save(ISaveRegisterController p_register)
+        {
+            p_register.RemoveAllRuntimeElements();
+
+            var controllerRegisters = new Dictionary<string, Guid>();
+            foreach ((AchievementSchemeSO scheme, AchievementController controller) in _controllers)
+            {
+                string registerId = controller.GetSaveRegisterID();
+                if (registerId == null) continue;
+
+                Guid register = p_register.CreateRuntimeRegister(registerId);
+                p_register.SubscribeRuntimeRegisterSaveCallback(register, controller.Save);
+                controllerRegisters.Add(scheme.name, register);
+            }
+
+            p_register.SetValue(0u, _unlocked);
+            p_register.SetValue(1u, controllerRegisters);
+        }
+
+        private void Load(ILoadRegisterController p_register)
+        {
+            _unlocked.UnionWith(p_register.GetValue<string[]>(0u, true));
+
+            Dictionary<string, Guid> controllerRegisters = p_register.GetValue<Dictionary<string, Guid>>(1u, true);
+            foreach ((AchievementSchemeSO scheme, AchievementController controller) in _controllers)
+            {
+                // A scheme added since the save has no register and starts without progress.
+                if (controllerRegisters.TryGetValue(scheme.name, out Guid register))
+                {
+                    p_register.SubscribeRuntimeRegisterLoadCallback(register, controller.Load);
+                }
+            }
+        }
+    }
+}

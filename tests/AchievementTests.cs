@@ -1,0 +1,61 @@
+using System.IO;
+using ElleLia.VF.Achievements.Data;
+using ElleLia.VF.Achievements.Logic;
+using ElleLia.VF.Raids.Example;
+using ElleLia.VF.Save.Logic;
+using UnityEngine;
+using Xunit;
+using static ElleLia.VF.Raids.Tests.QuestNodeTests;
+
+namespace ElleLia.VF.Raids.Tests
+{
+    public class AchievementTests
+    {
+        private RaidsScene _scene = new RaidsScene(RaidsScene.FindAssets());
+
+        private bool IsUnlocked(string p_scheme) =>
+            _scene.Get<AchievementsSceneManager>().IsUnlocked(_scene.Assets.Get<AchievementSchemeSO>(p_scheme));
+
+        private void SaveAndLoad()
+        {
+            string file = Path.GetTempFileName();
+            _scene.Get<SaveSceneManager>().Save(file);
+            _scene = new RaidsScene(RaidsScene.FindAssets());
+            _scene.Get<SaveSceneManager>().Load(file);
+            PlayerLoop.Frame();
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void DefeatClansUnlocksOnceEveryListedExpeditionIsWonAcrossASave()
+        {
+            Recruit(_scene, 0, 1, 2);
+            Assert.True(Send(_scene, "Fishing_Camp"));
+            // A cancelled run comes back lost and does not count.
+            Assert.True(Send(_scene, "Coastal_Village", p_cancel: true));
+            Assert.False(IsUnlocked("Achievement_Defeat_Clans"));
+
+            SaveAndLoad();
+            Assert.True(Send(_scene, "Coastal_Village"));
+            Assert.True(IsUnlocked("Achievement_Defeat_Clans"));
+
+            SaveAndLoad();
+            Assert.True(IsUnlocked("Achievement_Defeat_Clans"));
+        }
+
+        [Fact]
+        public void ExpeditionPointsUnlocksOnAStartMeetingBothThresholds()
+        {
+            Recruit(_scene, 0, 1, 2);
+            var fishingCamp = _scene.Assets.Get<Data.ExpeditionDefintionSO>("Fishing_Camp");
+
+            // Two warriors reach the power threshold but not the defence one.
+            Assert.True(_scene.Raids.StartExpedition(fishingCamp, new Logic.ExpeditionCreationParameters { Warriors = new[] { _scene.Raids.Warriors[0], _scene.Raids.Warriors[1] } }));
+            Assert.False(IsUnlocked("Achievement_Expedition_Points"));
+            Assert.True(_scene.Raids.StopExpedition(fishingCamp));
+
+            Assert.True(_scene.Raids.StartExpedition(fishingCamp, new Logic.ExpeditionCreationParameters { Warriors = new[] { _scene.Raids.Warriors[0], _scene.Raids.Warriors[1], _scene.Raids.Warriors[2] } }));
+            Assert.True(IsUnlocked("Achievement_Expedition_Points"));
+        }
+    }
+}
