@@ -68,6 +68,7 @@ namespace ElleLia.VF.Raids.Tests
 
             var prefab = new GameObject("Boat Pawn", typeof(ExpeditionTableBoatPawn), typeof(BoxCollider));
             prefab.GetComponent<BoxCollider>().size = new Vector3(1, 1, 2);
+            SetField(prefab.GetComponent<ExpeditionTableBoatPawn>(), "_type", PawnType.Boat);
 
             var data = new ExpeditionTableObjectData();
             SetField(data, "_name", new LocalizedString("Raids", "expedition_table"));

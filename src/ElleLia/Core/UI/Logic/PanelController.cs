@@ -17,11 +17,15 @@ namespace ElleLia.Core.UI.Logic
 
         public bool IsActive { get; private set; }
 
+        /// <summary>
+        /// The panel starts shown or hidden as its object is in the scene.
+        /// </summary>
         protected PanelController(ref PanelControllerBaseData p_baseData)
         {
             SceneContainer = p_baseData.SceneContainer;
             PanelReferences = p_baseData.PanelReferences;
             Tooltips = p_baseData.Tooltips;
+            IsActive = PanelReferences.gameObject.activeSelf;
         }
 
         public virtual void OnStart() { }
