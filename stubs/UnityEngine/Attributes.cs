@@ -51,14 +51,6 @@ namespace UnityEngine
         public TooltipAttribute(string p_tooltip) => tooltip = p_tooltip;
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public readonly string header;
-
-        public HeaderAttribute(string p_header) => header = p_header;
-    }
-
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute
     {

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public Vector3 GetPosition(int p_index) => _positions[p_index];
 
-        public void SetPosition(int p_index, Vector3 p_position) => _positions[p_index] = p_position;
-
         /// <summary>
         /// Sets the first positionCount points, as the engine does; set positionCount first.
         /// </summary>

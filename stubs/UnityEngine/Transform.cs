@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine's Transform: the position, rotation and scale of a GameObject
 // relative to its parent, and the parent/children hierarchy. World values go through the parent
 // chain (position = parent.TransformPoint(localPosition)).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [SerializeField] private Vector3 _localPosition = Vector3.zero;
         [SerializeField] private Quaternion _localRotation = Quaternion.identity;
@@ -54,8 +53,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int p_index) => _children[p_index];
-
-        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p_parent) => SetParent(p_parent, true);
 

@@ -45,8 +45,6 @@ namespace Zenject
             return TryResolve(p_contract) ?? throw new InvalidOperationException($"Zenject: nothing is bound to {p_contract.FullName}");
         }
 
-        public T TryResolve<T>() where T : class => (T)TryResolve(typeof(T));
-
         public object TryResolve(Type p_contract)
         {
             return _bindings.TryGetValue(p_contract, out Binder binder) ? binder.GetInstance() : null;

@@ -46,11 +46,7 @@ namespace PixelCrushers.DialogueSystem
                 _value = p_value;
             }
 
-            public bool IsNull => _value == null;
-
             public bool AsBool => _value is bool value && value;
-
-            public string AsString => _value?.ToString() ?? string.Empty;
         }
     }
 }

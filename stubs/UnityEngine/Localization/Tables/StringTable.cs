@@ -17,8 +17,6 @@ namespace UnityEngine.Localization.Tables
             set => _tableName = value;
         }
 
-        public void AddEntry(string p_key, string p_value) => _entries.Add(new StringTableEntry(p_key, p_value));
-
         public bool TryGetValue(string p_key, out string p_value)
         {
             StringTableEntry entry = _entries.Find(x => x.Key == p_key);
