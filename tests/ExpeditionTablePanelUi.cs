@@ -15,6 +15,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using static ElleLia.VF.Raids.Tests.ExpeditionTableScene;
 
+using static ElleLia.VF.Raids.Tests.TestAssets;
+
 namespace ElleLia.VF.Raids.Tests
 {
     /// <summary>
@@ -154,16 +156,6 @@ namespace ElleLia.VF.Raids.Tests
                     }
                 }
             }
-            return p_target;
-        }
-
-        private static UiElement Element(Transform p_transform, params object[] p_references) =>
-            Set(new UiElement(), "_transform", p_transform, "_references", p_references.Chunk(2)
-                .Select(x => Set(new UiElementReference(), "_name", x[0], "_target", x[1])).ToArray());
-
-        private static T Set<T>(T p_target, params object[] p_fields)
-        {
-            for (int i = 0; i < p_fields.Length; i += 2) TestAssets.SetField(p_target, (string)p_fields[i], p_fields[i + 1]);
             return p_target;
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using ElleLia.Core.UI.Data;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
@@ -76,6 +77,22 @@ namespace ElleLia.VF.Raids.Tests
             }
             throw new MissingFieldException(p_target.GetType().Name, p_field);
         }
+
+        /// <summary>
+        /// Sets serialized fields from name and value pairs, as the inspector would.
+        /// </summary>
+        public static T Set<T>(T p_target, params object[] p_fields)
+        {
+            for (int i = 0; i < p_fields.Length; i += 2) SetField(p_target, (string)p_fields[i], p_fields[i + 1]);
+            return p_target;
+        }
+
+        /// <summary>
+        /// A UiElement on the transform holding the references given as name and target pairs.
+        /// </summary>
+        public static UiElement Element(Transform p_transform, params object[] p_references) =>
+            Set(new UiElement(), "_transform", p_transform, "_references", p_references.Chunk(2)
+                .Select(x => Set(new UiElementReference(), "_name", x[0], "_target", x[1])).ToArray());
 
         public static string Asset(string p_type, string p_name, string p_fields) =>
             $"{{\"type\":\"{p_type}\",\"name\":\"{p_name}\",\"fields\":{p_fields}}}";

@@ -12,6 +12,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UI;
+using static ElleLia.VF.Raids.Tests.TestAssets;
 
 namespace ElleLia.VF.Raids.Tests
 {
@@ -85,12 +86,8 @@ namespace ElleLia.VF.Raids.Tests
             Set(PromoteItems, "_title", Ui<TextMeshProUGUI>(PromoteItems), "_content", Ui<RectTransform>(PromoteItems), "_elementPrefab", row);
             var itemsList = new TooltipController(Set(new TooltipReferences(), "_transform", PromoteItems.transform, "_texts", new TooltipText[0]));
 
-            UiElement element = Set(new UiElement(), "_transform", tab.transform, "_references", new[]
-            {
-                Set(new UiElementReference(), "_name", UiKeysExpedition.ROOT_WARRIOR_INFORMATION, "_target", information.gameObject),
-                Set(new UiElementReference(), "_name", UiKeysExpedition.ROOT_WARRIORS_LIST, "_target", List.gameObject),
-                Set(new UiElementReference(), "_name", UiKeysExpedition.ROOT_EQUIPMENT, "_target", Picker.gameObject)
-            });
+            UiElement element = Element(tab.transform, UiKeysExpedition.ROOT_WARRIOR_INFORMATION, information.gameObject,
+                UiKeysExpedition.ROOT_WARRIORS_LIST, List.gameObject, UiKeysExpedition.ROOT_EQUIPMENT, Picker.gameObject);
             tab.Initialize(element, p_scene.Scene, ItemInfo, itemsList, new ExpeditionTableUISFXCollection());
             tab.Open();
         }
@@ -135,15 +132,6 @@ namespace ElleLia.VF.Raids.Tests
             var gameObject = new GameObject(typeof(T).Name, typeof(RectTransform));
             if (p_parent != null) gameObject.transform.SetParent(p_parent.transform);
             return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();
-        }
-
-        /// <summary>
-        /// Sets serialized fields from name and value pairs, as the inspector would.
-        /// </summary>
-        private static T Set<T>(T p_target, params object[] p_fields)
-        {
-            for (int i = 0; i < p_fields.Length; i += 2) TestAssets.SetField(p_target, (string)p_fields[i], p_fields[i + 1]);
-            return p_target;
         }
     }
 }
