@@ -1,16 +1,19 @@
 using System;
 using System.IO;
 using System.Linq;
+using ElleLia.Core.UI.Data;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Logic;
+using ElleLia.VF.Raids.Presentation;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Notification.Logic;
 using ElleLia.VF.Save.Logic;
 using ElleLia.VF.Settlement.Logic;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace ElleLia.VF.Raids.Example
 {
@@ -20,6 +23,11 @@ namespace ElleLia.VF.Raids.Example
     /// </summary>
     public static class Program
     {
+        private static string Texts(Component p_view, params string[] p_fields)
+        {
+            return string.Join(", ", p_fields.Select(field => ExpeditionTablePanel.Text(p_view, field)));
+        }
+
         public static void Main()
         {
             var scene = new RaidsScene(RaidsScene.FindAssets());
@@ -46,31 +54,70 @@ namespace ElleLia.VF.Raids.Example
                 scene.Get<InteractionPlayerManager>().CurrentInteraction.FinishInteraction();
             }
 
-            Console.WriteLine("\n-- Equipping a warrior from the player's inventory");
+            Console.WriteLine("\n-- Building the Military_Building and its experience upgrade");
+            MilitaryBuilding military = scene.MilitaryBuilding;
+            scene.Build("Military_Building");
+            military.Construction.BuildUpgrade(scene.Assets.Get<ExpeditionExperienceUpgradeDefinitionSO>("Upgrade_Expedition_Experience"));
+            var player = scene.Get<InteractionPlayerManager>();
+            Console.WriteLine($"Plate: interaction {player.StartInteraction(military.PlateManager, new RaycastHit())}, leads to the building: {military.PlateManager.Building != null}, player free again: {player.CurrentInteraction == null}");
+
+            Console.WriteLine("\n-- At the expedition table");
+            ExpeditionTablePanel ui = scene.Ui;
+            player.Detect(military.Manager, new RaycastHit());
+            Console.WriteLine("Prompt: " + string.Join(" | ", ui.Prompt.Select(text => text.text)));
+            Console.WriteLine($"Interact: {ui.Open()}, panel open {ui.Panel.IsActive}, table camera on {military.Camera.activeSelf}");
+            ui.Click("Settlement");
+            Console.WriteLine($"Settlement {ExpeditionTablePanel.Text(ui.Settlement, "_name")}: free warriors {ExpeditionTablePanel.Text(Inspector.Get<Component>(ui.Settlement, "_settlementWarriors"), "_warriorsAmount")}, " +
+                $"free boats {ExpeditionTablePanel.Text(Inspector.Get<Component>(ui.Settlement, "_settlementBoats"), "_freeBoats")}, running expeditions {Inspector.Get<UiElement>(ui.Settlement, "_expeditions").RuntimeElements.Count}");
+
+            ui.Click("Coastal_Village");
+            WarriorController veteran = raids.Warriors[0];
+            ui.Draft(veteran);
+            Console.WriteLine($"Coastal village, waiting: {Texts(ui.Waiting, "_difficulty", "_time", "_powerStatistic", "_defenceStatistic", "_winningChance")}");
+            Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
+            var running = ui.View<ExpeditionTableUiExpeditionInformationRunning>();
+            Console.WriteLine($"Sent: running view shown {running.gameObject.activeInHierarchy}: {Texts(running, "_time", "_powerStatistic", "_winningChance")}");
+            Transform boat = military.Boats.GetChild(0);
+            for (int hour = 1; hour <= 2; hour++)
+            {
+                scene.PassMinutes(60);
+                Console.WriteLine($"After {hour} h: boat pawn at {boat.position}, time left {ExpeditionTablePanel.Text(running, "_time")}");
+            }
+            scene.PassMinutes(120);
+            Console.WriteLine($"Returned: boat pawn at {boat.position}, chest holds {string.Join(", ", military.Chest.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+
+            Console.WriteLine("\n-- Taking the loot out of the chest");
             var playerInventory = scene.Player.GetElement<IInventoryObjectManager>();
-            playerInventory.Add(scene.Assets.Get<ItemSchemeSO>("Item_Sword").CreateEntityInstance(scene.Scene), out ItemStack swordStack);
-            WarriorController armed = raids.Warriors[0];
-            float powerBefore = armed.PowerPoints;
-            // As the warriors tab does on a pick: out of the player's inventory, onto the warrior, points recomputed.
-            playerInventory.Remove(swordStack.Item, 1);
-            armed.SetMainWeapon((ToolItem)swordStack.Item);
-            raids.UpdateWarriorPowerPoints(armed);
-            raids.UpdateWarriorDefencePoints(armed);
-            Console.WriteLine($"{armed.Settler.BaseInfo.Name} takes the {swordStack.Item.Name}: power {powerBefore} -> {armed.PowerPoints}, swords left with the player: {playerInventory.GetItemAmount(swordStack.Item.Scheme)}");
+            foreach (ItemStack stack in military.Chest.GetAllStacks().Where(stack => stack.Item.Name != "Leather").ToArray())
+            {
+                playerInventory.Add(stack.Item, stack.Amount);
+                military.Chest.Remove(stack.Item, stack.Amount);
+            }
+            Console.WriteLine("Player holds: " + string.Join(", ", playerInventory.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}")));
 
-            Console.WriteLine("\n-- Sending an expedition");
-            ExpeditionDefintionSO village = scene.Assets.Get<ExpeditionDefintionSO>("Coastal_Village");
-            WarriorController[] party = raids.Warriors.ToArray();
-            foreach (WarriorController warrior in party) warrior.Drafted = true;
-            bool started = raids.StartExpedition(village, new ExpeditionCreationParameters { Warriors = party });
-            ExpeditionController expedition = raids.GetExpeditionController(village);
-            Console.WriteLine($"Started: {started}, power {expedition.PowerPoints}, defence {expedition.DefencePoints}, winning chance {expedition.WinningChance}%, free boats {raids.BoatsController.GetFreeBoatsCount()}");
+            Console.WriteLine("\n-- In the warriors tab");
+            ui.Tabs[1].Button.onClick.Invoke();
+            ui.Select(veteran);
+            ui.ClickSlot(3);
+            Console.WriteLine($"{veteran.Settler.BaseInfo.Name} (level {veteran.Level}), shield slot offers: {string.Join(", ", ui.Offered)}");
+            ui.Pick("Round shield");
+            Console.WriteLine($"Equipped {((Item)veteran.Shield).Name}: power {ui.Power.text}, defence {veteran.DefencePoints}");
+            ui.Promote.onClick.Invoke();
+            Console.WriteLine($"Promoted to {veteran.Rank.Name}: power {ui.Power.text}, player holds {string.Join(", ", playerInventory.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
 
-            Console.WriteLine("\n-- Letting game minutes pass");
-            scene.PassMinutes((int)village.Time.TotalMinutes);
-            foreach (WarriorController warrior in raids.Warriors)
-                Console.WriteLine($"{warrior.Settler.BaseInfo.Name}: level {warrior.Level}, experience {warrior.Experience}, power {warrior.PowerPoints}");
-            Console.WriteLine($"Blocked expedition unlocked: {!raids.GetExpeditionController(scene.Assets.Get<ExpeditionDefintionSO>("Monastery")).IsLocked}");
+            Console.WriteLine("\n-- Escape");
+            ui.ClickSlot(0);
+            for (int press = 1; press <= 3; press++)
+            {
+                ui.Input.PressClosePanel();
+                Console.WriteLine($"Escape {press}: picker open {ui.Picker.gameObject.activeSelf}, warrior information open {ui.Slots[0].gameObject.activeInHierarchy}, panel open {ui.Panel.IsActive}, player free {player.CurrentInteraction == null}");
+            }
+
+            Console.WriteLine("\n-- Hiring a warrior into a workplace");
+            var farm = new WorkplaceObjectManager(scene.CreateObject("Farm"));
+            WarriorController hired = raids.Warriors.First(warrior => warrior != veteran);
+            farm.SettlersController.AddSettler(hired.Settler.Container.GetElement<WorkplaceAiManager>());
+            Console.WriteLine($"{hired.Settler.BaseInfo.Name} works at the farm; warriors left: {string.Join(", ", raids.Warriors.Select(warrior => warrior.Settler.BaseInfo.Name))}");
 
             Console.WriteLine("\n-- Collecting taxes");
             var taxes = scene.Get<TaxesSceneManager>();

@@ -38,7 +38,8 @@ namespace ElleLia.VF.Raids.Example
     /// <summary>
     /// The host's part, as the engine would do it from the raids scene: loads the assets, builds
     /// the project and scene containers with the managers the scene holds, installs the raids
-    /// installer asset, creates the player and the settlers, and starts the scene.
+    /// installer asset, creates the player, the settlers, the Military_Building and the UI, and
+    /// starts the scene.
     /// </summary>
     public class RaidsScene
     {
@@ -47,6 +48,8 @@ namespace ElleLia.VF.Raids.Example
         public SceneContainer Scene { get; }
         public ObjectContainer Player { get; }
         public List<SettlerAiManager> Settlers { get; } = new List<SettlerAiManager>();
+        public MilitaryBuilding MilitaryBuilding { get; }
+        public ExpeditionTablePanel Ui { get; }
 
         public IRaidsSceneManager Raids => Scene.GetElement<IRaidsSceneManager>();
         public T Get<T>() where T : class => Scene.GetElement<T>() ?? Project.GetElement<T>() ?? Player.GetElement<T>();
@@ -99,6 +102,8 @@ namespace ElleLia.VF.Raids.Example
             Scene.InitializeElements();
             Player.InitializeElements();
             foreach (SettlerAiManager settler in Settlers) ((ObjectContainer)settler.Container).InitializeElements();
+            MilitaryBuilding = new MilitaryBuilding(this);
+            Ui = new ExpeditionTablePanel(this);
             PlayerLoop.Frame();
         }
 
@@ -112,13 +117,18 @@ namespace ElleLia.VF.Raids.Example
         }
 
         /// <summary>
-        /// Builds a construction of the blueprint, as finishing it on the building site would.
+        /// Builds the construction of the blueprint, as finishing it on the building site would:
+        /// the scene's Military_Building, or a new building.
         /// </summary>
         public ConstructionObjectManager Build(string p_blueprint)
         {
-            ObjectContainer building = CreateObject(p_blueprint);
-            var construction = new ConstructionObjectManager(building, Assets.Get<ConstructionBlueprintSO>(p_blueprint));
-            building.InitializeElements();
+            ConstructionObjectManager construction = MilitaryBuilding.Construction;
+            if (construction.Blueprint.name != p_blueprint)
+            {
+                ObjectContainer building = CreateObject(p_blueprint);
+                construction = new ConstructionObjectManager(building, Assets.Get<ConstructionBlueprintSO>(p_blueprint));
+                building.InitializeElements();
+            }
             Get<ConstructionSceneManager>().Build(construction);
             return construction;
         }

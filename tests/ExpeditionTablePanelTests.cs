@@ -11,7 +11,8 @@ using ElleLia.VF.UI.Presentation;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static ElleLia.VF.Raids.Tests.ExpeditionTablePanelUi;
+using static ElleLia.VF.Raids.Example.ExpeditionTablePanel;
+using static ElleLia.VF.Raids.Example.Inspector;
 using static ElleLia.VF.Raids.Tests.TestAssets;
 
 namespace ElleLia.VF.Raids.Tests
@@ -19,6 +20,7 @@ namespace ElleLia.VF.Raids.Tests
     public class ExpeditionTablePanelTests
     {
         private readonly RaidsScene _scene = SceneWithWarriors(2);
+        private ExpeditionTablePanel Ui => _scene.Ui;
         private WarriorController First => _scene.Raids.Warriors[0];
         private WarriorController Second => _scene.Raids.Warriors[1];
 
@@ -28,7 +30,7 @@ namespace ElleLia.VF.Raids.Tests
         [Fact]
         public void TheTableOpensThePanelOnItsFirstTabAndEscapeClosesTheInnermostLayerFirst()
         {
-            var ui = new ExpeditionTablePanelUi(_scene);
+            var ui = Ui;
             var player = _scene.Get<InteractionPlayerManager>();
             // Other interactables leave the panel shut.
             _scene.Talk(_scene.Settlers[2]);
@@ -60,7 +62,7 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(ui.Panel.IsActive);
 
             ui.Input.PressClosePanel();
-            Assert.False(ui.Panel.PanelReferences.gameObject.activeSelf || Cursor.visible || ui.Input.IsUiInputEnabled || ui.Table.Camera.activeSelf);
+            Assert.False(ui.Panel.PanelReferences.gameObject.activeSelf || Cursor.visible || ui.Input.IsUiInputEnabled || _scene.MilitaryBuilding.Camera.activeSelf);
             Assert.True(ui.Hud.IsActive);
             Assert.Null(player.CurrentInteraction);
             Assert.True(ui.Open());
@@ -70,7 +72,7 @@ namespace ElleLia.VF.Raids.Tests
         public void TheSettlementPawnShowsFreeWarriorsAndBoatsAndTheRunningExpeditions()
         {
             Send(_scene, "Coastal_Village", First);
-            var ui = new ExpeditionTablePanelUi(_scene);
+            var ui = Ui;
             ui.Open();
             ui.Click("Settlement");
             Component warriors = Get<Component>(ui.Settlement, "_settlementWarriors"), boats = Get<Component>(ui.Settlement, "_settlementBoats");
@@ -98,7 +100,7 @@ namespace ElleLia.VF.Raids.Tests
         [Fact]
         public void TheWaitingViewPlansAndSendsOnlyWithABoatEnoughWarriorsAndTheFavour()
         {
-            var ui = new ExpeditionTablePanelUi(_scene);
+            var ui = Ui;
             ui.Open();
             ui.Click("Sacred_Grove");
             var waiting = ui.Waiting;
@@ -132,7 +134,7 @@ namespace ElleLia.VF.Raids.Tests
         public void TheRunningViewShowsTheRunAndCancelsItUntilItIsRaided()
         {
             ExpeditionController village = Send(_scene, "Coastal_Village", First, Second);
-            var ui = new ExpeditionTablePanelUi(_scene);
+            var ui = Ui;
             ui.Open();
             ui.Click("Coastal_Village");
             var running = ui.View<ExpeditionTableUiExpeditionInformationRunning>();
@@ -162,7 +164,7 @@ namespace ElleLia.VF.Raids.Tests
             _scene.PassMinutes(240);
             Send(_scene, "Fishing_Camp", First);
             _scene.PassMinutes(120);
-            var ui = new ExpeditionTablePanelUi(_scene);
+            var ui = Ui;
             ui.Open();
 
             ui.Click("Coastal_Village");

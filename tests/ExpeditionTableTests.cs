@@ -1,26 +1,23 @@
 using System.Linq;
-using ElleLia.Core.UI.Data;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
 using ElleLia.VF.Raids.Logic;
-using ElleLia.VF.Raids.Presentation;
-using TMPro;
 using UnityEngine;
 using Xunit;
-using static ElleLia.VF.Raids.Tests.TestAssets;
 
 namespace ElleLia.VF.Raids.Tests
 {
     public class ExpeditionTableTests
     {
         private readonly RaidsScene _scene = new RaidsScene(RaidsScene.FindAssets());
-        private readonly ExpeditionTableScene _table;
+        private readonly MilitaryBuilding _table;
 
         public ExpeditionTableTests()
         {
-            _table = new ExpeditionTableScene(_scene);
+            _table = _scene.MilitaryBuilding;
+            _scene.Build("Military_Building");
         }
 
         /// <summary>
@@ -57,23 +54,10 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(other.StartInteraction(_table.Manager, new RaycastHit()));
 
             // The prompt names the table, the key of the definition's input and its action.
-            var prompt = new UiElement();
-            string[] names = { "Object Name", "Input Text", "Action Text" };
-            SetField(prompt, "_references", names.Select(name =>
-            {
-                var reference = new UiElementReference();
-                SetField(reference, "_name", name);
-                SetField(reference, "_target", new GameObject(name, typeof(TextMeshProUGUI)));
-                return reference;
-            }).ToArray());
-            var subcontroller = new ExpeditionTableUISubcontroller();
-            subcontroller.Initialize(prompt, _scene.Scene);
-
-            subcontroller.Setup(_scene.Settlers[0], new RaycastHit());
-            Assert.Equal("", prompt.GetReference<TextMeshProUGUI>("Object Name").text);
-
-            subcontroller.Setup(_table.Manager, new RaycastHit());
-            Assert.Equal(new[] { "Expedition table", "E", "Plan expeditions" }, names.Select(name => prompt.GetReference<TextMeshProUGUI>(name).text));
+            player.Detect(_scene.Settlers[0], new RaycastHit());
+            Assert.Equal("", _scene.Ui.Prompt[0].text);
+            player.Detect(_table.Manager, new RaycastHit());
+            Assert.Equal(new[] { "Expedition table", "E", "Plan expeditions" }, _scene.Ui.Prompt.Select(text => text.text));
         }
 
         [Fact]

@@ -1,16 +1,11 @@
 using System.Linq;
-using ElleLia.Core.Architecture.Logic;
-using ElleLia.VF.Construction.Data;
-using ElleLia.VF.Construction.Logic;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
 using ElleLia.VF.Raids.Logic;
-using ElleLia.VF.Settlement.Data;
 using ElleLia.VF.Settlement.Logic;
 using UnityEngine;
 using Xunit;
-using static ElleLia.VF.Raids.Tests.TestAssets;
 
 namespace ElleLia.VF.Raids.Tests
 {
@@ -24,30 +19,19 @@ namespace ElleLia.VF.Raids.Tests
             raids.AddWarrior(scene.Settlers[0]);
             var player = scene.Get<InteractionPlayerManager>();
 
-            // The building holds its construction and manager; the table and the plate are its
-            // functional objects.
-            ObjectContainer building = scene.CreateObject("Military Building");
-            var construction = new ConstructionObjectManager(building, scene.Assets.Get<ConstructionBlueprintSO>("Military_Building"));
-            var installer = building.GameObject.AddComponent<MilitaryBuildingInstaller>();
-            SetField(installer, "_config", scene.Assets.Get<MilitaryObjectConfigSO>("Military_Object_Config"));
-            installer.Install(building);
-            building.InitializeElements();
-            var table = new ExpeditionTableScene(scene, building.GameObject.transform);
-            GameObject plate = ExpeditionTableScene.Child("Plate", building.GameObject.transform);
-            plate.SetActive(false);
-            plate.AddComponent<FunctionalObject>();
-            ExpeditionTableScene.AddInstaller(plate, c => new BuildingPlateObjectManager(c));
+            // The table and the plate wait for the construction; the plate's interaction reaches
+            // the building and ends.
+            MilitaryBuilding building = scene.MilitaryBuilding;
+            Assert.False(building.Plate.activeSelf || building.Table.activeSelf);
+            building.Construction.BuildUpgrade(scene.Assets.Get<ExpeditionExperienceUpgradeDefinitionSO>("Upgrade_Expedition_Experience"));
+            scene.Build("Military_Building");
+            building.Construction.BuildUpgrade(scene.Assets.Get<ExpeditionSilverUpgradeDefinitionSO>("Upgrade_Expedition_Silver"));
 
-            construction.BuildUpgrade(scene.Assets.Get<ExpeditionExperienceUpgradeDefinitionSO>("Upgrade_Expedition_Experience"));
-            scene.Get<ConstructionSceneManager>().Build(construction);
-            construction.BuildUpgrade(scene.Assets.Get<ExpeditionSilverUpgradeDefinitionSO>("Upgrade_Expedition_Silver"));
-
-            Assert.True(plate.activeSelf && table.Table.activeSelf);
-            var plateManager = plate.GetComponent<ObjectInstaller>().ObjectContainer.GetElement<BuildingPlateObjectManager>();
-            Assert.True(player.StartInteraction(plateManager, new RaycastHit()));
-            player.CurrentInteraction.FinishInteraction();
-            plateManager.OnCanInteract += () => false;
-            Assert.False(player.StartInteraction(plateManager, new RaycastHit()));
+            Assert.True(building.Plate.activeSelf && building.Table.activeSelf);
+            Assert.True(player.StartInteraction(building.PlateManager, new RaycastHit()));
+            Assert.True(building.PlateManager.Building is MilitaryBuildingManager && player.CurrentInteraction == null);
+            building.PlateManager.OnCanInteract += () => false;
+            Assert.False(player.StartInteraction(building.PlateManager, new RaycastHit()));
 
             // The same draw started away from the table and at it: silver +10 %, experience +25 %.
             ExpeditionDefintionSO camp = scene.Assets.Get<ExpeditionDefintionSO>("Fishing_Camp");
@@ -58,10 +42,10 @@ namespace ElleLia.VF.Raids.Tests
             int silver = Silver();
             raids.StopExpedition(camp);
 
-            player.StartInteraction(table.Manager, new RaycastHit());
+            player.StartInteraction(building.Manager, new RaycastHit());
             Random.InitState(5);
             raids.StartExpedition(camp, parameters);
-            table.Manager.FinishInteraction();
+            building.Manager.FinishInteraction();
             Assert.Equal(Mathf.RoundToInt(silver * 1.1f), Silver());
             scene.PassMinutes(120);
             Assert.Equal(30 * 1.25f, raids.Warriors[0].Experience);

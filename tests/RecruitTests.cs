@@ -57,7 +57,7 @@ namespace ElleLia.VF.Raids.Tests
         public void RecruitAllAtStartupMakesEverySettlerAWarriorAfterTheFirstFrame()
         {
             var scene = new RaidsScene(RaidsScene.FindAssets(), 3,
-                assets => TestAssets.SetField(assets.Get<RaidsSceneConfigSO>("Raids_Scene_Config"), "_recruitAllSettlersAtStartup", true));
+                assets => Inspector.SetField(assets.Get<RaidsSceneConfigSO>("Raids_Scene_Config"), "_recruitAllSettlersAtStartup", true));
 
             Assert.Equal(scene.Settlers, scene.Raids.Warriors.Select(warrior => warrior.Settler).OrderBy(settler => settler.BaseInfo.Name));
         }

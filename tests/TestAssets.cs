@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using ElleLia.Core.UI.Data;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
@@ -36,13 +34,14 @@ namespace ElleLia.VF.Raids.Tests
         }
 
         /// <summary>
-        /// The raids scene with the Barracks built and the first settlers recruited through the
-        /// dialogue.
+        /// The raids scene with the Barracks and the Military_Building built and the first settlers
+        /// recruited through the dialogue.
         /// </summary>
         public static RaidsScene SceneWithWarriors(int p_warriors)
         {
             var scene = new RaidsScene(RaidsScene.FindAssets());
             scene.Build("Barracks");
+            scene.Build("Military_Building");
             foreach (var settler in scene.Settlers.Take(p_warriors))
             {
                 scene.Talk(settler);
@@ -62,37 +61,6 @@ namespace ElleLia.VF.Raids.Tests
             p_scene.Raids.StartExpedition(definition, new ExpeditionCreationParameters { Warriors = p_warriors });
             return p_scene.Raids.GetExpeditionController(definition);
         }
-
-        /// <summary>
-        /// Sets a serialized field, as editing the asset in the inspector would.
-        /// </summary>
-        public static void SetField(object p_target, string p_field, object p_value)
-        {
-            for (Type type = p_target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(p_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field == null) continue;
-                field.SetValue(p_target, p_value);
-                return;
-            }
-            throw new MissingFieldException(p_target.GetType().Name, p_field);
-        }
-
-        /// <summary>
-        /// Sets serialized fields from name and value pairs, as the inspector would.
-        /// </summary>
-        public static T Set<T>(T p_target, params object[] p_fields)
-        {
-            for (int i = 0; i < p_fields.Length; i += 2) SetField(p_target, (string)p_fields[i], p_fields[i + 1]);
-            return p_target;
-        }
-
-        /// <summary>
-        /// A UiElement on the transform holding the references given as name and target pairs.
-        /// </summary>
-        public static UiElement Element(Transform p_transform, params object[] p_references) =>
-            Set(new UiElement(), "_transform", p_transform, "_references", p_references.Chunk(2)
-                .Select(x => Set(new UiElementReference(), "_name", x[0], "_target", x[1])).ToArray());
 
         public static string Asset(string p_type, string p_name, string p_fields) =>
             $"{{\"type\":\"{p_type}\",\"name\":\"{p_name}\",\"fields\":{p_fields}}}";

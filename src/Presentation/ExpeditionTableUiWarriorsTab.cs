@@ -120,9 +120,9 @@ namespace ElleLia.VF.Raids.Presentation
             else if (_informationController.gameObject.activeInHierarchy)
             {
                 _informationController.Close();
-                // Assumes a warrior is selected in the list whenever the information panel is
-                // active.
-                _listController.CurrentController.ToggleFullWarrior(false);
+                // A promotion rebuilds the list and clears its selection while the information
+                // panel stays open.
+                _listController.CurrentController?.ToggleFullWarrior(false);
                 _listController.ResetCurrentController();
                 return true;
             }

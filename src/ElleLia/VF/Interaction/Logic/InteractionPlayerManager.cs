@@ -8,13 +8,16 @@ namespace ElleLia.VF.Interaction.Logic
     /// <summary>
     /// The player's interactions, on the player's container. StartInteraction is the host's entry
     /// point (in the game the player's detection calls it on the input of the interactable's
-    /// definition).
+    /// definition), and so are Detect and LoseDetection (the engine's raycast finding an
+    /// interactable in front of the player, and losing it).
     /// </summary>
     public class InteractionPlayerManager : LogicManager<IObjectContainer>, IInteractionPlayerManager
     {
         public Interaction CurrentInteraction { get; private set; }
 
         public event Action<IInteractableObjectManager, RaycastHit> OnStartInteraction;
+        public event Action<IInteractableObjectManager, RaycastHit> OnDetect;
+        public event Action OnLoseDetection;
 
         public InteractionPlayerManager(IObjectContainer p_container) : base(p_container)
         {
@@ -51,6 +54,16 @@ namespace ElleLia.VF.Interaction.Logic
 
             OnStartInteraction?.Invoke(p_interactable, p_hit);
             return true;
+        }
+
+        public void Detect(IInteractableObjectManager p_interactable, RaycastHit p_hit)
+        {
+            OnDetect?.Invoke(p_interactable, p_hit);
+        }
+
+        public void LoseDetection()
+        {
+            OnLoseDetection?.Invoke();
         }
 
         private void FinishInteractionHandler()

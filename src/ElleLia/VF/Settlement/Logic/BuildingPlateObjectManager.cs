@@ -9,17 +9,23 @@ namespace ElleLia.VF.Settlement.Logic
 {
     /// <summary>
     /// The interaction plate of a building, in its own object container. An interaction with it
-    /// is created only when every OnCanInteract handler allows it.
+    /// is created only when every OnCanInteract handler allows it; it reaches the building
+    /// through OnGetBuilding and ends at once (the building opens no panel of its own here).
     /// </summary>
     public class BuildingPlateObjectManager : LogicManager<IObjectContainer>, IBuildingPlateObjectManager, IInteractableObjectManager
     {
-        public event Func<bool> OnCanInteract;
+        private VF.Interaction.Logic.Interaction _interaction;
 
-        // Nothing in the module asks the plate for its building yet; the building only answers.
-#pragma warning disable CS0067
+        public event Func<bool> OnCanInteract;
         public event Func<IBuildingChestable> OnGetBuilding;
+#pragma warning disable CS0067
         public event Action OnInteractableUpdate;
 #pragma warning restore CS0067
+
+        /// <summary>
+        /// The building the plate's last interaction reached.
+        /// </summary>
+        public IBuildingChestable Building { get; private set; }
 
         public string InteractableName => Container.GameObject.name;
         public bool CanBeSelected => true;
@@ -48,12 +54,21 @@ namespace ElleLia.VF.Settlement.Logic
                 }
             }
 
-            p_interaction = new VF.Interaction.Logic.Interaction(p_instigator, this);
+            _interaction = new VF.Interaction.Logic.Interaction(p_instigator, this);
+            p_interaction = _interaction;
             return true;
         }
 
         public void AssignToInteraction()
         {
+            _interaction.OnStartInteraction += InteractionStartedHandler;
+        }
+
+        private void InteractionStartedHandler()
+        {
+            _interaction.OnStartInteraction -= InteractionStartedHandler;
+            Building = OnGetBuilding?.Invoke();
+            _interaction.FinishInteraction();
         }
     }
 }
