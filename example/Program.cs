@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using ElleLia.Core.Quests.Logic;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Raids.Data;
@@ -28,6 +29,9 @@ namespace ElleLia.VF.Raids.Example
             raids.OnExpeditionStateChanged += expedition => Console.WriteLine($"{expedition.Definition.Name}: {expedition.State}{(expedition.IsRaided ? expedition.IsLose ? ", lost" : ", won" : "")}");
             raids.OnRewardsUpdate += () => Console.WriteLine("Loot: " + string.Join(", ", raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}")));
             scene.Get<NotificationSceneManager>().OnNotificationPrinted += notification => Console.WriteLine("Notification: " + notification.Text);
+            var quests = scene.Get<QuestsSceneManager>();
+            quests.OnQuestMovedOn += quest => Console.WriteLine($"Quest {quest.name}: {quests.GetCurrentNode(quest)?.GetObjectiveText() ?? "done"}");
+            Console.WriteLine("Quest Quest_Raids: " + quests.GetCurrentNode(scene.Assets.Get<QuestSO>("Quest_Raids")).GetObjectiveText());
             Console.WriteLine($"Settlement {scene.Get<SettlementSceneManager>().SettlementName}: {scene.Settlers.Count} settlers, sectors unlocked: {string.Join(", ", raids.Sectors.Where(s => !s.IsLocked).Select(s => s.Definition.ElementName))}");
 
             Console.WriteLine("\n-- Talking to the settlers");
@@ -63,6 +67,10 @@ namespace ElleLia.VF.Raids.Example
             WarriorController[] party = raids.Warriors.ToArray();
             foreach (WarriorController warrior in party) warrior.Drafted = true;
             bool started = raids.StartExpedition(village, new ExpeditionCreationParameters { Warriors = party });
+            // Called back at once, home a minute later and sent again: the quest counts both starts.
+            raids.CancelExpedition(village);
+            scene.PassMinutes(1);
+            started = raids.StartExpedition(village, new ExpeditionCreationParameters { Warriors = party });
             ExpeditionController expedition = raids.GetExpeditionController(village);
             Console.WriteLine($"Started: {started}, power {expedition.PowerPoints}, defence {expedition.DefencePoints}, winning chance {expedition.WinningChance}%, free boats {raids.BoatsController.GetFreeBoatsCount()}");
 

@@ -10,6 +10,7 @@ using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Audio.Logic;
 using ElleLia.Core.Identification.Logic;
 using ElleLia.Core.Localization.Logic;
+using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.Core.Time.Logic;
 using ElleLia.Core.Tools.Logic;
@@ -80,6 +81,7 @@ namespace ElleLia.VF.Raids.Example
             new CombatSceneManager(Scene, Assets.Get<CombatSceneConfigSO>("Combat_Scene_Config"));
             Assets.Get<ScriptableObjectInstaller>("Raids_Scene_Installer").InstallInto(zenject);
             new AchievementsSceneManager(Scene, Assets.GetAll<AchievementSchemeSO>().ToArray(), Assets.Get<SaveContainerElementRefSO>("Achievements_Save_Reference"));
+            new QuestsSceneManager(Scene, Assets.GetAll<QuestSO>().ToArray(), Assets.Get<SaveContainerElementRefSO>("Quests_Save_Reference"));
 
             Player = CreateObject("Player");
             new InteractionPlayerManager(Player);

@@ -1,9 +1,6 @@
-using System.IO;
 using ElleLia.VF.Achievements.Data;
 using ElleLia.VF.Achievements.Logic;
 using ElleLia.VF.Raids.Example;
-using ElleLia.VF.Save.Logic;
-using UnityEngine;
 using Xunit;
 using static ElleLia.VF.Raids.Tests.QuestNodeTests;
 
@@ -16,16 +13,6 @@ namespace ElleLia.VF.Raids.Tests
         private bool IsUnlocked(string p_scheme) =>
             _scene.Get<AchievementsSceneManager>().IsUnlocked(_scene.Assets.Get<AchievementSchemeSO>(p_scheme));
 
-        private void SaveAndLoad()
-        {
-            string file = Path.GetTempFileName();
-            _scene.Get<SaveSceneManager>().Save(file);
-            _scene = new RaidsScene(RaidsScene.FindAssets());
-            _scene.Get<SaveSceneManager>().Load(file);
-            PlayerLoop.Frame();
-            File.Delete(file);
-        }
-
         [Fact]
         public void DefeatClansUnlocksOnceEveryListedExpeditionIsWonAcrossASave()
         {
@@ -35,11 +22,11 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(Send(_scene, "Coastal_Village", p_cancel: true));
             Assert.False(IsUnlocked("Achievement_Defeat_Clans"));
 
-            SaveAndLoad();
+            _scene = SaveAndLoad(_scene);
             Assert.True(Send(_scene, "Coastal_Village"));
             Assert.True(IsUnlocked("Achievement_Defeat_Clans"));
 
-            SaveAndLoad();
+            _scene = SaveAndLoad(_scene);
             Assert.True(IsUnlocked("Achievement_Defeat_Clans"));
         }
 

@@ -1,28 +1,19 @@
+using System.IO;
 using System.Linq;
 using ElleLia.Core.Quests.Logic;
-using ElleLia.Core.Save.Data;
-using ElleLia.Core.Save.Logic;
+using ElleLia.VF.Items.Data;
+using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
+using ElleLia.VF.Save.Logic;
+using UnityEngine;
 using Xunit;
 
 namespace ElleLia.VF.Raids.Tests
 {
     public class QuestNodeTests
     {
-        private readonly RaidsScene _scene = new RaidsScene(RaidsScene.FindAssets());
-
-        /// <summary>
-        /// The node asset run as the quest system runs an objective: initialized, reset, enabled.
-        /// </summary>
-        internal static QuestNode Run(RaidsScene p_scene, string p_node)
-        {
-            var node = p_scene.Assets.Get<QuestNode>(p_node);
-            node.Initialize(p_scene.Player);
-            node.ResetNode();
-            node.Enable(p_scene.Player);
-            return node;
-        }
+        private RaidsScene _scene = new RaidsScene(RaidsScene.FindAssets());
 
         /// <summary>
         /// Starts the expedition with the first warriors and lets its time pass.
@@ -41,48 +32,56 @@ namespace ElleLia.VF.Raids.Tests
             foreach (int settler in p_settlers) p_scene.Get<Logic.RaidsSceneManager>().AddWarrior(p_scene.Settlers[settler]);
         }
 
-        [Fact]
-        public void RecruitWarriorsCompletesAtTheAmountShowsAtMostItAndKeepsItsCount()
+        internal static RaidsScene SaveAndLoad(RaidsScene p_scene)
         {
-            QuestNode node = Run(_scene, "Quest_Recruit_Warriors");
-            Recruit(_scene, 0);
-            Assert.Equal("Recruit warriors 1/2", node.GetObjectiveText());
-            Assert.False(node.IsDone);
-
-            var register = new SaveRegister();
-            new SaveRegisterController(register).Fill(node.Save);
-            Recruit(_scene, 1, 2);
-            Assert.True(node.IsDone);
-            Assert.Equal("Recruit warriors 2/2", node.GetObjectiveText());
-
+            string file = Path.GetTempFileName();
+            p_scene.Get<SaveSceneManager>().Save(file);
             var loaded = new RaidsScene(RaidsScene.FindAssets());
-            QuestNode loadedNode = Run(loaded, "Quest_Recruit_Warriors");
-            new LoadRegisterController(register).Read(loadedNode.Load);
-            loadedNode.Disable(loaded.Player);
-            Recruit(loaded, 0);
-            Assert.Equal("Recruit warriors 1/2", loadedNode.GetObjectiveText());
+            loaded.Get<SaveSceneManager>().Load(file);
+            PlayerLoop.Frame();
+            File.Delete(file);
+            return loaded;
         }
 
-        [Fact]
-        public void StartExpeditionCountsOnlyItsExpeditionGoingIntoRunning()
-        {
-            QuestNode node = Run(_scene, "Quest_Raid_Coastal_Village");
-            Recruit(_scene, 0, 1, 2);
+        private string Objective() => _scene.Get<QuestsSceneManager>().GetCurrentNode(_scene.Assets.Get<QuestSO>("Quest_Raids"))?.GetObjectiveText();
 
+        [Fact]
+        public void TheQuestMovesOnAsItsNodesAreDoneRunsItsLogicNodesAndKeepsItsStepAcrossASave()
+        {
+            Recruit(_scene, 0);
+            Assert.Equal("Recruit warriors 1/2", Objective());
+            Recruit(_scene, 1, 2);
+            // Only its expedition going into Running counts.
             Assert.True(Send(_scene, "Fishing_Camp"));
-            Assert.Equal("Start Coastal village 0/2", node.GetObjectiveText());
+            Assert.True(Send(_scene, "Coastal_Village", p_cancel: true));
+            Assert.Equal("Start Coastal village 1/2", Objective());
+
+            _scene = SaveAndLoad(_scene);
+            Assert.Equal("Start Coastal village 1/2", Objective());
+            var scheme = _scene.Assets.Get<ItemSchemeSO>("Item_Skidbladnir");
+            var inventory = _scene.Player.GetElement<IInventoryObjectManager>();
+            Item artifact = scheme.CreateEntityInstance(_scene.Scene);
+            artifact.Bounded = true;
+            inventory.Add(artifact);
 
             Assert.True(Send(_scene, "Coastal_Village"));
-            Assert.True(_scene.Raids.GetExpeditionController(_scene.Assets.Get<ExpeditionDefintionSO>("Coastal_Village")).IsDone);
-            Assert.Equal("Start Coastal village 1/2", node.GetObjectiveText());
-            Assert.False(node.IsDone);
+            Assert.Null(Objective());
+            Assert.Equal(0, inventory.GetItemAmount(scheme));
+            Assert.Equal(2, _scene.Raids.BoatsController.MaxBoats);
+            Assert.Equal(1.2f, _scene.Raids.GetPowerPointsModifier(), 3);
+            Assert.Equal(1.2f, _scene.Raids.GetDefencePointsModifier(), 3);
+            Assert.Equal(0.8f, _scene.Raids.GetExpeditionTimeModifier(), 3);
+            Assert.False(_scene.Raids.GetSectorController(_scene.Assets.Get<ExpeditionSectorSO>("Far_Isles")).IsLocked);
+            Assert.False(_scene.Raids.EnabledHappinessModifier);
         }
 
         [Fact]
         public void WarriorsPowerCountsWarriorsPresentFollowsRemovalsAndCompletesAtTheThreshold()
         {
             Recruit(_scene, 0);
-            QuestNode node = Run(_scene, "Quest_Warriors_Power");
+            var node = _scene.Assets.Get<QuestNode>("Quest_Warriors_Power");
+            node.Initialize(_scene.Player);
+            node.Enable(_scene.Player);
             Assert.Equal("Reach warriors' power 3/9", node.GetObjectiveText());
 
             Recruit(_scene, 1);
