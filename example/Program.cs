@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.UI.Data;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Logic;
@@ -36,6 +37,9 @@ namespace ElleLia.VF.Raids.Example
             raids.OnExpeditionStateChanged += expedition => Console.WriteLine($"{expedition.Definition.Name}: {expedition.State}{(expedition.IsRaided ? expedition.IsLose ? ", lost" : ", won" : "")}");
             raids.OnRewardsUpdate += () => Console.WriteLine("Loot: " + string.Join(", ", raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}")));
             scene.Get<NotificationSceneManager>().OnNotificationPrinted += notification => Console.WriteLine("Notification: " + notification.Text);
+            var quests = scene.Get<QuestsSceneManager>();
+            quests.OnQuestMovedOn += quest => Console.WriteLine($"Quest {quest.name}: {quests.GetCurrentNode(quest)?.GetObjectiveText() ?? "done"}");
+            Console.WriteLine("Quest Quest_Raids: " + quests.GetCurrentNode(scene.Assets.Get<QuestSO>("Quest_Raids")).GetObjectiveText());
             Console.WriteLine($"Settlement {scene.Get<SettlementSceneManager>().SettlementName}: {scene.Settlers.Count} settlers, sectors unlocked: {string.Join(", ", raids.Sectors.Where(s => !s.IsLocked).Select(s => s.Definition.ElementName))}");
 
             Console.WriteLine("\n-- Talking to the settlers");
@@ -77,6 +81,12 @@ namespace ElleLia.VF.Raids.Example
             Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
             var running = ui.View<ExpeditionTableUiExpeditionInformationRunning>();
             Console.WriteLine($"Sent: running view shown {running.gameObject.activeInHierarchy}: {Texts(running, "_time", "_powerStatistic", "_winningChance")}");
+            // Called back from the running view at once, home a minute later and sent again: the quest counts both starts.
+            Inspector.Get<Button>(running, "_mainButton").onClick.Invoke();
+            scene.PassMinutes(1);
+            ui.Draft(veteran);
+            Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
+            Console.WriteLine($"Called back and sent again: running view shown {running.gameObject.activeInHierarchy}");
             Transform boat = military.Boats.GetChild(0);
             for (int hour = 1; hour <= 2; hour++)
             {
