@@ -1,4 +1,5 @@
 using System.Linq;
+using ElleLia.VF.Notification.Logic;
 using ElleLia.VF.Raids.Example;
 using ElleLia.VF.Raids.Logic;
 using Xunit;
@@ -51,6 +52,8 @@ namespace ElleLia.VF.Raids.Tests
         [Fact]
         public void StopIsRefusedOnceRaidedAndCancelTurnsTheRunBackAsLost()
         {
+            int returns = 0;
+            _scene.Get<NotificationSceneManager>().OnNotificationPrinted += _ => returns++;
             ExpeditionController village = Send(_scene, "Coastal_Village", First);
             _scene.PassMinutes(30);
             Assert.True(_scene.Raids.StopExpedition(village.Definition));
@@ -70,6 +73,7 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(village.IsWaiting);
             Assert.True(village.IsLose);
             Assert.Empty(_scene.Raids.Rewards);
+            Assert.Equal(1, returns);
 
             Send(_scene, "Coastal_Village", First);
             _scene.PassMinutes(120);

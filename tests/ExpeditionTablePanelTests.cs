@@ -115,17 +115,23 @@ namespace ElleLia.VF.Raids.Tests
             Assert.Equal(new[] { "3.00", "2.00", "37%" }, texts.Skip(3).Select(x => Text(waiting, x)));
             Assert.Equal(2, Get<System.Collections.Generic.List<ExpeditionTableUiWarrior>>(waiting, "_warriorsElements").Count(x => x.Button.interactable));
             _scene.Get<GodsSceneManager>().AddFavorPoints(_scene.Assets.Get<GodDefinitionSO>("God_Njord"), 10);
+            // A power bonus of 50 %, as a logic node gives; the run goes out as previewed.
+            _scene.Raids.OnGetPowerPointsModifier += () => 0.5f;
             ui.Draft(Second);
             Assert.Equal((true, false, false), Buttons(waiting));
-            Assert.Equal(new[] { "6.00", "4.00", "75%" }, texts.Skip(3).Select(x => Text(waiting, x)));
+            Assert.Equal(new[] { "9.00", "4.00", "80%" }, texts.Skip(3).Select(x => Text(waiting, x)));
 
             Get<Button>(waiting, "_mainButton").onClick.Invoke();
             ExpeditionController grove = _scene.Raids.GetExpeditionController(_scene.Assets.Get<ExpeditionDefintionSO>("Sacred_Grove"));
             Assert.True(grove.IsRunning && First.IsOnExpedition && Second.IsOnExpedition);
+            Assert.Equal((9f, 4f, 80f), (grove.PowerPoints, grove.DefencePoints, grove.WinningChance));
             Assert.True(ui.View<ExpeditionTableUiExpeditionInformationRunning>().gameObject.activeInHierarchy);
 
+            // The sent warriors are not offered for another expedition.
             ui.Click("Fishing_Camp");
             Assert.Equal((false, false, true), Buttons(ui.Waiting));
+            ui.ClickFreeSlot();
+            Assert.Equal(0, Count(ui.Selection, "_warriorsGroup"));
         }
 
         [Fact]

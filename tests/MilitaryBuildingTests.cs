@@ -37,6 +37,11 @@ namespace ElleLia.VF.Raids.Tests
             plate.SetActive(false);
             plate.AddComponent<FunctionalObject>();
             ExpeditionTableScene.AddInstaller(plate, c => new BuildingPlateObjectManager(c));
+            ExpeditionDefintionSO camp = scene.Assets.Get<ExpeditionDefintionSO>("Fishing_Camp");
+            var parameters = new ExpeditionCreationParameters { Warriors = raids.Warriors.ToArray() };
+            // While unbuilt the building has no table yet, and expeditions still start.
+            Assert.True(raids.StartExpedition(camp, parameters));
+            raids.StopExpedition(camp);
 
             construction.BuildUpgrade(scene.Assets.Get<ExpeditionExperienceUpgradeDefinitionSO>("Upgrade_Expedition_Experience"));
             scene.Get<ConstructionSceneManager>().Build(construction);
@@ -50,8 +55,6 @@ namespace ElleLia.VF.Raids.Tests
             Assert.False(player.StartInteraction(plateManager, new RaycastHit()));
 
             // The same draw started away from the table and at it: silver +10 %, experience +25 %.
-            ExpeditionDefintionSO camp = scene.Assets.Get<ExpeditionDefintionSO>("Fishing_Camp");
-            var parameters = new ExpeditionCreationParameters { Warriors = raids.Warriors.ToArray() };
             int Silver() => raids.GetExpeditionController(camp).Reward.Single(x => x.Item1.name == "Item_Silver").Item2;
             Random.InitState(5);
             raids.StartExpedition(camp, parameters);

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using ElleLia.VF.DateTime.Logic;
+using ElleLia.VF.Notification.Logic;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
 using ElleLia.VF.Raids.Logic;
@@ -47,11 +48,19 @@ namespace ElleLia.VF.Raids.Tests
             Assert.Equal(State(scene).ToString(), State(loaded).ToString());
             Assert.Contains("Fishing_Camp Running False True False 30 0.75", State(loaded).ToString());
 
-            // The loaded run goes on: its warrior comes back when its time is up.
+            // A loaded warrior's promotion recomputes its points and re-sorts, as before the save.
+            foreach (RaidsScene each in new[] { scene, loaded })
+                each.Raids.Warriors[0].Promote(each.Assets.Get<WarriorRankSO>("Rank_Warrior"));
+            Assert.Equal(State(scene).ToString(), State(loaded).ToString());
+
+            // The loaded run goes on: its warrior comes back when its time is up, with the notice.
+            int returns = 0;
+            loaded.Get<NotificationSceneManager>().OnNotificationPrinted += _ => returns++;
             loaded.PassMinutes(30);
             ExpeditionController camp = loaded.Raids.GetExpeditionController(loaded.Assets.Get<ExpeditionDefintionSO>("Fishing_Camp"));
             Assert.True(camp.IsResetting);
             Assert.False(loaded.Raids.Warriors.Any(warrior => warrior.IsOnExpedition));
+            Assert.Equal(1, returns);
         }
     }
 }

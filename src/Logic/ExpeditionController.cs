@@ -103,10 +103,14 @@ namespace ElleLia.VF.Raids.Logic
 
             UpdateStatisticsBeforeStart();
 
-            // Modifiers scale the warriors' totals after summing, but the winning chance was
-            // already computed from the unscaled power.
+            // Modifiers scale the warriors' totals after summing, before the winning chance is
+            // computed from the power.
             _powerPoints *= p_parameters.PowerPointsModifier;
             _defencePoints *= p_parameters.DefencePointsModifier;
+
+            // Chance is the power-to-required ratio as a percent, capped by the definition and
+            // floored. Example: 150 of 200 power gives 75.
+            _winningChance = Mathf.Floor(Mathf.Min(Definition.LimitWinningChance, _powerPoints / Definition.PowerPoints * 100f));
 
             // Rewards are drawn at start, so silver bonuses must be attached before Start runs.
             DrawRewards();
@@ -303,10 +307,6 @@ namespace ElleLia.VF.Raids.Logic
 
                 settler.IsOnExpedition = true;
             }
-
-            // Chance is the power-to-required ratio as a percent, capped by the definition and
-            // floored. Example: 150 of 200 power gives 75.
-            _winningChance = Mathf.Floor(Mathf.Min(Definition.LimitWinningChance, _powerPoints / Definition.PowerPoints * 100f));
         }
 
         private void FreeWarriors()

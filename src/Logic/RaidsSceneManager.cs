@@ -455,13 +455,13 @@ namespace ElleLia.VF.Raids.Logic
 
             OnExpeditionStarting?.Invoke(expeditionController);
 
-            // The wage penalty is added to the bonus multiplier, not multiplied with it.
-            p_parameters.PowerPointsModifier = _wageController.Penalty + GetPowerPointsModifier();
-            p_parameters.DefencePointsModifier = _wageController.Penalty + GetDefencePointsModifier();
+            // The wage penalty is multiplied with the bonus multiplier, as the waiting view shows.
+            p_parameters.PowerPointsModifier = _wageController.Penalty * GetPowerPointsModifier();
+            p_parameters.DefencePointsModifier = _wageController.Penalty * GetDefencePointsModifier();
             p_parameters.TimeModifier = GetExpeditionTimeModifier();
             expeditionController.Start(p_parameters);
-            // Subscribed only on a successful start and unsubscribed in the handler, so each run
-            // notifies once.
+            // Subscribed only on a successful start and unsubscribed in the handler or on a stop, so
+            // each run notifies once.
             expeditionController.OnDone += ExpeditionDoneHandler;
 
             boatController.Expedition = expeditionController;
@@ -491,6 +491,8 @@ namespace ElleLia.VF.Raids.Logic
             // The boat is released only if the stop succeeds.
             if (!expeditionController.Stop())
                 return false;
+
+            expeditionController.OnDone -= ExpeditionDoneHandler;
 
             BoatController boatController = _boatsController.GetBoat(expeditionController);
 
@@ -883,6 +885,7 @@ namespace ElleLia.VF.Raids.Logic
                         return;
 
                     _warriors.Add(warriorController);
+                    warriorController.OnWarriorPromoted += WarriorPromotedHandler;
 
                     WorkplaceAiManager workplaceSettlerManager = warriorController.Settler.Container.GetElement<IWorkplaceAiManager>(true) as WorkplaceAiManager;
 
@@ -949,6 +952,7 @@ namespace ElleLia.VF.Raids.Logic
                 }
 
                 _boatsController.Boats[i].Expedition = expeditionController;
+                expeditionController.OnDone += ExpeditionDoneHandler;
             }
         }
     }

@@ -373,7 +373,9 @@ namespace ElleLia.VF.Raids.Presentation
         {
             foreach (WarriorController warriorController in _draftedWarriors)
             {
-                warriorController.Drafted = false;
+                // Sent warriors stay drafted until their expedition frees them.
+                if (!warriorController.IsOnExpedition)
+                    warriorController.Drafted = false;
             }
 
             _draftedWarriors.Clear();

@@ -26,7 +26,7 @@ namespace ElleLia.VF.Settlement.Logic
         {
             _raidsSceneManager = p_container.Scene.GetElement<IRaidsSceneManager>();
             // Subscribed in the constructor, so the handler can fire before a table has been
-            // built; it dereferences the table manager then.
+            // built; with no table yet there is no bonus.
             _raidsSceneManager.OnExpeditionStarting += ExpeditionStartingHandler;
         }
 
@@ -66,7 +66,7 @@ namespace ElleLia.VF.Settlement.Logic
         {
             // Bonuses apply only to expeditions launched from this building's table while it is
             // being interacted with.
-            if (!_tableManager.IsOnInteraction)
+            if (_tableManager == null || !_tableManager.IsOnInteraction)
             {
                 return;
             }
