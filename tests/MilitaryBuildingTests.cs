@@ -23,6 +23,11 @@ namespace ElleLia.VF.Raids.Tests
             // the building and ends.
             MilitaryBuilding building = scene.MilitaryBuilding;
             Assert.False(building.Plate.activeSelf || building.Table.activeSelf);
+            ExpeditionDefintionSO camp = scene.Assets.Get<ExpeditionDefintionSO>("Fishing_Camp");
+            var parameters = new ExpeditionCreationParameters { Warriors = raids.Warriors.ToArray() };
+            // While unbuilt the building has no table yet, and expeditions still start.
+            Assert.True(raids.StartExpedition(camp, parameters));
+            raids.StopExpedition(camp);
             building.Construction.BuildUpgrade(scene.Assets.Get<ExpeditionExperienceUpgradeDefinitionSO>("Upgrade_Expedition_Experience"));
             scene.Build("Military_Building");
             building.Construction.BuildUpgrade(scene.Assets.Get<ExpeditionSilverUpgradeDefinitionSO>("Upgrade_Expedition_Silver"));
@@ -34,8 +39,6 @@ namespace ElleLia.VF.Raids.Tests
             Assert.False(player.StartInteraction(building.PlateManager, new RaycastHit()));
 
             // The same draw started away from the table and at it: silver +10 %, experience +25 %.
-            ExpeditionDefintionSO camp = scene.Assets.Get<ExpeditionDefintionSO>("Fishing_Camp");
-            var parameters = new ExpeditionCreationParameters { Warriors = raids.Warriors.ToArray() };
             int Silver() => raids.GetExpeditionController(camp).Reward.Single(x => x.Item1.name == "Item_Silver").Item2;
             Random.InitState(5);
             raids.StartExpedition(camp, parameters);
