@@ -8,10 +8,18 @@ namespace ElleLia.VF.Raids.Tests
 {
     public class AchievementTests
     {
-        private RaidsScene _scene = new RaidsScene(RaidsScene.FindAssets());
+        private readonly System.Collections.Generic.List<string> _unlocked = new();
+        private RaidsScene _scene;
 
-        private bool IsUnlocked(string p_scheme) =>
-            _scene.Get<AchievementsSceneManager>().IsUnlocked(_scene.Assets.Get<AchievementSchemeSO>(p_scheme));
+        public AchievementTests() => Scene(new RaidsScene(RaidsScene.FindAssets()));
+
+        private void Scene(RaidsScene p_scene)
+        {
+            _scene = p_scene;
+            _scene.Get<AchievementsSceneManager>().OnAchievementUnlocked += scheme => _unlocked.Add(scheme.name);
+        }
+
+        private bool IsUnlocked(string p_scheme) => _unlocked.Contains(p_scheme);
 
         [Fact]
         public void DefeatClansUnlocksOnceEveryListedExpeditionIsWonAcrossASave()
@@ -22,11 +30,8 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(Send(_scene, "Coastal_Village", p_cancel: true));
             Assert.False(IsUnlocked("Achievement_Defeat_Clans"));
 
-            _scene = SaveAndLoad(_scene);
+            Scene(SaveAndLoad(_scene));
             Assert.True(Send(_scene, "Coastal_Village"));
-            Assert.True(IsUnlocked("Achievement_Defeat_Clans"));
-
-            _scene = SaveAndLoad(_scene);
             Assert.True(IsUnlocked("Achievement_Defeat_Clans"));
         }
 

@@ -38,7 +38,7 @@ namespace ElleLia.VF.Raids.Tests
             player.CurrentInteraction.FinishInteraction();
 
             Assert.True(ui.Open());
-            Assert.True(ui.Panel.PanelReferences.gameObject.activeSelf && Cursor.visible && ui.Input.IsUiInputEnabled);
+            Assert.True(ui.Panel.PanelReferences.gameObject.activeSelf && Cursor.visible);
             Assert.False(ui.Hud.IsActive);
             Assert.True(ui.Tabs[0].Content.gameObject.activeSelf && ui.Tabs[0].Selection.gameObject.activeSelf);
             ui.Tabs[1].Button.onClick.Invoke();
@@ -62,7 +62,7 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(ui.Panel.IsActive);
 
             ui.Input.PressClosePanel();
-            Assert.False(ui.Panel.PanelReferences.gameObject.activeSelf || Cursor.visible || ui.Input.IsUiInputEnabled || _scene.MilitaryBuilding.Camera.activeSelf);
+            Assert.False(ui.Panel.PanelReferences.gameObject.activeSelf || Cursor.visible || _scene.MilitaryBuilding.Camera.activeSelf);
             Assert.True(ui.Hud.IsActive);
             Assert.Null(player.CurrentInteraction);
             Assert.True(ui.Open());

@@ -34,12 +34,6 @@ namespace UnityEngine
             set => _localRotation = value;
         }
 
-        public Vector3 localScale
-        {
-            get => _localScale;
-            set => _localScale = value;
-        }
-
         public Vector3 position
         {
             get => _parent == null ? _localPosition : _parent.TransformPoint(_localPosition);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI Slider: a value kept between minValue and maxValue.
+// Stand-in for the Unity engine's UI Slider: a value kept between its minimum and maximum.
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
@@ -6,18 +6,6 @@ namespace UnityEngine.UI
         [SerializeField] private float _minValue = 0f;
         [SerializeField] private float _maxValue = 1f;
         [SerializeField] private float _value = 0f;
-
-        public float minValue
-        {
-            get => _minValue;
-            set => _minValue = value;
-        }
-
-        public float maxValue
-        {
-            get => _maxValue;
-            set => _maxValue = value;
-        }
 
         public float value
         {

@@ -15,27 +15,33 @@ namespace ElleLia.Core.Input.Logic
 
         public UiInputLayout UiInputLayout { get; } = new UiInputLayout();
 
-        public bool IsUiInputEnabled
-        {
-            get
-            {
-                if (EnableUiInput == null) return false;
-
-                foreach (Func<bool> query in EnableUiInput.GetInvocationList())
-                {
-                    if (query()) return true;
-                }
-                return false;
-            }
-        }
-
         public InputSceneManager(ISceneContainer p_container) : base(p_container)
         {
         }
 
         public void PressClosePanel()
         {
-            if (IsUiInputEnabled) UiInputLayout.ClosePanel.Perform();
+            if (IsUiInputEnabled())
+            {
+                UiInputLayout.ClosePanel.Perform();
+            }
+        }
+
+        private bool IsUiInputEnabled()
+        {
+            if (EnableUiInput == null)
+            {
+                return false;
+            }
+
+            foreach (Func<bool> query in EnableUiInput.GetInvocationList())
+            {
+                if (query())
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }

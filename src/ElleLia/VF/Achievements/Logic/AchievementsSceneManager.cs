@@ -11,19 +11,20 @@ namespace ElleLia.VF.Achievements.Logic
 {
     /// <summary>
     /// Runs the scene's achievements: creates a controller from each scheme, initializes and
-    /// attaches it, and records the achievements it unlocks. Saved in the register the reference
-    /// names: slot 0 the names of the unlocked schemes, slot 1 the runtime register of each
-    /// controller that keeps progress (GetSaveRegisterID not null), by scheme name. Schemes are
-    /// named by their asset name, the plainest stable key they have.
+    /// attaches it, and raises OnAchievementUnlocked for the achievements it unlocks (the host's
+    /// platform records them). Saved in the register the reference names: slot 0 the runtime
+    /// register of each controller that keeps progress (GetSaveRegisterID not null), by scheme
+    /// name. Schemes are named by their asset name, the plainest stable key they have.
     /// </summary>
     public class AchievementsSceneManager : LogicManager<ISceneContainer>, IInitializeElement, IDisposeElement
     {
         private readonly AchievementSchemeSO[] _schemes;
         private readonly SaveContainerElementRefSO _saveReference;
         private readonly Dictionary<AchievementSchemeSO, AchievementController> _controllers = new Dictionary<AchievementSchemeSO, AchievementController>();
-        private readonly HashSet<string> _unlocked = new HashSet<string>();
 
         private ISaveSceneManager _saveManager;
+
+        public event Action<AchievementSchemeSO> OnAchievementUnlocked;
 
         public AchievementsSceneManager(ISceneContainer p_container, AchievementSchemeSO[] p_schemes, SaveContainerElementRefSO p_saveReference) : base(p_container)
         {
@@ -36,7 +37,7 @@ namespace ElleLia.VF.Achievements.Logic
             foreach (AchievementSchemeSO scheme in _schemes)
             {
                 AchievementController controller = scheme.CreateController(new AchievementControllerArgs(Container));
-                controller.OnUnlocked += _ => _unlocked.Add(scheme.name);
+                controller.OnUnlocked += _ => OnAchievementUnlocked?.Invoke(scheme);
                 controller.Initialize();
                 controller.AttachEvents();
                 _controllers.Add(scheme, controller);
@@ -59,15 +60,6 @@ namespace ElleLia.VF.Achievements.Logic
             _controllers.Clear();
         }
 
-        /// <summary>
-        /// Host entry point: whether the scheme's achievement was unlocked, in this session or in
-        /// a loaded one.
-        /// </summary>
-        public bool IsUnlocked(AchievementSchemeSO p_scheme)
-        {
-            return _unlocked.Contains(p_scheme.name);
-        }
-
         private void Save(ISaveRegisterController p_register)
         {
             p_register.RemoveAllRuntimeElements();
@@ -83,15 +75,12 @@ namespace ElleLia.VF.Achievements.Logic
                 controllerRegisters.Add(scheme.name, register);
             }
 
-            p_register.SetValue(0u, _unlocked);
-            p_register.SetValue(1u, controllerRegisters);
+            p_register.SetValue(0u, controllerRegisters);
         }
 
         private void Load(ILoadRegisterController p_register)
         {
-            _unlocked.UnionWith(p_register.GetValue<string[]>(0u, true));
-
-            Dictionary<string, Guid> controllerRegisters = p_register.GetValue<Dictionary<string, Guid>>(1u, true);
+            Dictionary<string, Guid> controllerRegisters = p_register.GetValue<Dictionary<string, Guid>>(0u, true);
             foreach ((AchievementSchemeSO scheme, AchievementController controller) in _controllers)
             {
                 // A scheme added since the save has no register and starts without progress.

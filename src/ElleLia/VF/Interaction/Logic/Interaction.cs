@@ -8,7 +8,6 @@ namespace ElleLia.VF.Interaction.Logic
     /// </summary>
     public class Interaction
     {
-        public IInteractionObjectManager Instigator { get; }
         public IInteractableObjectManager Interactable { get; }
 
         public event Action OnStartInteraction;
@@ -19,7 +18,6 @@ namespace ElleLia.VF.Interaction.Logic
 
         public Interaction(IInteractionObjectManager p_instigator, IInteractableObjectManager p_interactable)
         {
-            Instigator = p_instigator;
             Interactable = p_interactable;
         }
 

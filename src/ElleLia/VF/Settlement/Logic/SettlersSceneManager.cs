@@ -15,31 +15,13 @@ namespace ElleLia.VF.Settlement.Logic
 
         public IReadOnlyList<ISettlerAiManager> AliveSettlers => _aliveSettlers;
 
+        // The raids module answers whether a settler is a warrior; nothing in the scene asks yet.
+#pragma warning disable CS0067
         public event Func<ISettlerAiManager, bool> OnIsSettlerWarrior;
+#pragma warning restore CS0067
 
         public SettlersSceneManager(ISceneContainer p_container) : base(p_container)
         {
-        }
-
-        /// <summary>
-        /// True when any OnIsSettlerWarrior handler answers true.
-        /// </summary>
-        public bool IsSettlerWarrior(ISettlerAiManager p_settler)
-        {
-            if (OnIsSettlerWarrior == null)
-            {
-                return false;
-            }
-
-            foreach (Func<ISettlerAiManager, bool> handler in OnIsSettlerWarrior.GetInvocationList())
-            {
-                if (handler(p_settler))
-                {
-                    return true;
-                }
-            }
-
-            return false;
         }
 
         internal void AddSettler(ISettlerAiManager p_settler)
