@@ -33,7 +33,7 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(ui.Promote.gameObject.activeSelf);
 
             // The recruit rank costs 2 iron bars and 10 silver: with 5 silver nothing is taken.
-            ui.Give("Item_Iron_Bar", 2);
+            Item iron = ui.Give("Item_Iron_Bar", 2);
             ui.Give("Item_Silver", 5);
             ui.Promote.onClick.Invoke();
             Assert.Equal("Rank_Recruit", levelled.Rank.name);
@@ -45,6 +45,11 @@ namespace ElleLia.VF.Raids.Tests
                 ui.PromoteItems.GetComponentsInChildren<TMP_Text>().Where(x => x.text.Contains('/')).Select(x => x.text));
 
             ui.Give("Item_Silver", 6);
+            // Bound iron can't pay until it is unbound.
+            iron.Bounded = true;
+            ui.Promote.onClick.Invoke();
+            Assert.Equal("Rank_Recruit", levelled.Rank.name);
+            iron.Bounded = false;
             ui.Promote.onClick.Invoke();
             Assert.Equal("Rank_Warrior", levelled.Rank.name);
             Assert.Equal((0, 1), (ui.Amount("Item_Iron_Bar"), ui.Amount("Item_Silver")));

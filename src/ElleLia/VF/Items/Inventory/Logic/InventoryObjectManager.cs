@@ -161,14 +161,15 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
         #region Queries
         /// <summary>
-        /// Counts every held item of the scheme and variant, bound ones included.
+        /// Counts the held items of the scheme and variant that can be taken: bound ones are left
+        /// out, as Take leaves them.
         /// </summary>
         public bool HasItem(ItemSchemeSO p_scheme, string p_variant, int p_amount)
         {
             int amount = 0;
             foreach (ItemStack stack in _stacks)
             {
-                if (IsOf(stack, p_scheme, p_variant)) amount += stack.Amount;
+                if (IsOf(stack, p_scheme, p_variant) && !stack.Item.Bounded) amount += stack.Amount;
             }
 
             return amount >= p_amount;
