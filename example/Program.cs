@@ -75,8 +75,8 @@ namespace ElleLia.VF.Raids.Example
             Console.WriteLine("\n-- Collecting taxes");
             var taxes = scene.Get<TaxesSceneManager>();
             taxes.CollectTaxes(3);
-            // The settlement's happiness is worked out again after the payday.
-            scene.Get<HappinessSceneManager>().ForceHappinessCalculation(false);
+            // The settlement's happiness is worked out again in the next game hour.
+            scene.PassMinutes(60);
             Console.WriteLine($"Wages due {raids.WageController.GetTotalWage()}, taxes left {taxes.GetTaxes()}, penalty {raids.WageController.Penalty}");
             foreach (WarriorController warrior in raids.Warriors)
                 Console.WriteLine($"{warrior.Settler.BaseInfo.Name}: unpaid {warrior.GetUnpaidWage()} for {warrior.UnpaidPeriod} period(s), happiness {scene.Get<HappinessSceneManager>().GetSettlerHappiness(warrior.Settler)}");

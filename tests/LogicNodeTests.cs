@@ -40,16 +40,15 @@ namespace ElleLia.VF.Raids.Tests
         {
             QuestNodeTests.Recruit(_scene, 0, 1);
             var happiness = _scene.Get<HappinessSceneManager>();
-            happiness.ForceHappinessCalculation(false);
             int protection = happiness.Happiness;
             Assert.True(protection > 0);
 
             Execute("Logic_Raids_Happiness_Off");
-            happiness.ForceHappinessCalculation(false);
+            _scene.PassMinutes(60);
             Assert.Equal(0, happiness.Happiness);
 
             Execute("Logic_Raids_Happiness_On");
-            happiness.ForceHappinessCalculation(false);
+            _scene.PassMinutes(60);
             Assert.Equal(protection, happiness.Happiness);
         }
     }

@@ -12,7 +12,7 @@ namespace ElleLia.VF.Raids.Tests
         {
             RaidsScene scene = SceneWithWarriors(0);
             var happiness = scene.Get<HappinessSceneManager>();
-            happiness.ForceHappinessCalculation(false);
+            scene.PassMinutes(60);
             Assert.Equal(0, happiness.Happiness);
 
             scene = SceneWithWarriors(2);

@@ -18,7 +18,7 @@ namespace ElleLia.VF.Raids.Tests
 
             // Recruits earn 2 each; 3 collected leaves the second one 1 short.
             taxes.CollectTaxes(3);
-            happiness.ForceHappinessCalculation(false);
+            scene.PassMinutes(60);
 
             Assert.Equal(0, taxes.GetTaxes());
             Assert.Equal((0, 0), (paid.GetUnpaidWage(), paid.UnpaidPeriod));
@@ -32,7 +32,7 @@ namespace ElleLia.VF.Raids.Tests
 
             // A fully paid period clears the debt and restores the starting penalty.
             taxes.CollectTaxes(10);
-            happiness.ForceHappinessCalculation(false);
+            scene.PassMinutes(60);
 
             Assert.Equal(5, taxes.GetTaxes());
             Assert.Equal((0, 0), (unpaid.GetUnpaidWage(), unpaid.UnpaidPeriod));
