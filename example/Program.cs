@@ -88,7 +88,9 @@ namespace ElleLia.VF.Raids.Example
             var loaded = new RaidsScene(RaidsScene.FindAssets());
             loaded.Get<SaveSceneManager>().Load(file);
             PlayerLoop.Frame();
-            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}"))}), loot {string.Join(", ", loaded.Raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+            // Power worked out again from the loaded levels, attribute points, ranks and gear.
+            loaded.Raids.GetTotalPowerPoints();
+            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}{(w.MainWeapon == null ? "" : $" with the {w.MainWeapon.Item.Name}")}, power {w.PowerPoints}"))}), loot {string.Join(", ", loaded.Raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
             File.Delete(file);
         }
     }

@@ -72,10 +72,11 @@ namespace ElleLia.VF.Raids.Example
             new NotificationSceneManager(Scene);
             new GodsSceneManager(Scene);
             new SettlementSceneManager(Scene, "Midgard");
-            new SettlersSceneManager(Scene);
+            new SettlersSceneManager(Scene, Assets.Get<SaveContainerElementRefSO>("Settlers_Save_Reference"));
             new HappinessSceneManager(Scene, Assets.Get<HappinessSceneConfigSO>("Happiness_Scene_Config"));
             new TaxesSceneManager(Scene);
-            new ConstructionSceneManager(Scene);
+            new ConstructionSceneManager(Scene, Assets.Get<SaveContainerElementRefSO>("Constructions_Save_Reference"));
+            new InventoriesSceneManager(Scene, Assets.Get<SaveContainerElementRefSO>("Inventories_Save_Reference"));
             new InteractionSceneManager(Scene, Assets.Get<InteractionSceneConfigSO>("Interaction_Scene_Config"));
             new CombatSceneManager(Scene, Assets.Get<CombatSceneConfigSO>("Combat_Scene_Config"));
             Assets.Get<ScriptableObjectInstaller>("Raids_Scene_Installer").InstallInto(zenject);

@@ -1,11 +1,13 @@
 using System.IO;
 using System.Linq;
 using ElleLia.VF.DateTime.Logic;
+using ElleLia.VF.Items.Data;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
 using ElleLia.VF.Raids.Logic;
 using ElleLia.VF.Save.Logic;
 using ElleLia.VF.Settlement.Logic;
+using PixelCrushers.DialogueSystem;
 using Xunit;
 using static ElleLia.VF.Raids.Tests.TestAssets;
 
@@ -16,10 +18,12 @@ namespace ElleLia.VF.Raids.Tests
         private static object State(RaidsScene p_scene)
         {
             IRaidsSceneManager raids = p_scene.Raids;
+            // Recomputed from level, attribute points, rank and gear.
+            raids.GetTotalPowerPoints();
             return new
             {
                 Minutes = p_scene.Get<DateTimeSceneManager>().Day.TotalGameMinutes,
-                Warriors = string.Join("; ", raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} {w.Rank.name} {w.Level} {w.Experience} {w.PowerPoints} {w.DefencePoints} {w.IsOnExpedition} {w.BecomingWarriorMinute}")),
+                Warriors = string.Join("; ", raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} {w.Rank.name} {w.Level} {w.Experience} {w.PowerPoints} {w.DefencePoints} {w.IsOnExpedition} {w.BecomingWarriorMinute} {w.MainWeapon?.Item.Name}")),
                 Sectors = string.Join("; ", raids.Sectors.Select(s => $"{s.Definition.name} {s.IsLocked}: " + string.Join(", ",
                     s.Expeditions.Select(e => $"{e.Definition.name} {e.State} {e.IsLocked} {e.IsRaided} {e.IsLose} {e.Time} {e.Progress} {e.PowerPoints} {e.WinningChance} {e.Warriors?.Length ?? 0}")))),
                 Boats = string.Join(", ", raids.BoatsController.Boats.Select(b => b.Expedition?.Definition.name)),
@@ -32,6 +36,9 @@ namespace ElleLia.VF.Raids.Tests
         public void TheWholeRaidsStateComesBackFromTheSaveFile()
         {
             RaidsScene scene = SceneWithWarriors(3);
+            // Ten periods at home make attribute level 1; the first warrior carries a sword.
+            scene.Get<DateTimeSceneManager>().TimeLapse(600);
+            scene.Raids.Warriors[0].SetMainWeapon((ToolItem)scene.Assets.Get<ItemSchemeSO>("Item_Sword").CreateEntityInstance(scene.Scene));
             Send(scene, "Coastal_Village", scene.Raids.Warriors[0], scene.Raids.Warriors[1]);
             scene.PassMinutes(240);
             Send(scene, "Fishing_Camp", scene.Raids.Warriors[2]);
@@ -46,6 +53,8 @@ namespace ElleLia.VF.Raids.Tests
 
             Assert.Equal(State(scene).ToString(), State(loaded).ToString());
             Assert.Contains("Fishing_Camp Running False True False 30 0.75", State(loaded).ToString());
+            // The Barracks is built again, so recruiting stays open.
+            Assert.True(Lua.Run("return canBeRecruited()").AsBool);
 
             // The loaded run goes on: its warrior comes back when its time is up.
             loaded.PassMinutes(30);

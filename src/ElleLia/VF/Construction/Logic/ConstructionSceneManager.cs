@@ -1,18 +1,46 @@
 using System;
+using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
+using ElleLia.Core.Identification.Logic;
+using ElleLia.Core.Save.Data;
+using ElleLia.Core.Save.Logic;
+using ElleLia.VF.Construction.Data;
+using ElleLia.VF.Save.Logic;
+using UnityEngine;
 
 namespace ElleLia.VF.Construction.Logic
 {
     /// <summary>
-    /// The scene's constructions: finishing one announces it.
+    /// The scene's constructions: finishing one announces it. The built ones are saved in the
+    /// register the reference names (slot 0: the blueprint's ElementID by the construction's
+    /// object guid). Loading builds each one again through Build, so it is announced as when it
+    /// was finished: the object the host placed under that guid, or else a new object with a
+    /// construction of the blueprint.
     /// </summary>
-    public class ConstructionSceneManager : LogicManager<ISceneContainer>, IConstructionSceneManager
+    public class ConstructionSceneManager : LogicManager<ISceneContainer>, IConstructionSceneManager, IInitializeElement, IDisposeElement
     {
+        private readonly SaveContainerElementRefSO _saveReference;
+        private readonly List<ConstructionObjectManager> _builtConstructions = new List<ConstructionObjectManager>();
+
+        private ISaveSceneManager _saveManager;
+
         public event Action<IConstruction> OnConstructionBuilt;
 
-        public ConstructionSceneManager(ISceneContainer p_container) : base(p_container)
+        public ConstructionSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container)
         {
+            _saveReference = p_saveReference;
+        }
+
+        public void InitializeElement()
+        {
+            _saveManager = Container.GetElement<ISaveSceneManager>(true);
+            _saveManager.SubscribeRegister(_saveReference, Save, Load);
+        }
+
+        public void DisposeElement()
+        {
+            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
         }
 
         /// <summary>
@@ -21,8 +49,38 @@ namespace ElleLia.VF.Construction.Logic
         public void Build(ConstructionObjectManager p_construction)
         {
             p_construction.SetBuilt();
+            _builtConstructions.Add(p_construction);
 
             OnConstructionBuilt?.Invoke(p_construction);
+        }
+
+        private void Save(ISaveRegisterController p_register)
+        {
+            Dictionary<Guid, UintID> builtConstructions = new Dictionary<Guid, UintID>();
+            foreach (ConstructionObjectManager construction in _builtConstructions)
+            {
+                builtConstructions[construction.Container.Guid] = construction.Blueprint.ElementID;
+            }
+
+            p_register.SetValue(0u, builtConstructions, true);
+        }
+
+        private void Load(ILoadRegisterController p_register)
+        {
+            foreach ((Guid guid, UintID blueprintID) in p_register.GetValue<Dictionary<Guid, UintID>>(0u, true))
+            {
+                IObjectContainer building = Container.GetElement<GuidSceneManager>(true).ResolveGuid(guid);
+                if (building == null)
+                {
+                    ConstructionBlueprintSO blueprint = Container.Project.Databases.GetDatabaseElement<ConstructionBlueprintSO>(blueprintID, true);
+                    ObjectContainer newBuilding = new ObjectContainer(Container, new GameObject(blueprint.name), guid);
+                    new ConstructionObjectManager(newBuilding, blueprint);
+                    newBuilding.InitializeElements();
+                    building = newBuilding;
+                }
+
+                Build(building.GetElement<ConstructionObjectManager>(true));
+            }
         }
     }
 }

@@ -2,23 +2,43 @@ using System;
 using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
+using ElleLia.Core.Save.Data;
+using ElleLia.Core.Save.Logic;
+using ElleLia.VF.Save.Logic;
 
 namespace ElleLia.VF.Settlement.Logic
 {
     /// <summary>
     /// The settlers living in the scene. A settler joins when its SettlerAiManager is initialized
-    /// and leaves when it is disposed; the settlers listed are the alive ones.
+    /// and leaves when it is disposed; the settlers listed are the alive ones. Their attribute
+    /// points are saved in the register the reference names (slot 0: the points by the settler's
+    /// object guid) and loaded back into the settlers with those guids.
     /// </summary>
-    public class SettlersSceneManager : LogicManager<ISceneContainer>, ISettlersSceneManager
+    public class SettlersSceneManager : LogicManager<ISceneContainer>, ISettlersSceneManager, IInitializeElement, IDisposeElement
     {
         private readonly List<ISettlerAiManager> _aliveSettlers = new List<ISettlerAiManager>();
+        private readonly SaveContainerElementRefSO _saveReference;
+
+        private ISaveSceneManager _saveManager;
 
         public IReadOnlyList<ISettlerAiManager> AliveSettlers => _aliveSettlers;
 
         public event Func<ISettlerAiManager, bool> OnIsSettlerWarrior;
 
-        public SettlersSceneManager(ISceneContainer p_container) : base(p_container)
+        public SettlersSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container)
         {
+            _saveReference = p_saveReference;
+        }
+
+        public void InitializeElement()
+        {
+            _saveManager = Container.GetElement<ISaveSceneManager>(true);
+            _saveManager.SubscribeRegister(_saveReference, Save, Load);
+        }
+
+        public void DisposeElement()
+        {
+            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
         }
 
         /// <summary>
@@ -50,6 +70,29 @@ namespace ElleLia.VF.Settlement.Logic
         internal void RemoveSettler(ISettlerAiManager p_settler)
         {
             _aliveSettlers.Remove(p_settler);
+        }
+
+        private void Save(ISaveRegisterController p_register)
+        {
+            Dictionary<Guid, Dictionary<UintID, float>> attributes = new Dictionary<Guid, Dictionary<UintID, float>>();
+            foreach (ISettlerAiManager settler in _aliveSettlers)
+            {
+                attributes[settler.Container.Guid] = settler.Attributes.Points;
+            }
+
+            p_register.SetValue(0u, attributes, true);
+        }
+
+        private void Load(ILoadRegisterController p_register)
+        {
+            Dictionary<Guid, Dictionary<UintID, float>> attributes = p_register.GetValue<Dictionary<Guid, Dictionary<UintID, float>>>(0u, true);
+            foreach (ISettlerAiManager settler in _aliveSettlers)
+            {
+                if (attributes.TryGetValue(settler.Container.Guid, out Dictionary<UintID, float> points))
+                {
+                    settler.Attributes.Points = points;
+                }
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
+using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Items.Data;
 
 namespace ElleLia.VF.Items.Inventory.Logic
@@ -10,7 +11,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
     /// The item stacks an object (the player, a settler, a chest) holds, in the order they came.
     /// Stackable items of one scheme and variant share one stack; a non-stackable item gets a
     /// stack of its own with amount 1. Bound items are never taken out (plainest rule), except by
-    /// RemoveAll. OnInventoryUpdate is raised after every call that changed the contents.
+    /// RemoveAll. OnInventoryUpdate is raised after every call that changed the contents, except
+    /// Load. The inventory joins the scene's InventoriesSceneManager, which saves it.
     /// </summary>
     public class InventoryObjectManager : LogicManager<IObjectContainer>, IInventoryObjectManager
     {
@@ -24,10 +26,44 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
         public void InitializeElement()
         {
+            Container.Scene.GetElement<InventoriesSceneManager>(true).AddInventory(this);
         }
 
         public void DisposeElement()
         {
+            Container.Scene.GetElement<InventoriesSceneManager>(true).RemoveInventory(this);
+        }
+
+        /// <summary>
+        /// Slot 0: the runtime registers the stacks are saved in, in order.
+        /// </summary>
+        internal void Save(ISaveRegisterController p_register, ItemsDatabaseSO p_itemsDatabase)
+        {
+            Guid[] stackRegisterIds = new Guid[_stacks.Count];
+            for (int i = 0; i < _stacks.Count; i++)
+            {
+                ItemStack stack = _stacks[i];
+
+                stackRegisterIds[i] = p_register.CreateRuntimeRegister("451e793c-5952-4aeb-a1de-0c97e9f911ef");
+                p_register.SubscribeRuntimeRegisterSaveCallback(stackRegisterIds[i], register => stack.Save(register, p_itemsDatabase));
+            }
+
+            p_register.SetValue(0u, stackRegisterIds, true);
+        }
+
+        /// <summary>
+        /// Replaces the contents with the saved stacks. OnInventoryUpdate is not raised: a load
+        /// builds a fresh scene, and the loot chest's contents are rebuilt from the raids rewards
+        /// after it.
+        /// </summary>
+        internal void Load(ILoadRegisterController p_register, ItemsDatabaseSO p_itemsDatabase)
+        {
+            _stacks.Clear();
+
+            foreach (Guid stackRegisterId in p_register.GetValue<Guid[]>(0u, true))
+            {
+                p_register.SubscribeRuntimeRegisterLoadCallback(stackRegisterId, register => ItemStack.CreateAndLoad(register, Container.Scene, p_itemsDatabase, _stacks.Add));
+            }
         }
 
         #region Add

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ElleLia.Core.Architecture.Data;
 using ElleLia.VF.Settlement.Data;
 using UnityEngine;
 
@@ -9,12 +10,15 @@ namespace ElleLia.VF.Settlement.Logic.Aspects
     /// </summary>
     public class SettlerAttributesAspect
     {
-        private readonly Dictionary<SettlerAttributeSO, float> _points = new Dictionary<SettlerAttributeSO, float>();
+        /// <summary>
+        /// The points by attribute ElementID, as the settlers manager saves and loads them.
+        /// </summary>
+        internal Dictionary<UintID, float> Points { get; set; } = new Dictionary<UintID, float>();
 
         public void AddAttributePoint(SettlerAttributeSO p_attribute, float p_points)
         {
-            _points.TryGetValue(p_attribute, out float points);
-            _points[p_attribute] = points + p_points;
+            Points.TryGetValue(p_attribute.ElementID, out float points);
+            Points[p_attribute.ElementID] = points + p_points;
         }
 
         /// <summary>
@@ -22,7 +26,7 @@ namespace ElleLia.VF.Settlement.Logic.Aspects
         /// </summary>
         public int GetAttributeLevel(SettlerAttributeSO p_attribute)
         {
-            _points.TryGetValue(p_attribute, out float points);
+            Points.TryGetValue(p_attribute.ElementID, out float points);
 
             return Mathf.FloorToInt(points / p_attribute.PointsPerLevel);
         }
