@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.UI.Data;
+using ElleLia.VF.Achievements.Logic;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Raids.Data;
@@ -37,6 +38,7 @@ namespace ElleLia.VF.Raids.Example
             raids.OnExpeditionStateChanged += expedition => Console.WriteLine($"{expedition.Definition.Name}: {expedition.State}{(expedition.IsRaided ? expedition.IsLose ? ", lost" : ", won" : "")}");
             raids.OnRewardsUpdate += () => Console.WriteLine("Loot: " + string.Join(", ", raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}")));
             scene.Get<NotificationSceneManager>().OnNotificationPrinted += notification => Console.WriteLine("Notification: " + notification.Text);
+            scene.Get<AchievementsSceneManager>().OnAchievementUnlocked += achievement => Console.WriteLine("Achievement unlocked: " + achievement.name);
             var quests = scene.Get<QuestsSceneManager>();
             quests.OnQuestMovedOn += quest => Console.WriteLine($"Quest {quest.name}: {quests.GetCurrentNode(quest)?.GetObjectiveText() ?? "done"}");
             Console.WriteLine("Quest Quest_Raids: " + quests.GetCurrentNode(scene.Assets.Get<QuestSO>("Quest_Raids")).GetObjectiveText());
@@ -76,7 +78,10 @@ namespace ElleLia.VF.Raids.Example
 
             ui.Click("Coastal_Village");
             WarriorController veteran = raids.Warriors[0];
-            ui.Draft(veteran);
+            foreach (WarriorController warrior in raids.Warriors.ToArray())
+            {
+                ui.Draft(warrior);
+            }
             Console.WriteLine($"Coastal village, waiting: {Texts(ui.Waiting, "_difficulty", "_time", "_powerStatistic", "_defenceStatistic", "_winningChance")}");
             Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
             var running = ui.View<ExpeditionTableUiExpeditionInformationRunning>();
@@ -84,7 +89,10 @@ namespace ElleLia.VF.Raids.Example
             // Called back from the running view at once, home a minute later and sent again: the quest counts both starts.
             Inspector.Get<Button>(running, "_mainButton").onClick.Invoke();
             scene.PassMinutes(1);
-            ui.Draft(veteran);
+            foreach (WarriorController warrior in raids.Warriors.ToArray())
+            {
+                ui.Draft(warrior);
+            }
             Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
             Console.WriteLine($"Called back and sent again: running view shown {running.gameObject.activeInHierarchy}");
             Transform boat = military.Boats.GetChild(0);
@@ -94,7 +102,7 @@ namespace ElleLia.VF.Raids.Example
                 Console.WriteLine($"After {hour} h: boat pawn at {boat.position}, time left {ExpeditionTablePanel.Text(running, "_time")}");
             }
             scene.PassMinutes(120);
-            Console.WriteLine($"Returned: boat pawn at {boat.position}, chest holds {string.Join(", ", military.Chest.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+            Console.WriteLine($"Returned: chest holds {string.Join(", ", military.Chest.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
 
             Console.WriteLine("\n-- Taking the loot out of the chest");
             var playerInventory = scene.Player.GetElement<IInventoryObjectManager>();
@@ -129,11 +137,18 @@ namespace ElleLia.VF.Raids.Example
             farm.SettlersController.AddSettler(hired.Settler.Container.GetElement<WorkplaceAiManager>());
             Console.WriteLine($"{hired.Settler.BaseInfo.Name} works at the farm; warriors left: {string.Join(", ", raids.Warriors.Select(warrior => warrior.Settler.BaseInfo.Name))}");
 
+            Console.WriteLine("\n-- The promoted warrior raids the fishing camp");
+            ui.Open();
+            ui.Click("Fishing_Camp");
+            ui.Draft(veteran);
+            Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
+            scene.PassMinutes(120);
+
             Console.WriteLine("\n-- Collecting taxes");
             var taxes = scene.Get<TaxesSceneManager>();
             taxes.CollectTaxes(3);
-            // The settlement's happiness is worked out again after the payday.
-            scene.Get<HappinessSceneManager>().ForceHappinessCalculation(false);
+            // The settlement's happiness is worked out again in the next game hour.
+            scene.PassMinutes(60);
             Console.WriteLine($"Wages due {raids.WageController.GetTotalWage()}, taxes left {taxes.GetTaxes()}, penalty {raids.WageController.Penalty}");
             foreach (WarriorController warrior in raids.Warriors)
                 Console.WriteLine($"{warrior.Settler.BaseInfo.Name}: unpaid {warrior.GetUnpaidWage()} for {warrior.UnpaidPeriod} period(s), happiness {scene.Get<HappinessSceneManager>().GetSettlerHappiness(warrior.Settler)}");
@@ -145,7 +160,9 @@ namespace ElleLia.VF.Raids.Example
             var loaded = new RaidsScene(RaidsScene.FindAssets());
             loaded.Get<SaveSceneManager>().Load(file);
             PlayerLoop.Frame();
-            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}"))}), loot {string.Join(", ", loaded.Raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+            // Power worked out again from the loaded levels, attribute points, ranks and gear.
+            loaded.Raids.GetTotalPowerPoints();
+            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}{(w.MainWeapon == null ? "" : $" with the {w.MainWeapon.Item.Name}")}{(w.Shield == null ? "" : $" with the {((Item)w.Shield).Name}")}, power {w.PowerPoints}"))}), loot {string.Join(", ", loaded.Raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
             File.Delete(file);
         }
     }

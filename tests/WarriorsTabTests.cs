@@ -32,8 +32,12 @@ namespace ElleLia.VF.Raids.Tests
             return _scene.Ui;
         }
 
-        private void Give(string p_scheme, int p_amount = 1) =>
-            _scene.Player.GetElement<IInventoryObjectManager>().Add(_scene.Assets.Get<ItemSchemeSO>(p_scheme).CreateEntityInstance(_scene.Scene), p_amount);
+        private Item Give(string p_scheme, int p_amount = 1)
+        {
+            Item item = _scene.Assets.Get<ItemSchemeSO>(p_scheme).CreateEntityInstance(_scene.Scene);
+            _scene.Player.GetElement<IInventoryObjectManager>().Add(item, p_amount);
+            return item;
+        }
 
         private int Amount(string p_scheme) =>
             _scene.Player.GetElement<IInventoryObjectManager>().GetItemAmount(_scene.Assets.Get<ItemSchemeSO>(p_scheme));
@@ -51,7 +55,7 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(ui.Promote.gameObject.activeSelf);
 
             // The recruit rank costs 2 iron bars and 10 silver: with 5 silver nothing is taken.
-            Give("Item_Iron_Bar", 2);
+            Item iron = Give("Item_Iron_Bar", 2);
             Give("Item_Silver", 5);
             ui.Promote.onClick.Invoke();
             Assert.Equal("Rank_Recruit", levelled.Rank.name);
@@ -63,6 +67,11 @@ namespace ElleLia.VF.Raids.Tests
                 ui.PromoteItems.GetComponentsInChildren<TMP_Text>().Where(x => x.text.Contains('/')).Select(x => x.text));
 
             Give("Item_Silver", 6);
+            // Bound iron can't pay until it is unbound.
+            iron.Bounded = true;
+            ui.Promote.onClick.Invoke();
+            Assert.Equal("Rank_Recruit", levelled.Rank.name);
+            iron.Bounded = false;
             ui.Promote.onClick.Invoke();
             Assert.Equal("Rank_Warrior", levelled.Rank.name);
             Assert.Equal((0, 1), (Amount("Item_Iron_Bar"), Amount("Item_Silver")));
