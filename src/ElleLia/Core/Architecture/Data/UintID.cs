@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Globalization;
 
 namespace ElleLia.Core.Architecture.Data
 {
@@ -11,7 +10,7 @@ namespace ElleLia.Core.Architecture.Data
     /// a dictionary key.
     /// </summary>
     [Serializable]
-    [TypeConverter(typeof(UintIDConverter))]
+    [TypeConverter(typeof(IDConverter))]
     public readonly struct UintID : IEquatable<UintID>
     {
         private readonly uint _value;
@@ -38,40 +37,5 @@ namespace ElleLia.Core.Architecture.Data
         public static bool operator !=(UintID p_left, UintID p_right) => p_left._value != p_right._value;
 
         public static implicit operator UintID(uint p_value) => new UintID(p_value);
-
-        /// <summary>
-        /// Reads "0x..." as hex, other text as decimal.
-        /// </summary>
-        public static UintID Parse(string p_text)
-        {
-            string text = p_text.Trim();
-            if (text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
-                return new UintID(uint.Parse(text.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-            return new UintID(uint.Parse(text, CultureInfo.InvariantCulture));
-        }
-    }
-
-    /// <summary>
-    /// Converts UintID to and from its text (and from integral numbers) for serializers.
-    /// </summary>
-    public class UintIDConverter : TypeConverter
-    {
-        public override bool CanConvertFrom(ITypeDescriptorContext p_context, Type p_sourceType)
-        {
-            return p_sourceType == typeof(string) || p_sourceType.IsPrimitive || base.CanConvertFrom(p_context, p_sourceType);
-        }
-
-        public override object ConvertFrom(ITypeDescriptorContext p_context, CultureInfo p_culture, object p_value)
-        {
-            if (p_value is string text) return UintID.Parse(text);
-            if (p_value is IConvertible number) return new UintID(number.ToUInt32(CultureInfo.InvariantCulture));
-            return base.ConvertFrom(p_context, p_culture, p_value);
-        }
-
-        public override object ConvertTo(ITypeDescriptorContext p_context, CultureInfo p_culture, object p_value, Type p_destinationType)
-        {
-            if (p_destinationType == typeof(string) && p_value is UintID id) return id.ToHex();
-            return base.ConvertTo(p_context, p_culture, p_value, p_destinationType);
-        }
     }
 }

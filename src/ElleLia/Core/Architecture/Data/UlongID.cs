@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Globalization;
 
 namespace ElleLia.Core.Architecture.Data
 {
@@ -10,7 +9,7 @@ namespace ElleLia.Core.Architecture.Data
     /// Written to JSON as that text through its type converter, like UintID.
     /// </summary>
     [Serializable]
-    [TypeConverter(typeof(UlongIDConverter))]
+    [TypeConverter(typeof(IDConverter))]
     public readonly struct UlongID : IEquatable<UlongID>
     {
         private readonly ulong _value;
@@ -45,40 +44,5 @@ namespace ElleLia.Core.Architecture.Data
         public static bool operator ==(UlongID p_left, UlongID p_right) => p_left._value == p_right._value;
 
         public static bool operator !=(UlongID p_left, UlongID p_right) => p_left._value != p_right._value;
-
-        /// <summary>
-        /// Reads "0x..." as hex, other text as decimal.
-        /// </summary>
-        public static UlongID Parse(string p_text)
-        {
-            string text = p_text.Trim();
-            if (text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
-                return new UlongID(ulong.Parse(text.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-            return new UlongID(ulong.Parse(text, CultureInfo.InvariantCulture));
-        }
-    }
-
-    /// <summary>
-    /// Converts UlongID to and from its text (and from integral numbers) for serializers.
-    /// </summary>
-    public class UlongIDConverter : TypeConverter
-    {
-        public override bool CanConvertFrom(ITypeDescriptorContext p_context, Type p_sourceType)
-        {
-            return p_sourceType == typeof(string) || p_sourceType.IsPrimitive || base.CanConvertFrom(p_context, p_sourceType);
-        }
-
-        public override object ConvertFrom(ITypeDescriptorContext p_context, CultureInfo p_culture, object p_value)
-        {
-            if (p_value is string text) return UlongID.Parse(text);
-            if (p_value is IConvertible number) return new UlongID(number.ToUInt64(CultureInfo.InvariantCulture));
-            return base.ConvertFrom(p_context, p_culture, p_value);
-        }
-
-        public override object ConvertTo(ITypeDescriptorContext p_context, CultureInfo p_culture, object p_value, Type p_destinationType)
-        {
-            if (p_destinationType == typeof(string) && p_value is UlongID id) return id.ToHex();
-            return base.ConvertTo(p_context, p_culture, p_value, p_destinationType);
-        }
     }
 }

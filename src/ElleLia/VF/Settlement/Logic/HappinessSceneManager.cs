@@ -10,9 +10,9 @@ namespace ElleLia.VF.Settlement.Logic
     /// <summary>
     /// The settlement's happiness. A calculation sums the global modifiers into the settlement's
     /// happiness; each alive settler's happiness is that sum plus the settler's own modifiers.
-    /// The results are kept until the next calculation. The regular calculation runs, notifying,
-    /// each time a new game hour begins on the date and time manager's clock (the plainest
-    /// schedule its callers imply); ForceHappinessCalculation runs one at once.
+    /// The results are kept until the next calculation. The regular calculation runs each time a
+    /// new game hour begins on the date and time manager's clock (the plainest schedule its
+    /// callers imply); ForceHappinessCalculation runs one at once.
     /// </summary>
     public class HappinessSceneManager : LogicManager<ISceneContainer>, IHappinessSceneManager, IInitializeElement, IDisposeElement
     {
@@ -29,11 +29,6 @@ namespace ElleLia.VF.Settlement.Logic
         public int Happiness { get; private set; }
 
         public event Func<ISettlerAiManager, int> OnGetSettlerHappinessModifiers;
-
-        /// <summary>
-        /// Raised after a calculation asked to notify.
-        /// </summary>
-        public event Action OnHappinessCalculated;
 
         public HappinessSceneManager(ISceneContainer p_container, HappinessSceneConfigSO p_config) : base(p_container)
         {
@@ -63,6 +58,9 @@ namespace ElleLia.VF.Settlement.Logic
             _modifiers.Remove(p_modifier);
         }
 
+        /// <summary>
+        /// Nothing in the scene listens for a calculation, so there is no one to notify.
+        /// </summary>
         public void ForceHappinessCalculation(bool p_notify)
         {
             int happiness = 0;
@@ -77,11 +75,6 @@ namespace ElleLia.VF.Settlement.Logic
             foreach (ISettlerAiManager settler in Container.GetElement<ISettlersSceneManager>(true).AliveSettlers)
             {
                 _settlersHappiness[settler] = happiness + GetSettlerModifiers(settler);
-            }
-
-            if (p_notify)
-            {
-                OnHappinessCalculated?.Invoke();
             }
         }
 
@@ -112,7 +105,7 @@ namespace ElleLia.VF.Settlement.Logic
             }
 
             _hour = hour;
-            ForceHappinessCalculation(true);
+            ForceHappinessCalculation(false);
         }
 
         private int GetSettlerModifiers(ISettlerAiManager p_settler)
