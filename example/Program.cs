@@ -4,6 +4,7 @@ using System.Linq;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.UI.Data;
 using ElleLia.VF.Achievements.Logic;
+using ElleLia.VF.DateTime.Logic;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Raids.Data;
@@ -130,6 +131,8 @@ namespace ElleLia.VF.Raids.Example
                 ui.Input.PressClosePanel();
                 Console.WriteLine($"Escape {press}: picker open {ui.Picker.gameObject.activeSelf}, warrior information open {ui.Slots[0].gameObject.activeInHierarchy}, panel open {ui.Panel.IsActive}, player free {player.CurrentInteraction == null}");
             }
+            // The player turns away from the table: the prompt's subcontrollers are disabled.
+            player.LoseDetection();
 
             Console.WriteLine("\n-- Hiring a warrior into a workplace");
             var farm = new WorkplaceObjectManager(scene.CreateObject("Farm"));
@@ -143,6 +146,12 @@ namespace ElleLia.VF.Raids.Example
             ui.Draft(veteran);
             Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
             scene.PassMinutes(120);
+
+            Console.WriteLine("\n-- The night passes (a time lapse of ten game hours)");
+            float powerBefore = veteran.PowerPoints;
+            scene.Get<DateTimeSceneManager>().TimeLapse(600);
+            raids.GetTotalPowerPoints();
+            Console.WriteLine($"{veteran.Settler.BaseInfo.Name} trained at home: power {powerBefore} -> {veteran.PowerPoints}");
 
             Console.WriteLine("\n-- Collecting taxes");
             var taxes = scene.Get<TaxesSceneManager>();

@@ -22,7 +22,8 @@ namespace ElleLia.VF.Raids.Tests
         {
             var definition = p_scene.Assets.Get<ExpeditionDefintionSO>(p_expedition);
             bool started = p_scene.Raids.StartExpedition(definition, new Logic.ExpeditionCreationParameters { Warriors = p_scene.Raids.Warriors.Take(p_warriors).ToArray() });
-            if (p_cancel) p_scene.Raids.CancelExpedition(definition);
+            if (p_cancel)
+                p_scene.Raids.CancelExpedition(definition);
             p_scene.PassMinutes((int)definition.Time.TotalMinutes);
             return started;
         }

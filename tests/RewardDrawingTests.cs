@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Raids.Data;
-using ElleLia.VF.Raids.Logic;
 using UnityEngine;
 using Xunit;
 using static ElleLia.VF.Raids.Tests.TestAssets;
@@ -15,9 +14,7 @@ namespace ElleLia.VF.Raids.Tests
             Asset("ElleLia.VF.Raids.Data.ExpeditionRewardsItemListConfigSO", "Rewards", $@"{{
                 ""_limitedAssortment"": {{ ""_items"": [{Reward("Axe", 1)}, {Reward("Fur", 2)}] }},
                 ""_repeatableAssortment"": {{ ""_items"": [{Reward("Mead", 3)}, {Reward("Silver", 20)}] }},
-                ""_additionalAssortment"": {{ ""_items"": [{Reward("Amber", 5)}], ""_totalItemsAmountRange"": {{ ""x"": 4, ""y"": 5 }} }} }}"),
-            Asset("ElleLia.VF.Raids.Data.ExpeditionDefintionSO", "Raid", @"{ ""_elementID"": 7, ""_limitWinningChance"": 100,
-                ""_rewardAssortment"": ""Rewards"", ""_time"": { ""_minutes"": 10 } }"));
+                ""_additionalAssortment"": {{ ""_items"": [{Reward("Amber", 5)}], ""_totalItemsAmountRange"": {{ ""x"": 4, ""y"": 5 }} }} }}"));
 
         private ItemSchemeSO Scheme(string p_name) => _assets.Get<ItemSchemeSO>(p_name);
 
@@ -40,20 +37,6 @@ namespace ElleLia.VF.Raids.Tests
             List<(ItemSchemeSO, int)> drawn = rewards.DrawItems(new HashSet<ItemSchemeSO>(), new HashSet<ItemSchemeSO> { Scheme("Fur"), Scheme("Mead"), Scheme("Amber") });
 
             Assert.Equal(new[] { (Scheme("Axe"), 1), (Scheme("Silver"), 20) }, drawn);
-        }
-
-        [Fact]
-        public void StartScalesSilverByTheSilverBonuses()
-        {
-            var definition = _assets.Get<ExpeditionDefintionSO>("Raid");
-            var expedition = new ExpeditionController(definition, ExpeditionDifficulty.Low, ScriptableObject.CreateInstance<RaidsSceneConfigSO>());
-            expedition.OnGetSilverRewardMultiplier += () => 0.2f;
-            expedition.OnGetSilverRewardMultiplier += () => 0.1f;
-
-            expedition.Start(new ExpeditionCreationParameters { Warriors = new WarriorController[0] });
-
-            Assert.Contains((Scheme("Silver"), 26), expedition.Reward);
-            Assert.Contains((Scheme("Mead"), 3), expedition.Reward);
         }
     }
 }

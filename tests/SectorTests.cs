@@ -33,7 +33,8 @@ namespace ElleLia.VF.Raids.Tests
         private void Run(ExpeditionController p_expedition, bool p_cancel = false)
         {
             p_expedition.Start(new ExpeditionCreationParameters { Warriors = new WarriorController[0] });
-            if (p_cancel) p_expedition.Cancel();
+            if (p_cancel)
+                p_expedition.Cancel();
             _sector.Tick(5);
             _sector.Tick(5);
         }

@@ -44,8 +44,10 @@ namespace UnityEngine
 
         public float Evaluate(float p_time)
         {
-            if (_keys.Length == 0) return 0f;
-            if (p_time <= _keys[0].time) return _keys[0].value;
+            if (_keys.Length == 0)
+                return 0f;
+            if (p_time <= _keys[0].time)
+                return _keys[0].value;
             for (int i = 1; i < _keys.Length; i++)
             {
                 if (p_time <= _keys[i].time)

@@ -49,7 +49,8 @@ namespace UnityEngine
             }
             foreach ((Object asset, JObject fields) in toFill)
             {
-                if (fields != null) loader.Fill(asset, fields);
+                if (fields != null)
+                    loader.Fill(asset, fields);
                 SerializedFields.FillDefaults(asset);
             }
             foreach ((Object asset, JObject _) in toFill)
@@ -76,12 +77,14 @@ namespace UnityEngine
         private static Type FindType(string p_name)
         {
             Type type = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p_name)).FirstOrDefault(x => x != null);
-            if (type != null) return type;
+            if (type != null)
+                return type;
             string stubs = typeof(AssetLoader).Assembly.GetName().Name;
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 AssemblyName[] references = assembly.GetReferencedAssemblies();
-                if (!references.Any(x => x.Name == stubs)) continue;
+                if (!references.Any(x => x.Name == stubs))
+                    continue;
                 foreach (AssemblyName reference in references) Assembly.Load(reference);
             }
             return AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p_name)).FirstOrDefault(x => x != null);
@@ -100,14 +103,18 @@ namespace UnityEngine
 
         private object Read(JToken p_token, Type p_type)
         {
-            if (p_token.Type == JTokenType.Null) return null;
+            if (p_token.Type == JTokenType.Null)
+                return null;
             if (typeof(Object).IsAssignableFrom(p_type))
             {
                 return Find((string)p_token, p_type) ?? throw new InvalidDataException($"No asset \"{p_token}\" of type {p_type.FullName}");
             }
-            if (p_type == typeof(AnimationCurve)) return new AnimationCurve(p_token.Select(x => new Keyframe((float)x[0], (float)x[1])).ToArray());
-            if (p_type == typeof(LocalizedString)) return new LocalizedString((string)p_token["table"], (string)p_token["entry"]);
-            if (p_type == typeof(AK.Wwise.Event)) return new AK.Wwise.Event((string)p_token);
+            if (p_type == typeof(AnimationCurve))
+                return new AnimationCurve(p_token.Select(x => new Keyframe((float)x[0], (float)x[1])).ToArray());
+            if (p_type == typeof(LocalizedString))
+                return new LocalizedString((string)p_token["table"], (string)p_token["entry"]);
+            if (p_type == typeof(AK.Wwise.Event))
+                return new AK.Wwise.Event((string)p_token);
             if (p_type.IsArray)
             {
                 Type elementType = p_type.GetElementType();

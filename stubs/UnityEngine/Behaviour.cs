@@ -10,7 +10,8 @@ namespace UnityEngine
             get => _enabled;
             set
             {
-                if (_enabled == value) return;
+                if (_enabled == value)
+                    return;
                 _enabled = value;
                 (this as MonoBehaviour)?.EnabledChanged();
             }

@@ -21,7 +21,8 @@ namespace UnityEngine
 
             foreach (KeyValuePair<Object, Object> pair in map)
             {
-                if (pair.Key is Component) CopySerializedFields(pair.Key, pair.Value, map);
+                if (pair.Key is Component)
+                    CopySerializedFields(pair.Key, pair.Value, map);
             }
 
             if (p_parent != null)
@@ -34,7 +35,8 @@ namespace UnityEngine
                 root.transform.localRotation = p_original.transform.rotation;
             }
 
-            if (root.activeInHierarchy) root.PropagateActive(true);
+            if (root.activeInHierarchy)
+                root.PropagateActive(true);
             return map;
         }
 
@@ -48,7 +50,8 @@ namespace UnityEngine
             {
                 if (component is Transform)
                 {
-                    if (component.GetType() != typeof(Transform)) copy.AddComponentSilently(component.GetType());
+                    if (component.GetType() != typeof(Transform))
+                        copy.AddComponentSilently(component.GetType());
                     p_map[component] = copy.transform;
                 }
                 else
@@ -95,7 +98,8 @@ namespace UnityEngine
             }
 
             Type type = p_value.GetType();
-            if (!type.IsClass || !SerializedFields.IsSerializableType(type)) return p_value;
+            if (!type.IsClass || !SerializedFields.IsSerializableType(type))
+                return p_value;
             object valueCopy = SerializedFields.New(type);
             CopySerializedFields(p_value, valueCopy, p_map);
             return valueCopy;

@@ -36,10 +36,12 @@ namespace UnityEngine
 
         public void SetActive(bool p_value)
         {
-            if (_activeSelf == p_value) return;
+            if (_activeSelf == p_value)
+                return;
             bool parentActive = _transform.parent == null || _transform.parent.gameObject.activeInHierarchy;
             _activeSelf = p_value;
-            if (parentActive) PropagateActive(p_value);
+            if (parentActive)
+                PropagateActive(p_value);
         }
 
         internal void SetActiveSelfSilently(bool p_value) => _activeSelf = p_value;
@@ -57,7 +59,8 @@ namespace UnityEngine
             for (int i = 0; i < _transform.childCount; i++)
             {
                 GameObject child = _transform.GetChild(i).gameObject;
-                if (child._activeSelf) child.PropagateActive(p_active);
+                if (child._activeSelf)
+                    child.PropagateActive(p_active);
             }
         }
 
@@ -66,7 +69,8 @@ namespace UnityEngine
         public Component AddComponent(Type p_type)
         {
             Component component = AddComponentSilently(p_type);
-            if (activeInHierarchy) (component as MonoBehaviour)?.HierarchyActiveChanged(true);
+            if (activeInHierarchy)
+                (component as MonoBehaviour)?.HierarchyActiveChanged(true);
             return component;
         }
 
@@ -96,7 +100,8 @@ namespace UnityEngine
         {
             foreach (Component component in _components)
             {
-                if (component is T result) return result;
+                if (component is T result)
+                    return result;
             }
             return default;
         }
@@ -106,7 +111,8 @@ namespace UnityEngine
             var result = new List<T>();
             foreach (Component component in _components)
             {
-                if (component is T match) result.Add(match);
+                if (component is T match)
+                    result.Add(match);
             }
             return result.ToArray();
         }
@@ -130,10 +136,12 @@ namespace UnityEngine
 
         private void Collect<T>(List<T> p_result, bool p_includeInactive)
         {
-            if (!p_includeInactive && !activeInHierarchy) return;
+            if (!p_includeInactive && !activeInHierarchy)
+                return;
             foreach (Component component in _components)
             {
-                if (component is T match) p_result.Add(match);
+                if (component is T match)
+                    p_result.Add(match);
             }
             for (int i = 0; i < _transform.childCount; i++)
             {
@@ -149,13 +157,15 @@ namespace UnityEngine
         {
             foreach (Component component in _components.ToArray())
             {
-                if (component is MonoBehaviour) Messages.Send(component, p_method);
+                if (component is MonoBehaviour)
+                    Messages.Send(component, p_method);
             }
         }
 
         internal void DestroyComponent(Component p_component)
         {
-            if (p_component is MonoBehaviour behaviour) behaviour.BeforeDestroy(activeInHierarchy);
+            if (p_component is MonoBehaviour behaviour)
+                behaviour.BeforeDestroy(activeInHierarchy);
             _components.Remove(p_component);
             p_component.Detach();
             p_component.MarkDestroyed();
@@ -163,7 +173,8 @@ namespace UnityEngine
 
         internal override void DestroyNow()
         {
-            if (activeInHierarchy) PropagateActive(false);
+            if (activeInHierarchy)
+                PropagateActive(false);
             _transform.SetParentSilently(null);
             DestroyTree();
         }
@@ -176,7 +187,8 @@ namespace UnityEngine
             }
             foreach (Component component in _components.ToArray())
             {
-                if (component is MonoBehaviour behaviour) behaviour.BeforeDestroy(false);
+                if (component is MonoBehaviour behaviour)
+                    behaviour.BeforeDestroy(false);
                 component.Detach();
                 component.MarkDestroyed();
             }

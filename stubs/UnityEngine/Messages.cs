@@ -22,7 +22,8 @@ namespace UnityEngine
 
         private static MethodInfo Find(Type p_type, string p_name)
         {
-            if (s_methods.TryGetValue((p_type, p_name), out MethodInfo method)) return method;
+            if (s_methods.TryGetValue((p_type, p_name), out MethodInfo method))
+                return method;
             for (Type type = p_type; type != null && method == null; type = type.BaseType)
             {
                 method = type.GetMethod(p_name, FLAGS, null, Type.EmptyTypes, null);

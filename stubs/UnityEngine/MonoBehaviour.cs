@@ -32,7 +32,8 @@ namespace UnityEngine
                     _awoken = true;
                     Messages.Send(this, "Awake");
                 }
-                if (enabled) Messages.Send(this, "OnEnable");
+                if (enabled)
+                    Messages.Send(this, "OnEnable");
             }
             else if (_awoken && enabled)
             {
@@ -42,7 +43,8 @@ namespace UnityEngine
 
         internal void EnabledChanged()
         {
-            if (_awoken && gameObject.activeInHierarchy) Messages.Send(this, enabled ? "OnEnable" : "OnDisable");
+            if (_awoken && gameObject.activeInHierarchy)
+                Messages.Send(this, enabled ? "OnEnable" : "OnDisable");
         }
 
         /// <summary>
@@ -50,8 +52,10 @@ namespace UnityEngine
         /// </summary>
         internal void BeforeDestroy(bool p_active)
         {
-            if (p_active && _awoken && enabled) Messages.Send(this, "OnDisable");
-            if (_awoken) Messages.Send(this, "OnDestroy");
+            if (p_active && _awoken && enabled)
+                Messages.Send(this, "OnDisable");
+            if (_awoken)
+                Messages.Send(this, "OnDestroy");
         }
     }
 }

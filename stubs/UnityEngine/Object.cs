@@ -49,7 +49,8 @@ namespace UnityEngine
         /// </summary>
         public static void Destroy(Object p_object)
         {
-            if (p_object is null || p_object.IsDestroyed || s_pendingDestroy.Contains(p_object)) return;
+            if (p_object is null || p_object.IsDestroyed || s_pendingDestroy.Contains(p_object))
+                return;
             s_pendingDestroy.Add(p_object);
         }
 
@@ -61,7 +62,8 @@ namespace UnityEngine
                 s_pendingDestroy.Clear();
                 foreach (Object obj in batch)
                 {
-                    if (!obj.IsDestroyed) obj.DestroyNow();
+                    if (!obj.IsDestroyed)
+                        obj.DestroyNow();
                 }
             }
         }
@@ -78,7 +80,8 @@ namespace UnityEngine
         {
             bool leftNull = p_left is null || p_left.IsDestroyed;
             bool rightNull = p_right is null || p_right.IsDestroyed;
-            if (leftNull || rightNull) return leftNull && rightNull;
+            if (leftNull || rightNull)
+                return leftNull && rightNull;
             return ReferenceEquals(p_left, p_right);
         }
 

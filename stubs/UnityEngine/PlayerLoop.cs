@@ -18,13 +18,15 @@ namespace UnityEngine
             MonoBehaviour[] behaviours = MonoBehaviour.Attached;
             foreach (MonoBehaviour behaviour in behaviours)
             {
-                if (behaviour.Started || behaviour.IsDestroyed || !behaviour.isActiveAndEnabled) continue;
+                if (behaviour.Started || behaviour.IsDestroyed || !behaviour.isActiveAndEnabled)
+                    continue;
                 behaviour.Started = true;
                 Messages.Send(behaviour, "Start");
             }
             foreach (MonoBehaviour behaviour in behaviours)
             {
-                if (behaviour.Started && !behaviour.IsDestroyed && behaviour.isActiveAndEnabled) Messages.Send(behaviour, "Update");
+                if (behaviour.Started && !behaviour.IsDestroyed && behaviour.isActiveAndEnabled)
+                    Messages.Send(behaviour, "Update");
             }
 
             DG.Tweening.TweenRunner.Advance(p_deltaTime);

@@ -22,7 +22,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(FLAGS))
                 {
-                    if (IsSerialized(field)) yield return field;
+                    if (IsSerialized(field))
+                        yield return field;
                 }
             }
         }
@@ -36,9 +37,12 @@ namespace UnityEngine
 
         internal static bool IsSerializableType(Type p_type)
         {
-            if (p_type.IsPrimitive || p_type.IsEnum || p_type == typeof(string) || typeof(Object).IsAssignableFrom(p_type)) return true;
-            if (p_type.IsArray) return IsSerializableType(p_type.GetElementType());
-            if (IsList(p_type)) return IsSerializableType(p_type.GetGenericArguments()[0]);
+            if (p_type.IsPrimitive || p_type.IsEnum || p_type == typeof(string) || typeof(Object).IsAssignableFrom(p_type))
+                return true;
+            if (p_type.IsArray)
+                return IsSerializableType(p_type.GetElementType());
+            if (IsList(p_type))
+                return IsSerializableType(p_type.GetGenericArguments()[0]);
             return p_type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(p_type) && p_type.Namespace?.StartsWith("System") != true;
         }
 
@@ -64,22 +68,27 @@ namespace UnityEngine
         /// </summary>
         internal static void FillDefaults(object p_target, int p_depth = 0)
         {
-            if (p_depth > 10) return;
+            if (p_depth > 10)
+                return;
             foreach (FieldInfo field in Of(p_target.GetType()))
             {
                 Type type = field.FieldType;
                 object value = field.GetValue(p_target);
                 if (value == null && !typeof(Object).IsAssignableFrom(type))
                 {
-                    if (type == typeof(string)) value = "";
-                    else if (type.IsArray) value = Array.CreateInstance(type.GetElementType(), 0);
-                    else if (!type.IsValueType) value = New(type);
+                    if (type == typeof(string))
+                        value = "";
+                    else if (type.IsArray)
+                        value = Array.CreateInstance(type.GetElementType(), 0);
+                    else if (!type.IsValueType)
+                        value = New(type);
                     field.SetValue(p_target, value);
                 }
                 if (value != null && !type.IsArray && !IsList(type) && !type.IsPrimitive && !type.IsEnum && type != typeof(string) && !typeof(Object).IsAssignableFrom(type))
                 {
                     FillDefaults(value, p_depth + 1);
-                    if (type.IsValueType) field.SetValue(p_target, value);
+                    if (type.IsValueType)
+                        field.SetValue(p_target, value);
                 }
             }
         }

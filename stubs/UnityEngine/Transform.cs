@@ -68,7 +68,8 @@ namespace UnityEngine
             }
 
             bool isActive = gameObject.activeInHierarchy;
-            if (wasActive != isActive) gameObject.PropagateActive(isActive);
+            if (wasActive != isActive)
+                gameObject.PropagateActive(isActive);
         }
 
         internal void SetParentSilently(Transform p_parent)
@@ -83,7 +84,8 @@ namespace UnityEngine
         /// </summary>
         public void SetSiblingIndex(int p_index)
         {
-            if (_parent == null) return;
+            if (_parent == null)
+                return;
             _parent._children.Remove(this);
             _parent._children.Insert(Mathf.Clamp(p_index, 0, _parent._children.Count), this);
         }
@@ -121,7 +123,8 @@ namespace UnityEngine
             p_other._localRotation = _localRotation;
             p_other._localScale = _localScale;
             p_other._parent = _parent;
-            if (_parent != null) _parent._children[_parent._children.IndexOf(this)] = p_other;
+            if (_parent != null)
+                _parent._children[_parent._children.IndexOf(this)] = p_other;
             p_other._children = _children;
             foreach (Transform child in _children) child._parent = p_other;
             _children = new List<Transform>();

@@ -43,7 +43,8 @@ namespace Zenject
 
         internal object GetInstance()
         {
-            if (Instance != null) return Instance;
+            if (Instance != null)
+                return Instance;
             return _isSingle ? _container.GetSingle(_concrete, _arguments) : _container.Instantiate(_concrete, _arguments);
         }
     }

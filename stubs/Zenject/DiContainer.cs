@@ -45,7 +45,7 @@ namespace Zenject
             return TryResolve(p_contract) ?? throw new InvalidOperationException($"Zenject: nothing is bound to {p_contract.FullName}");
         }
 
-        public object TryResolve(Type p_contract)
+        private object TryResolve(Type p_contract)
         {
             return _bindings.TryGetValue(p_contract, out Binder binder) ? binder.GetInstance() : null;
         }
@@ -75,7 +75,8 @@ namespace Zenject
             object[] values = constructor.GetParameters().Select(parameter =>
             {
                 int index = unused.FindIndex(x => parameter.ParameterType.IsInstanceOfType(x));
-                if (index < 0) return Resolve(parameter.ParameterType);
+                if (index < 0)
+                    return Resolve(parameter.ParameterType);
                 object value = unused[index];
                 unused.RemoveAt(index);
                 return value;

@@ -20,8 +20,10 @@ namespace DG.Tweening
         {
             foreach (Tweener tween in s_tweens.ToArray())
             {
-                if (!s_tweens.Contains(tween)) continue;
-                if ((tween.Target is UnityEngine.Object target && target == null) || tween.Advance(p_deltaTime)) s_tweens.Remove(tween);
+                if (!s_tweens.Contains(tween))
+                    continue;
+                if ((tween.Target is UnityEngine.Object target && target == null) || tween.Advance(p_deltaTime))
+                    s_tweens.Remove(tween);
             }
         }
     }

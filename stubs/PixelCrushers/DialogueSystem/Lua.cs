@@ -22,7 +22,8 @@ namespace PixelCrushers.DialogueSystem
         public static Result Run(string p_luaCode)
         {
             Match match = s_call.Match(p_luaCode);
-            if (!match.Success) throw new ArgumentException($"The Lua stand-in only runs calls of registered functions without arguments: {p_luaCode}");
+            if (!match.Success)
+                throw new ArgumentException($"The Lua stand-in only runs calls of registered functions without arguments: {p_luaCode}");
 
             string name = match.Groups[2].Value;
             if (!s_functions.TryGetValue(name, out (object Target, MethodInfo Method) function))

@@ -19,7 +19,8 @@ namespace UnityEngine.Localization.Settings
         {
             foreach (StringTable table in _tables)
             {
-                if (table != null && table.TableName == p_table && table.TryGetValue(p_entry, out string value)) return value;
+                if (table != null && table.TableName == p_table && table.TryGetValue(p_entry, out string value))
+                    return value;
             }
             return $"No translation found for '{p_entry}' in {p_table}";
         }

@@ -17,10 +17,12 @@ namespace ElleLia.Core.Architecture.Data
         {
             foreach (T element in Elements)
             {
-                if (element != null && element.ElementID == p_id) return element;
+                if (element != null && element.ElementID == p_id)
+                    return element;
             }
 
-            if (p_required) Debug.LogError($"Element with ID \"{p_id.ToHex()}\" not found in database \"{name}\"!");
+            if (p_required)
+                Debug.LogError($"Element with ID \"{p_id.ToHex()}\" not found in database \"{name}\"!");
             return null;
         }
 

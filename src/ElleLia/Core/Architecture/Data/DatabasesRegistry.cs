@@ -22,10 +22,12 @@ namespace ElleLia.Core.Architecture.Data
         {
             foreach (ScriptableObject database in _databases)
             {
-                if (database is T found) return found;
+                if (database is T found)
+                    return found;
             }
 
-            if (p_required) Debug.LogError($"Database of type \"{typeof(T).Name}\" not found!");
+            if (p_required)
+                Debug.LogError($"Database of type \"{typeof(T).Name}\" not found!");
             return null;
         }
 
@@ -38,10 +40,12 @@ namespace ElleLia.Core.Architecture.Data
             List<T> found = new List<T>();
             foreach (ScriptableObject database in _databases)
             {
-                if (database is T typed) found.Add(typed);
+                if (database is T typed)
+                    found.Add(typed);
             }
 
-            if (p_required && found.Count == 0) Debug.LogError($"No database of type \"{typeof(T).Name}\" found!");
+            if (p_required && found.Count == 0)
+                Debug.LogError($"No database of type \"{typeof(T).Name}\" found!");
             return found.ToArray();
         }
 
@@ -53,10 +57,12 @@ namespace ElleLia.Core.Architecture.Data
         {
             foreach (ScriptableObject database in _databases)
             {
-                if (database is IDatabase searchable && searchable.FindElement(p_id) is T element) return element;
+                if (database is IDatabase searchable && searchable.FindElement(p_id) is T element)
+                    return element;
             }
 
-            if (p_required) Debug.LogError($"Element \"{typeof(T).Name}\" with ID \"{p_id.ToHex()}\" not found in any database!");
+            if (p_required)
+                Debug.LogError($"Element \"{typeof(T).Name}\" with ID \"{p_id.ToHex()}\" not found in any database!");
             return null;
         }
     }

@@ -18,10 +18,12 @@ namespace ElleLia.Core.Architecture.Logic
         {
             foreach (object element in _elements)
             {
-                if (element is T found) return found;
+                if (element is T found)
+                    return found;
             }
 
-            if (p_required) Debug.LogError($"Element of type \"{typeof(T).Name}\" not found in {GetType().Name}!");
+            if (p_required)
+                Debug.LogError($"Element of type \"{typeof(T).Name}\" not found in {GetType().Name}!");
             return null;
         }
 
@@ -29,7 +31,8 @@ namespace ElleLia.Core.Architecture.Logic
         {
             _elements.Add(p_element);
 
-            if (_initialized && p_element is IInitializeElement initializable) initializable.InitializeElement();
+            if (_initialized && p_element is IInitializeElement initializable)
+                initializable.InitializeElement();
         }
 
         /// <summary>
@@ -41,7 +44,8 @@ namespace ElleLia.Core.Architecture.Logic
 
             foreach (object element in _elements.ToArray())
             {
-                if (element is IInitializeElement initializable) initializable.InitializeElement();
+                if (element is IInitializeElement initializable)
+                    initializable.InitializeElement();
             }
         }
 
@@ -52,7 +56,8 @@ namespace ElleLia.Core.Architecture.Logic
         {
             foreach (object element in _elements.ToArray())
             {
-                if (element is IDisposeElement disposable) disposable.DisposeElement();
+                if (element is IDisposeElement disposable)
+                    disposable.DisposeElement();
             }
 
             _elements.Clear();

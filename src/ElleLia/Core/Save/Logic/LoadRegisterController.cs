@@ -43,9 +43,11 @@ namespace ElleLia.Core.Save.Logic
 
         public T GetValue<T>(uint p_slot, bool p_required = false)
         {
-            if (_register.Values.TryGetValue(p_slot, out JToken value)) return value.ToObject<T>();
+            if (_register.Values.TryGetValue(p_slot, out JToken value))
+                return value.ToObject<T>();
 
-            if (p_required) Debug.LogError($"No value in slot {p_slot} of the register!");
+            if (p_required)
+                Debug.LogError($"No value in slot {p_slot} of the register!");
             return default;
         }
 

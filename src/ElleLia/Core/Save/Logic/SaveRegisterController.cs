@@ -53,7 +53,8 @@ namespace ElleLia.Core.Save.Logic
             catch (JsonException exception)
             {
                 // The slot keeps what it held.
-                if (p_required) Debug.LogError($"Failed to store a value of type \"{typeof(T).Name}\" in slot {p_slot}: {exception.Message}");
+                if (p_required)
+                    Debug.LogError($"Failed to store a value of type \"{typeof(T).Name}\" in slot {p_slot}: {exception.Message}");
             }
         }
 

@@ -40,7 +40,8 @@ namespace ElleLia.Core.Tools.Logic
         /// </summary>
         public void StartCoroutine(IEnumerator p_routine, object p_owner)
         {
-            if (p_routine.MoveNext()) _routines.Add(p_routine);
+            if (p_routine.MoveNext())
+                _routines.Add(p_routine);
         }
 
         private void FrameHandler()
@@ -48,7 +49,8 @@ namespace ElleLia.Core.Tools.Logic
             // A routine started during this frame's steps waits for the next frame.
             foreach (IEnumerator routine in _routines.ToArray())
             {
-                if (!routine.MoveNext()) _routines.Remove(routine);
+                if (!routine.MoveNext())
+                    _routines.Remove(routine);
             }
         }
     }

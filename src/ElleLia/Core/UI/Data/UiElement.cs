@@ -37,7 +37,8 @@ namespace ElleLia.Core.UI.Data
         {
             foreach (UiElementReference reference in _references)
             {
-                if (reference.Name == p_name) return reference.Target.GetComponent<T>();
+                if (reference.Name == p_name)
+                    return reference.Target.GetComponent<T>();
             }
             return default;
         }

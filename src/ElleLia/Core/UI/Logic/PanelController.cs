@@ -57,9 +57,11 @@ namespace ElleLia.Core.UI.Logic
         /// </summary>
         public void ShowHidePanel(bool p_show = true)
         {
-            if (p_show == IsActive) return;
+            if (p_show == IsActive)
+                return;
 
-            if (p_show) ActivationLogic();
+            if (p_show)
+                ActivationLogic();
             else DeactivationLogic();
         }
 

@@ -46,7 +46,8 @@ namespace ElleLia.Core.UI.Logic
         {
             foreach (PanelController panel in _panels)
             {
-                if (panel is T found) return found;
+                if (panel is T found)
+                    return found;
             }
             return null;
         }

@@ -41,7 +41,8 @@ namespace ElleLia.VF.Achievements.Logic
         /// </summary>
         protected void Unlock()
         {
-            if (IsUnlocked) return;
+            if (IsUnlocked)
+                return;
 
             IsUnlocked = true;
             OnUnlocked?.Invoke(this);

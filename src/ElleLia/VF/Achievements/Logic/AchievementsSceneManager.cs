@@ -68,7 +68,8 @@ namespace ElleLia.VF.Achievements.Logic
             foreach ((AchievementSchemeSO scheme, AchievementController controller) in _controllers)
             {
                 string registerId = controller.GetSaveRegisterID();
-                if (registerId == null) continue;
+                if (registerId == null)
+                    continue;
 
                 Guid register = p_register.CreateRuntimeRegister(registerId);
                 p_register.SubscribeRuntimeRegisterSaveCallback(register, controller.Save);

@@ -31,7 +31,8 @@ namespace ElleLia.VF.DateTime.Logic
 
         public void InitializeElement()
         {
-            if (_saveReference == null) return;
+            if (_saveReference == null)
+                return;
 
             _saveManager = Container.GetElement<ISaveSceneManager>(true);
             _saveManager.SubscribeRegister(_saveReference, Save, Load);

@@ -29,7 +29,8 @@ namespace ElleLia.VF.Interaction.Logic
 
         public void DisposeElement()
         {
-            if (CurrentInteraction != null) CurrentInteraction.OnFinishInteraction -= FinishInteractionHandler;
+            if (CurrentInteraction != null)
+                CurrentInteraction.OnFinishInteraction -= FinishInteractionHandler;
             CurrentInteraction = null;
         }
 
@@ -43,8 +44,10 @@ namespace ElleLia.VF.Interaction.Logic
         /// </summary>
         public bool StartInteraction(IInteractableObjectManager p_interactable, RaycastHit p_hit)
         {
-            if (CurrentInteraction != null) return false;
-            if (!p_interactable.TryCreateInteraction(this, p_hit, out Interaction interaction)) return false;
+            if (CurrentInteraction != null)
+                return false;
+            if (!p_interactable.TryCreateInteraction(this, p_hit, out Interaction interaction))
+                return false;
 
             CurrentInteraction = interaction;
             interaction.OnFinishInteraction += FinishInteractionHandler;

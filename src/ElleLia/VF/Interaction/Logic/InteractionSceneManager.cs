@@ -33,7 +33,8 @@ namespace ElleLia.VF.Interaction.Logic
         {
             foreach (InputBinding binding in _config.InputBindings)
             {
-                if (binding.Input == p_input) return binding.Binding;
+                if (binding.Input == p_input)
+                    return binding.Binding;
             }
 
             return p_input;

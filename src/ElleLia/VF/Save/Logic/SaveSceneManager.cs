@@ -76,7 +76,8 @@ namespace ElleLia.VF.Save.Logic
 
             foreach ((Guid registerGuid, _, Action<ILoadRegisterController> load) in _subscriptions.ToArray())
             {
-                if (_registers.TryGetValue(registerGuid, out SaveRegister register)) new LoadRegisterController(register).Read(load);
+                if (_registers.TryGetValue(registerGuid, out SaveRegister register))
+                    new LoadRegisterController(register).Read(load);
             }
 
             projectManager.EndGameplayLoad();

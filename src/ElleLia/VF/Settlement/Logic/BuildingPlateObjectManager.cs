@@ -50,7 +50,8 @@ namespace ElleLia.VF.Settlement.Logic
             {
                 foreach (Func<bool> handler in OnCanInteract.GetInvocationList())
                 {
-                    if (!handler()) return false;
+                    if (!handler())
+                        return false;
                 }
             }
 

@@ -13,12 +13,12 @@ namespace ElleLia.VF.UI.Presentation
         public event Action<bool> OnMouseOver;
         public event Action<bool> OnMouseExit;
 
-        public void OnPointerEnter(PointerEventData eventData)
+        public void OnPointerEnter(PointerEventData p_eventData)
         {
             OnMouseOver?.Invoke(true);
         }
 
-        public void OnPointerExit(PointerEventData eventData)
+        public void OnPointerExit(PointerEventData p_eventData)
         {
             OnMouseExit?.Invoke(false);
         }

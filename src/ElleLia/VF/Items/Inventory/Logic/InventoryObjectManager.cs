@@ -69,7 +69,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
         #region Add
         public void Add(Item p_item, int p_amount = 1)
         {
-            if (p_amount <= 0) return;
+            if (p_amount <= 0)
+                return;
 
             AddToStacks(p_item, p_amount);
             OnInventoryUpdate?.Invoke();
@@ -125,11 +126,13 @@ namespace ElleLia.VF.Items.Inventory.Logic
             int left = p_amount;
 
             ItemStack own = GetStack(p_item.ID);
-            if (own != null) left -= Take(own, left);
+            if (own != null)
+                left -= Take(own, left);
 
             left -= TakeFromScheme(p_item.Scheme, p_item.Variant, left);
 
-            if (left != p_amount) OnInventoryUpdate?.Invoke();
+            if (left != p_amount)
+                OnInventoryUpdate?.Invoke();
         }
 
         /// <summary>
@@ -137,14 +140,17 @@ namespace ElleLia.VF.Items.Inventory.Logic
         /// </summary>
         public void Remove(ItemStack p_stack)
         {
-            if (!_stacks.Contains(p_stack)) return;
+            if (!_stacks.Contains(p_stack))
+                return;
 
-            if (Take(p_stack, p_stack.Amount) > 0) OnInventoryUpdate?.Invoke();
+            if (Take(p_stack, p_stack.Amount) > 0)
+                OnInventoryUpdate?.Invoke();
         }
 
         public void Remove(ItemSchemeSO p_scheme, string p_variant, int p_amount)
         {
-            if (TakeFromScheme(p_scheme, p_variant, p_amount) > 0) OnInventoryUpdate?.Invoke();
+            if (TakeFromScheme(p_scheme, p_variant, p_amount) > 0)
+                OnInventoryUpdate?.Invoke();
         }
 
         /// <summary>
@@ -153,7 +159,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
         /// </summary>
         public void RemoveAll()
         {
-            if (_stacks.Count == 0) return;
+            if (_stacks.Count == 0)
+                return;
 
             _stacks.Clear();
             OnInventoryUpdate?.Invoke();
@@ -169,8 +176,10 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
             foreach (ItemStack stack in _stacks.ToArray())
             {
-                if (taken >= p_amount) break;
-                if (!IsOf(stack, p_scheme, p_variant)) continue;
+                if (taken >= p_amount)
+                    break;
+                if (!IsOf(stack, p_scheme, p_variant))
+                    continue;
 
                 taken += Take(stack, p_amount - taken);
             }
@@ -184,12 +193,14 @@ namespace ElleLia.VF.Items.Inventory.Logic
         /// </summary>
         private int Take(ItemStack p_stack, int p_amount)
         {
-            if (p_amount <= 0 || p_stack.Item.Bounded) return 0;
+            if (p_amount <= 0 || p_stack.Item.Bounded)
+                return 0;
 
             int taken = Math.Min(p_amount, p_stack.Amount);
             p_stack.Amount -= taken;
 
-            if (p_stack.Amount <= 0) _stacks.Remove(p_stack);
+            if (p_stack.Amount <= 0)
+                _stacks.Remove(p_stack);
 
             return taken;
         }
@@ -205,7 +216,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
             int amount = 0;
             foreach (ItemStack stack in _stacks)
             {
-                if (IsOf(stack, p_scheme, p_variant) && !stack.Item.Bounded) amount += stack.Amount;
+                if (IsOf(stack, p_scheme, p_variant) && !stack.Item.Bounded)
+                    amount += stack.Amount;
             }
 
             return amount >= p_amount;
@@ -219,7 +231,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
             int amount = 0;
             foreach (ItemStack stack in _stacks)
             {
-                if (stack.Item.Scheme == p_scheme) amount += stack.Amount;
+                if (stack.Item.Scheme == p_scheme)
+                    amount += stack.Amount;
             }
 
             return amount;
@@ -229,7 +242,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
         {
             foreach (ItemStack stack in _stacks)
             {
-                if (stack.Item.ID == p_itemID) return stack;
+                if (stack.Item.ID == p_itemID)
+                    return stack;
             }
 
             return null;
@@ -239,7 +253,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
         {
             foreach (ItemStack stack in _stacks)
             {
-                if (stack.Item.Scheme == p_scheme) return stack;
+                if (stack.Item.Scheme == p_scheme)
+                    return stack;
             }
 
             return null;
@@ -250,7 +265,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
             List<ItemStack> found = new List<ItemStack>();
             foreach (ItemStack stack in _stacks)
             {
-                if (Array.IndexOf(p_categories, stack.Item.ItemCategory) >= 0) found.Add(stack);
+                if (Array.IndexOf(p_categories, stack.Item.ItemCategory) >= 0)
+                    found.Add(stack);
             }
 
             return found;
@@ -268,7 +284,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
         {
             foreach (ItemStack stack in _stacks)
             {
-                if (IsOf(stack, p_scheme, p_variant)) return stack;
+                if (IsOf(stack, p_scheme, p_variant))
+                    return stack;
             }
 
             return null;

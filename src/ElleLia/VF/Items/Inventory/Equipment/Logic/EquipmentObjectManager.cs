@@ -31,7 +31,8 @@ namespace ElleLia.VF.Items.Inventory.Equipment.Logic
 
             foreach (ItemCategorySO category in CategoriesDatabase.Elements)
             {
-                if (category != null) _categorySlots[category] = new EquipmentSlot();
+                if (category != null)
+                    _categorySlots[category] = new EquipmentSlot();
             }
         }
 
@@ -85,7 +86,8 @@ namespace ElleLia.VF.Items.Inventory.Equipment.Logic
                 }
             }
 
-            if (Holds(_secondHandSlot, p_item)) _secondHandSlot.Stack = null;
+            if (Holds(_secondHandSlot, p_item))
+                _secondHandSlot.Stack = null;
         }
 
         public void UnEquip(EquipmentSlot p_slot)
@@ -116,11 +118,13 @@ namespace ElleLia.VF.Items.Inventory.Equipment.Logic
         private ItemStack FindInventoryStack(Item p_item)
         {
             ItemStack stack = Inventory.GetStack(p_item.ID);
-            if (stack != null || !p_item.Scheme.Data.CanBeStacked) return stack;
+            if (stack != null || !p_item.Scheme.Data.CanBeStacked)
+                return stack;
 
             foreach (ItemStack candidate in Inventory.GetAllStacks())
             {
-                if (IsSameStackable(candidate.Item, p_item)) return candidate;
+                if (IsSameStackable(candidate.Item, p_item))
+                    return candidate;
             }
 
             return null;
@@ -132,7 +136,8 @@ namespace ElleLia.VF.Items.Inventory.Equipment.Logic
         /// </summary>
         private static bool Holds(EquipmentSlot p_slot, Item p_item)
         {
-            if (p_slot.Stack == null) return false;
+            if (p_slot.Stack == null)
+                return false;
 
             return p_slot.Stack.Item.ID == p_item.ID || IsSameStackable(p_slot.Stack.Item, p_item);
         }
