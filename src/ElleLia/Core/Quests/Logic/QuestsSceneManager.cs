@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Save.Logic;
@@ -17,27 +16,24 @@ namespace ElleLia.Core.Quests.Logic
     /// saves (SaveGuid not null), both by quest name. Quests are named by their asset name, the
     /// plainest stable key they have.
     /// </summary>
-    public class QuestsSceneManager : LogicManager<ISceneContainer>, IInitializeElement, IDisposeElement
+    public class QuestsSceneManager : SavedSceneManager
     {
         private readonly QuestSO[] _quests;
-        private readonly SaveContainerElementRefSO _saveReference;
         private readonly Dictionary<QuestSO, int> _steps = new Dictionary<QuestSO, int>();
 
         private IObjectContainer _player;
-        private ISaveSceneManager _saveManager;
 
         /// <summary>
         /// Raised when a quest has moved on to its next quest node, or past its last node.
         /// </summary>
         public event Action<QuestSO> OnQuestMovedOn;
 
-        public QuestsSceneManager(ISceneContainer p_container, QuestSO[] p_quests, SaveContainerElementRefSO p_saveReference) : base(p_container)
+        public QuestsSceneManager(ISceneContainer p_container, QuestSO[] p_quests, SaveContainerElementRefSO p_saveReference) : base(p_container, p_saveReference)
         {
             _quests = p_quests;
-            _saveReference = p_saveReference;
         }
 
-        public void InitializeElement()
+        public override void InitializeElement()
         {
             _player = Container.Project.Player;
             foreach (QuestSO quest in _quests)
@@ -46,13 +42,12 @@ namespace ElleLia.Core.Quests.Logic
                 StartNode(quest, null);
             }
 
-            _saveManager = Container.GetElement<ISaveSceneManager>(true);
-            _saveManager.SubscribeRegister(_saveReference, Save, Load);
+            base.InitializeElement();
         }
 
-        public void DisposeElement()
+        public override void DisposeElement()
         {
-            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
+            base.DisposeElement();
 
             foreach (QuestSO quest in _quests)
             {
@@ -120,7 +115,7 @@ namespace ElleLia.Core.Quests.Logic
             StartNode(quest, null);
         }
 
-        private void Save(ISaveRegisterController p_register)
+        protected override void Save(ISaveRegisterController p_register)
         {
             p_register.RemoveAllRuntimeElements();
 
@@ -142,7 +137,7 @@ namespace ElleLia.Core.Quests.Logic
             p_register.SetValue(1u, nodeRegisters);
         }
 
-        private void Load(ILoadRegisterController p_register)
+        protected override void Load(ILoadRegisterController p_register)
         {
             Dictionary<string, int> steps = p_register.GetValue<Dictionary<string, int>>(0u, true);
             Dictionary<string, Guid> nodeRegisters = p_register.GetValue<Dictionary<string, Guid>>(1u, true);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Achievements.Data;
@@ -16,23 +15,19 @@ namespace ElleLia.VF.Achievements.Logic
     /// register of each controller that keeps progress (GetSaveRegisterID not null), by scheme
     /// name. Schemes are named by their asset name, the plainest stable key they have.
     /// </summary>
-    public class AchievementsSceneManager : LogicManager<ISceneContainer>, IInitializeElement, IDisposeElement
+    public class AchievementsSceneManager : SavedSceneManager
     {
         private readonly AchievementSchemeSO[] _schemes;
-        private readonly SaveContainerElementRefSO _saveReference;
         private readonly Dictionary<AchievementSchemeSO, AchievementController> _controllers = new Dictionary<AchievementSchemeSO, AchievementController>();
-
-        private ISaveSceneManager _saveManager;
 
         public event Action<AchievementSchemeSO> OnAchievementUnlocked;
 
-        public AchievementsSceneManager(ISceneContainer p_container, AchievementSchemeSO[] p_schemes, SaveContainerElementRefSO p_saveReference) : base(p_container)
+        public AchievementsSceneManager(ISceneContainer p_container, AchievementSchemeSO[] p_schemes, SaveContainerElementRefSO p_saveReference) : base(p_container, p_saveReference)
         {
             _schemes = p_schemes;
-            _saveReference = p_saveReference;
         }
 
-        public void InitializeElement()
+        public override void InitializeElement()
         {
             foreach (AchievementSchemeSO scheme in _schemes)
             {
@@ -43,13 +38,12 @@ namespace ElleLia.VF.Achievements.Logic
                 _controllers.Add(scheme, controller);
             }
 
-            _saveManager = Container.GetElement<ISaveSceneManager>(true);
-            _saveManager.SubscribeRegister(_saveReference, Save, Load);
+            base.InitializeElement();
         }
 
-        public void DisposeElement()
+        public override void DisposeElement()
         {
-            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
+            base.DisposeElement();
 
             foreach (AchievementController controller in _controllers.Values)
             {
@@ -60,7 +54,7 @@ namespace ElleLia.VF.Achievements.Logic
             _controllers.Clear();
         }
 
-        private void Save(ISaveRegisterController p_register)
+        protected override void Save(ISaveRegisterController p_register)
         {
             p_register.RemoveAllRuntimeElements();
 
@@ -79,7 +73,7 @@ namespace ElleLia.VF.Achievements.Logic
             p_register.SetValue(0u, controllerRegisters);
         }
 
-        private void Load(ILoadRegisterController p_register)
+        protected override void Load(ILoadRegisterController p_register)
         {
             Dictionary<string, Guid> controllerRegisters = p_register.GetValue<Dictionary<string, Guid>>(0u, true);
             foreach ((AchievementSchemeSO scheme, AchievementController controller) in _controllers)

@@ -18,29 +18,14 @@ namespace ElleLia.VF.Construction.Logic
     /// was finished: the object the host placed under that guid, or else a new object with a
     /// construction of the blueprint.
     /// </summary>
-    public class ConstructionSceneManager : LogicManager<ISceneContainer>, IConstructionSceneManager, IInitializeElement, IDisposeElement
+    public class ConstructionSceneManager : SavedSceneManager, IConstructionSceneManager
     {
-        private readonly SaveContainerElementRefSO _saveReference;
         private readonly List<ConstructionObjectManager> _builtConstructions = new List<ConstructionObjectManager>();
-
-        private ISaveSceneManager _saveManager;
 
         public event Action<IConstruction> OnConstructionBuilt;
 
-        public ConstructionSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container)
+        public ConstructionSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container, p_saveReference)
         {
-            _saveReference = p_saveReference;
-        }
-
-        public void InitializeElement()
-        {
-            _saveManager = Container.GetElement<ISaveSceneManager>(true);
-            _saveManager.SubscribeRegister(_saveReference, Save, Load);
-        }
-
-        public void DisposeElement()
-        {
-            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
         }
 
         /// <summary>
@@ -54,7 +39,7 @@ namespace ElleLia.VF.Construction.Logic
             OnConstructionBuilt?.Invoke(p_construction);
         }
 
-        private void Save(ISaveRegisterController p_register)
+        protected override void Save(ISaveRegisterController p_register)
         {
             Dictionary<Guid, UintID> builtConstructions = new Dictionary<Guid, UintID>();
             foreach (ConstructionObjectManager construction in _builtConstructions)
@@ -65,7 +50,7 @@ namespace ElleLia.VF.Construction.Logic
             p_register.SetValue(0u, builtConstructions, true);
         }
 
-        private void Load(ILoadRegisterController p_register)
+        protected override void Load(ILoadRegisterController p_register)
         {
             foreach ((Guid guid, UintID blueprintID) in p_register.GetValue<Dictionary<Guid, UintID>>(0u, true))
             {

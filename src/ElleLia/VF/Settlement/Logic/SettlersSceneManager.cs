@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Save.Logic;
@@ -14,12 +13,9 @@ namespace ElleLia.VF.Settlement.Logic
     /// points are saved in the register the reference names (slot 0: the points by the settler's
     /// object guid) and loaded back into the settlers with those guids.
     /// </summary>
-    public class SettlersSceneManager : LogicManager<ISceneContainer>, ISettlersSceneManager, IInitializeElement, IDisposeElement
+    public class SettlersSceneManager : SavedSceneManager, ISettlersSceneManager
     {
         private readonly List<ISettlerAiManager> _aliveSettlers = new List<ISettlerAiManager>();
-        private readonly SaveContainerElementRefSO _saveReference;
-
-        private ISaveSceneManager _saveManager;
 
         public IReadOnlyList<ISettlerAiManager> AliveSettlers => _aliveSettlers;
 
@@ -28,20 +24,8 @@ namespace ElleLia.VF.Settlement.Logic
         public event Func<ISettlerAiManager, bool> OnIsSettlerWarrior;
 #pragma warning restore CS0067
 
-        public SettlersSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container)
+        public SettlersSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container, p_saveReference)
         {
-            _saveReference = p_saveReference;
-        }
-
-        public void InitializeElement()
-        {
-            _saveManager = Container.GetElement<ISaveSceneManager>(true);
-            _saveManager.SubscribeRegister(_saveReference, Save, Load);
-        }
-
-        public void DisposeElement()
-        {
-            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
         }
 
         internal void AddSettler(ISettlerAiManager p_settler)
@@ -54,7 +38,7 @@ namespace ElleLia.VF.Settlement.Logic
             _aliveSettlers.Remove(p_settler);
         }
 
-        private void Save(ISaveRegisterController p_register)
+        protected override void Save(ISaveRegisterController p_register)
         {
             Dictionary<Guid, Dictionary<UintID, float>> attributes = new Dictionary<Guid, Dictionary<UintID, float>>();
             foreach (ISettlerAiManager settler in _aliveSettlers)
@@ -65,7 +49,7 @@ namespace ElleLia.VF.Settlement.Logic
             p_register.SetValue(0u, attributes, true);
         }
 
-        private void Load(ILoadRegisterController p_register)
+        protected override void Load(ILoadRegisterController p_register)
         {
             Dictionary<Guid, Dictionary<UintID, float>> attributes = p_register.GetValue<Dictionary<Guid, Dictionary<UintID, float>>>(0u, true);
             foreach (ISettlerAiManager settler in _aliveSettlers)

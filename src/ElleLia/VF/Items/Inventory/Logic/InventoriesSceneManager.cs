@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Save.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.VF.Items.Data;
@@ -17,27 +16,12 @@ namespace ElleLia.VF.Items.Inventory.Logic
     /// before the systems that read inventories while loading (the raids module finds its
     /// warriors' gear in them), so its load callback runs first.
     /// </summary>
-    public class InventoriesSceneManager : LogicManager<ISceneContainer>, IInitializeElement, IDisposeElement
+    public class InventoriesSceneManager : SavedSceneManager
     {
-        private readonly SaveContainerElementRefSO _saveReference;
         private readonly List<InventoryObjectManager> _inventories = new List<InventoryObjectManager>();
 
-        private ISaveSceneManager _saveManager;
-
-        public InventoriesSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container)
+        public InventoriesSceneManager(ISceneContainer p_container, SaveContainerElementRefSO p_saveReference) : base(p_container, p_saveReference)
         {
-            _saveReference = p_saveReference;
-        }
-
-        public void InitializeElement()
-        {
-            _saveManager = Container.GetElement<ISaveSceneManager>(true);
-            _saveManager.SubscribeRegister(_saveReference, Save, Load);
-        }
-
-        public void DisposeElement()
-        {
-            _saveManager.UnsubscribeRegister(_saveReference, Save, Load);
         }
 
         internal void AddInventory(InventoryObjectManager p_inventory)
@@ -50,7 +34,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
             _inventories.Remove(p_inventory);
         }
 
-        private void Save(ISaveRegisterController p_register)
+        protected override void Save(ISaveRegisterController p_register)
         {
             ItemsDatabaseSO itemsDatabase = Container.Project.Databases.GetElement<ItemsDatabaseSO>(true);
 
@@ -68,7 +52,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
             p_register.SetValue(0u, inventoryRegisterIds, true);
         }
 
-        private void Load(ILoadRegisterController p_register)
+        protected override void Load(ILoadRegisterController p_register)
         {
             ItemsDatabaseSO itemsDatabase = Container.Project.Databases.GetElement<ItemsDatabaseSO>(true);
 
