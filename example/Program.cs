@@ -104,6 +104,7 @@ namespace ElleLia.VF.Raids.Example
             }
             scene.PassMinutes(120);
             Console.WriteLine($"Returned: chest holds {string.Join(", ", military.Chest.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+            Console.WriteLine($"Monastery, blocked by the coastal village, unlocked: {!raids.GetExpeditionController(scene.Assets.Get<ExpeditionDefintionSO>("Monastery")).IsLocked}");
 
             Console.WriteLine("\n-- Taking the loot out of the chest");
             var playerInventory = scene.Player.GetElement<IInventoryObjectManager>();
@@ -146,6 +147,9 @@ namespace ElleLia.VF.Raids.Example
             ui.Draft(veteran);
             Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
             scene.PassMinutes(120);
+
+            Console.WriteLine($"Boats {raids.BoatsController.MaxBoats}, sectors unlocked: {string.Join(", ", raids.Sectors.Where(s => !s.IsLocked).Select(s => s.Definition.ElementName))}, " +
+                $"Far Isles shown on the table: {military.Sectors["Far_Isles"].Pawns.activeSelf}");
 
             Console.WriteLine("\n-- The night passes (a time lapse of ten game hours)");
             float powerBefore = veteran.PowerPoints;
