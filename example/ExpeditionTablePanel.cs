@@ -56,7 +56,7 @@ namespace ElleLia.VF.Raids.Example
 
             // The warriors tab: its information, the list and the equipment picker.
             RaidsSceneConfigSO config = p_scene.Raids.Config;
-            var warriorsTab = Ui<ExpeditionTableUiWarriorsTab>(root);
+            var warriorsTab = Ui<ExpeditionTableUiWarriorsTab>(root.transform);
             var information = Ui<ExpeditionTableUiWarriorInformation>(warriorsTab);
             Power = Ui<TextMeshProUGUI>(information);
             Promote = Ui<Button>(information);
@@ -209,6 +209,14 @@ namespace ElleLia.VF.Raids.Example
             Picker.GetComponentsInChildren<ExpeditionTableUiWarriorEquipmentSelectionItem>().Single(x => x.Name == p_name).Button.onClick.Invoke();
         }
 
+        /// <summary>
+        /// Presses the view's main button: send in the waiting view, call back in the running one.
+        /// </summary>
+        public static void PressMainButton(Component p_view)
+        {
+            Get<Button>(p_view, "_mainButton").onClick.Invoke();
+        }
+
         public static string Text(Component p_view, string p_field)
         {
             return Get<TMP_Text>(p_view, p_field).text;
@@ -264,12 +272,12 @@ namespace ElleLia.VF.Raids.Example
         /// <summary>
         /// A UI object with a RectTransform and the component T, under p_parent.
         /// </summary>
-        private static T Ui<T>(Object p_parent) where T : Component
+        private static T Ui<T>(Component p_parent) where T : Component
         {
             var gameObject = new GameObject(typeof(T).Name, typeof(RectTransform));
             if (p_parent != null)
             {
-                gameObject.transform.SetParent(p_parent is GameObject parent ? parent.transform : ((Component)p_parent).transform);
+                gameObject.transform.SetParent(p_parent.transform);
             }
             return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();
         }

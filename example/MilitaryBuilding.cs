@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
 using Cinemachine;
 using ElleLia.Core.Architecture.Logic;
 using ElleLia.VF.Construction.Data;
@@ -97,7 +95,7 @@ namespace ElleLia.VF.Raids.Example
         /// </summary>
         private static ObjectInstaller Installer(GameObject p_object)
         {
-            return Set(p_object.AddComponent<ObjectInstaller>(), "_guid", new System.Guid(MD5.HashData(Encoding.UTF8.GetBytes(p_object.name))).ToString());
+            return Set(p_object.AddComponent<ObjectInstaller>(), "_guid", RaidsScene.GuidOf(p_object.name).ToString());
         }
     }
 }

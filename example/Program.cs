@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ElleLia.Core.Quests.Logic;
@@ -16,7 +17,6 @@ using ElleLia.VF.Save.Logic;
 using ElleLia.VF.Settlement.Logic;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace ElleLia.VF.Raids.Example
 {
@@ -31,13 +31,18 @@ namespace ElleLia.VF.Raids.Example
             return string.Join(", ", p_fields.Select(field => ExpeditionTablePanel.Text(p_view, field)));
         }
 
+        private static string Stacks(IEnumerable<ItemStack> p_stacks)
+        {
+            return string.Join(", ", p_stacks.Select(stack => $"{stack.Amount} {stack.Item.Name}"));
+        }
+
         public static void Main()
         {
             var scene = new RaidsScene(RaidsScene.FindAssets());
             IRaidsSceneManager raids = scene.Raids;
             raids.OnWarriorAdded += warrior => Console.WriteLine($"Recruited {warrior.Settler.BaseInfo.Name}: rank {warrior.Rank.Name}, power {warrior.PowerPoints}, defence {warrior.DefencePoints}");
             raids.OnExpeditionStateChanged += expedition => Console.WriteLine($"{expedition.Definition.Name}: {expedition.State}{(expedition.IsRaided ? expedition.IsLose ? ", lost" : ", won" : "")}");
-            raids.OnRewardsUpdate += () => Console.WriteLine("Loot: " + string.Join(", ", raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}")));
+            raids.OnRewardsUpdate += () => Console.WriteLine("Loot: " + Stacks(raids.Rewards));
             scene.Get<NotificationSceneManager>().OnNotificationPrinted += notification => Console.WriteLine("Notification: " + notification.Text);
             scene.Get<AchievementsSceneManager>().OnAchievementUnlocked += achievement => Console.WriteLine("Achievement unlocked: " + achievement.name);
             var quests = scene.Get<QuestsSceneManager>();
@@ -84,17 +89,17 @@ namespace ElleLia.VF.Raids.Example
                 ui.Draft(warrior);
             }
             Console.WriteLine($"Coastal village, waiting: {Texts(ui.Waiting, "_difficulty", "_time", "_powerStatistic", "_defenceStatistic", "_winningChance")}");
-            Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
+            ExpeditionTablePanel.PressMainButton(ui.Waiting);
             var running = ui.View<ExpeditionTableUiExpeditionInformationRunning>();
             Console.WriteLine($"Sent: running view shown {running.gameObject.activeInHierarchy}: {Texts(running, "_time", "_powerStatistic", "_winningChance")}");
             // Called back from the running view at once, home a minute later and sent again: the quest counts both starts.
-            Inspector.Get<Button>(running, "_mainButton").onClick.Invoke();
+            ExpeditionTablePanel.PressMainButton(running);
             scene.PassMinutes(1);
             foreach (WarriorController warrior in raids.Warriors.ToArray())
             {
                 ui.Draft(warrior);
             }
-            Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
+            ExpeditionTablePanel.PressMainButton(ui.Waiting);
             Console.WriteLine($"Called back and sent again: running view shown {running.gameObject.activeInHierarchy}");
             Transform boat = military.Boats.GetChild(0);
             for (int hour = 1; hour <= 2; hour++)
@@ -103,7 +108,7 @@ namespace ElleLia.VF.Raids.Example
                 Console.WriteLine($"After {hour} h: boat pawn at {boat.position}, time left {ExpeditionTablePanel.Text(running, "_time")}");
             }
             scene.PassMinutes(120);
-            Console.WriteLine($"Returned: chest holds {string.Join(", ", military.Chest.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+            Console.WriteLine($"Returned: chest holds {Stacks(military.Chest.GetAllStacks())}");
             Console.WriteLine($"Monastery, blocked by the coastal village, unlocked: {!raids.GetExpeditionController(scene.Assets.Get<ExpeditionDefintionSO>("Monastery")).IsLocked}");
 
             Console.WriteLine("\n-- Taking the loot out of the chest");
@@ -113,7 +118,7 @@ namespace ElleLia.VF.Raids.Example
                 playerInventory.Add(stack.Item, stack.Amount);
                 military.Chest.Remove(stack.Item, stack.Amount);
             }
-            Console.WriteLine("Player holds: " + string.Join(", ", playerInventory.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}")));
+            Console.WriteLine("Player holds: " + Stacks(playerInventory.GetAllStacks()));
 
             Console.WriteLine("\n-- In the warriors tab");
             ui.Tabs[1].Button.onClick.Invoke();
@@ -123,7 +128,7 @@ namespace ElleLia.VF.Raids.Example
             ui.Pick("Round shield");
             Console.WriteLine($"Equipped {((Item)veteran.Shield).Name}: power {ui.Power.text}, defence {veteran.DefencePoints}");
             ui.Promote.onClick.Invoke();
-            Console.WriteLine($"Promoted to {veteran.Rank.Name}: power {ui.Power.text}, player holds {string.Join(", ", playerInventory.GetAllStacks().Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+            Console.WriteLine($"Promoted to {veteran.Rank.Name}: power {ui.Power.text}, player holds {Stacks(playerInventory.GetAllStacks())}");
 
             Console.WriteLine("\n-- Escape");
             ui.ClickSlot(0);
@@ -145,7 +150,7 @@ namespace ElleLia.VF.Raids.Example
             ui.Open();
             ui.Click("Fishing_Camp");
             ui.Draft(veteran);
-            Inspector.Get<Button>(ui.Waiting, "_mainButton").onClick.Invoke();
+            ExpeditionTablePanel.PressMainButton(ui.Waiting);
             scene.PassMinutes(120);
 
             Console.WriteLine($"Boats {raids.BoatsController.MaxBoats}, sectors unlocked: {string.Join(", ", raids.Sectors.Where(s => !s.IsLocked).Select(s => s.Definition.ElementName))}, " +
@@ -175,7 +180,7 @@ namespace ElleLia.VF.Raids.Example
             PlayerLoop.Frame();
             // Power worked out again from the loaded levels, attribute points, ranks and gear.
             loaded.Raids.GetTotalPowerPoints();
-            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}{(w.MainWeapon == null ? "" : $" with the {w.MainWeapon.Item.Name}")}{(w.Shield == null ? "" : $" with the {((Item)w.Shield).Name}")}, power {w.PowerPoints}"))}), loot {string.Join(", ", loaded.Raids.Rewards.Select(stack => $"{stack.Amount} {stack.Item.Name}"))}");
+            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}{(w.MainWeapon == null ? "" : $" with the {w.MainWeapon.Item.Name}")}{(w.Shield == null ? "" : $" with the {((Item)w.Shield).Name}")}, power {w.PowerPoints}"))}), loot {Stacks(loaded.Raids.Rewards)}");
             File.Delete(file);
         }
     }

@@ -116,7 +116,15 @@ namespace ElleLia.VF.Raids.Example
         public ObjectContainer CreateObject(string p_name)
         {
             var gameObject = new GameObject(p_name);
-            return new ObjectContainer(Scene, gameObject, new Guid(MD5.HashData(Encoding.UTF8.GetBytes(p_name))));
+            return new ObjectContainer(Scene, gameObject, GuidOf(p_name));
+        }
+
+        /// <summary>
+        /// The guid kept for a scene object of the name, so saves find it.
+        /// </summary>
+        public static Guid GuidOf(string p_name)
+        {
+            return new Guid(MD5.HashData(Encoding.UTF8.GetBytes(p_name)));
         }
 
         /// <summary>

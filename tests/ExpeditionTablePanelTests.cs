@@ -123,7 +123,7 @@ namespace ElleLia.VF.Raids.Tests
             Assert.Equal((true, false, false), Buttons(waiting));
             Assert.Equal(new[] { "9.00", "4.00", "80%" }, texts.Skip(3).Select(x => Text(waiting, x)));
 
-            Get<Button>(waiting, "_mainButton").onClick.Invoke();
+            PressMainButton(waiting);
             ExpeditionController grove = _scene.Raids.GetExpeditionController(_scene.Assets.Get<ExpeditionDefintionSO>("Sacred_Grove"));
             Assert.True(grove.IsRunning && First.IsOnExpedition && Second.IsOnExpedition);
             Assert.Equal((9f, 4f, 80f), (grove.PowerPoints, grove.DefencePoints, grove.WinningChance));
@@ -150,7 +150,7 @@ namespace ElleLia.VF.Raids.Tests
 
             _scene.PassMinutes(60);
             Assert.Equal("03:00", Text(running, "_time"));
-            Get<Button>(running, "_mainButton").onClick.Invoke();
+            PressMainButton(running);
             PlayerLoop.Frame();
             Assert.Equal("01:00", Text(running, "_time"));
             _scene.PassMinutes(60);
