@@ -65,7 +65,7 @@ namespace ElleLia.VF.Raids.Example
                 foreach (ExpeditionController expedition in sector.Expeditions)
                 {
                     var pawn = Child(expedition.Definition.name, sectorObjects.Pawns.transform).AddComponent<ExpeditionTablePawn>();
-                    var route = pawn.gameObject.AddComponent<LineRenderer>();
+                    var route = Child("Route", pawn.transform).AddComponent<LineRenderer>();
                     route.positionCount = 3;
                     route.SetPositions(new[] { Vector3.zero, new Vector3(0, 0, 4), new Vector3(3, 0, 4) });
                     Set(pawn, "_expeditionDefinition", expedition.Definition, "_lineRenderer", route);

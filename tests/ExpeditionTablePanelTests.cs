@@ -134,6 +134,9 @@ namespace ElleLia.VF.Raids.Tests
             Assert.Equal((false, false, true), Buttons(ui.Waiting));
             ui.ClickFreeSlot();
             Assert.Equal(0, Count(ui.Selection, "_warriorsGroup"));
+            // The first pawn, deselected, stays on the table with its route hidden.
+            ui.Click("Sacred_Grove");
+            Assert.True(ui.View<ExpeditionTableUiExpeditionInformationRunning>().gameObject.activeInHierarchy);
         }
 
         [Fact]
