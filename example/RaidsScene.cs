@@ -83,9 +83,11 @@ namespace ElleLia.VF.Raids.Example
             new InventoriesSceneManager(Scene, Assets.Get<SaveContainerElementRefSO>("Inventories_Save_Reference"));
             new InteractionSceneManager(Scene, Assets.Get<InteractionSceneConfigSO>("Interaction_Scene_Config"));
             new CombatSceneManager(Scene, Assets.Get<CombatSceneConfigSO>("Combat_Scene_Config"));
+            // Loaded before the raids, so the quest's logic nodes add their boats before the raids'
+            // boats take their saved expeditions.
+            new QuestsSceneManager(Scene, Assets.GetAll<QuestSO>().ToArray(), Assets.Get<SaveContainerElementRefSO>("Quests_Save_Reference"));
             Assets.Get<ScriptableObjectInstaller>("Raids_Scene_Installer").InstallInto(zenject);
             new AchievementsSceneManager(Scene, Assets.GetAll<AchievementSchemeSO>().ToArray(), Assets.Get<SaveContainerElementRefSO>("Achievements_Save_Reference"));
-            new QuestsSceneManager(Scene, Assets.GetAll<QuestSO>().ToArray(), Assets.Get<SaveContainerElementRefSO>("Quests_Save_Reference"));
 
             Player = CreateObject("Player");
             new InteractionPlayerManager(Player);

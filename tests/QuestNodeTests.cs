@@ -74,6 +74,16 @@ namespace ElleLia.VF.Raids.Tests
             Assert.Equal(0.8f, _scene.Raids.GetExpeditionTimeModifier(), 3);
             Assert.False(_scene.Raids.GetSectorController(_scene.Assets.Get<ExpeditionSectorSO>("Far_Isles")).IsLocked);
             Assert.False(_scene.Raids.EnabledHappinessModifier);
+
+            // A loaded game runs the passed logic nodes again before the boats take their runs.
+            Assert.True(TestAssets.Send(_scene, "Island_Fort", _scene.Raids.Warriors[0]).IsRunning);
+            Assert.True(TestAssets.Send(_scene, "Fishing_Camp", _scene.Raids.Warriors[1]).IsRunning);
+            _scene = SaveAndLoad(_scene);
+            Assert.Equal(new[] { "Island_Fort", "Fishing_Camp" }, _scene.Raids.BoatsController.Boats.Select(x => x.Expedition?.Definition.name));
+            Assert.Equal(0.8f, _scene.Raids.GetExpeditionTimeModifier(), 3);
+            Assert.False(_scene.Raids.EnabledHappinessModifier);
+            _scene.PassMinutes(24 * 60);
+            Assert.DoesNotContain(_scene.Raids.Warriors, x => x.IsOnExpedition);
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace ElleLia.Core.Quests.Logic
     /// a logic node is executed as the quest reaches it. Saved in the register the reference
     /// names: slot 0 each quest's step, slot 1 the runtime register of each current node that
     /// saves (SaveGuid not null), both by quest name. Quests are named by their asset name, the
-    /// plainest stable key they have.
+    /// plainest stable key they have. Loading runs the logic nodes before the saved step again.
     /// </summary>
     public class QuestsSceneManager : SavedSceneManager
     {
@@ -151,7 +151,12 @@ namespace ElleLia.Core.Quests.Logic
 
                 StopNode(quest);
                 _steps[quest] = step;
-                // Logic nodes before the step were executed before the save and are not run again.
+                // What the logic nodes before the step did is not saved: they run again in the
+                // loaded scene.
+                foreach (LogicNode logicNode in quest.Nodes.Take(step).OfType<LogicNode>())
+                {
+                    logicNode.Execute(_player);
+                }
                 if (nodeRegisters.TryGetValue(quest.name, out Guid register))
                 {
                     p_register.SubscribeRuntimeRegisterLoadCallback(register, x => StartNode(quest, x));
