@@ -180,7 +180,7 @@ namespace ElleLia.VF.Raids.Example
             PlayerLoop.Frame();
             // Power worked out again from the loaded levels, attribute points, ranks and gear.
             loaded.Raids.GetTotalPowerPoints();
-            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}{(w.MainWeapon == null ? "" : $" with the {w.MainWeapon.Item.Name}")}{(w.Shield == null ? "" : $" with the {((Item)w.Shield).Name}")}, power {w.PowerPoints}"))}), loot {Stacks(loaded.Raids.Rewards)}");
+            Console.WriteLine($"Loaded: {loaded.Raids.Warriors.Count} warriors ({string.Join(", ", loaded.Raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} level {w.Level}{(w.MainWeapon == null ? "" : $" with the {w.MainWeapon.Item.Name}")}{(w.Shield == null ? "" : $" with the {((Item)w.Shield).Name}")}, power {w.PowerPoints}"))}), loot {Stacks(loaded.Raids.Rewards)}, boats {loaded.Raids.BoatsController.MaxBoats}");
             File.Delete(file);
         }
     }

@@ -52,6 +52,14 @@ namespace ElleLia.VF.Raids.Tests
             Assert.Equal(Mathf.RoundToInt(silver * 1.1f), Silver());
             scene.PassMinutes(120);
             Assert.Equal(30 * 1.25f, raids.Warriors[0].Experience);
+
+            // A loaded game builds the upgrades again: experience +25 % at the table.
+            scene = QuestNodeTests.SaveAndLoad(scene);
+            raids = (RaidsSceneManager)scene.Raids;
+            scene.Get<InteractionPlayerManager>().StartInteraction(scene.MilitaryBuilding.Manager, new RaycastHit());
+            raids.StartExpedition(scene.Assets.Get<ExpeditionDefintionSO>("Coastal_Village"), new ExpeditionCreationParameters { Warriors = raids.Warriors.ToArray() });
+            scene.PassMinutes(240);
+            Assert.Equal((30 + 60) * 1.25f, raids.Warriors[0].Experience);
         }
     }
 }

@@ -17,6 +17,7 @@ namespace ElleLia.VF.Construction.Logic
         private readonly List<Action<UpgradeDefinitionSO>> _upgradeListeners = new List<Action<UpgradeDefinitionSO>>();
 
         public ConstructionBlueprintSO Blueprint { get; }
+        public IReadOnlyList<UpgradeDefinitionSO> BuiltUpgrades => _builtUpgrades;
         public ConstructionState State { get; private set; } = ConstructionState.UNDER_CONSTRUCTION;
 
         public event Action<FunctionalObject, ObjectInstaller> OnFunctionalObjectBuilt;
