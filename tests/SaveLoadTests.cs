@@ -24,7 +24,8 @@ namespace ElleLia.VF.Raids.Tests
             return new
             {
                 Minutes = p_scene.Get<DateTimeSceneManager>().Day.TotalGameMinutes,
-                Warriors = string.Join("; ", raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} {w.Rank.name} {w.Level} {w.Experience} {w.PowerPoints} {w.DefencePoints} {w.IsOnExpedition} {w.BecomingWarriorMinute} {w.MainWeapon?.Item.Name}")),
+                Warriors = string.Join("; ", raids.Warriors.Select(w => $"{w.Settler.BaseInfo.Name} {w.Rank.name} {w.Level} {w.Experience} {w.PowerPoints} {w.DefencePoints} {w.IsOnExpedition} {w.BecomingWarriorMinute} {w.MainWeapon?.Item.Name}"
+                    + $" {(w.SecondWeapon as DurableItem)?.Durability} {w.GetUnpaidWage()} {w.UnpaidPeriod} {w.WagePayFactor}")),
                 Sectors = string.Join("; ", raids.Sectors.Select(s => $"{s.Definition.name} {s.IsLocked}: " + string.Join(", ",
                     s.Expeditions.Select(e => $"{e.Definition.name} {e.State} {e.IsLocked} {e.IsRaided} {e.IsLose} {e.Time} {e.Progress} {e.PowerPoints} {e.WinningChance} {e.Warriors?.Length ?? 0}")))),
                 Boats = string.Join(", ", raids.BoatsController.Boats.Select(b => b.Expedition?.Definition.name)),
@@ -37,9 +38,11 @@ namespace ElleLia.VF.Raids.Tests
         public void TheWholeRaidsStateComesBackFromTheSaveFile()
         {
             RaidsScene scene = SceneWithWarriors(3);
-            // Ten periods at home make attribute level 1; the first warrior carries a sword.
+            // Ten periods at home make attribute level 1; the first warrior carries a sword and a
+            // training sword, which the run wears.
             scene.Get<DateTimeSceneManager>().TimeLapse(600);
             scene.Raids.Warriors[0].SetMainWeapon((ToolItem)scene.Assets.Get<ItemSchemeSO>("Item_Sword").CreateEntityInstance(scene.Scene));
+            scene.Raids.Warriors[0].SetSecondWeapon((ToolItem)scene.Assets.Get<ItemSchemeSO>("Item_Training_Sword").CreateEntityInstance(scene.Scene));
             Send(scene, "Coastal_Village", scene.Raids.Warriors[0], scene.Raids.Warriors[1]);
             scene.PassMinutes(240);
             Send(scene, "Fishing_Camp", scene.Raids.Warriors[2]);
@@ -70,6 +73,24 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(camp.IsResetting);
             Assert.False(loaded.Raids.Warriors.Any(warrior => warrior.IsOnExpedition));
             Assert.Equal(1, returns);
+        }
+
+        [Fact]
+        public void ACancelledRunStaysCancelledAcrossASave()
+        {
+            RaidsScene scene = SceneWithWarriors(1);
+            Send(scene, "Coastal_Village", scene.Raids.Warriors[0]);
+            scene.PassMinutes(60);
+            Assert.True(scene.Raids.CancelExpedition(scene.Assets.Get<ExpeditionDefintionSO>("Coastal_Village")));
+
+            RaidsScene loaded = QuestNodeTests.SaveAndLoad(scene);
+            var village = loaded.Assets.Get<ExpeditionDefintionSO>("Coastal_Village");
+
+            // Refused again, and the 60 minutes back have no raid on the way.
+            Assert.False(loaded.Raids.CancelExpedition(village));
+            loaded.PassMinutes(60);
+            Assert.True(loaded.Raids.GetExpeditionController(village).IsWaiting);
+            Assert.False(loaded.Raids.GetExpeditionController(village).IsRaided);
         }
     }
 }

@@ -91,7 +91,7 @@ namespace ElleLia.VF.Raids.Logic
             OnStopped = null;
             OnResetted = null;
             OnDone = null;
-            // OnRaided is not cleared here.
+            OnRaided = null;
             OnUnlocked = null;
 
             FreeWarriors();
@@ -374,6 +374,7 @@ namespace ElleLia.VF.Raids.Logic
             p_register.SetValue(8, _isLose);
             p_register.SetValue(9, _timer);
             p_register.SetValue(10, _time);
+            p_register.SetValue(11, _isCancelled);
         }
 
         internal void Load(ILoadRegisterController p_register, ISceneContainer p_container, List<WarriorController> p_warriorsList)
@@ -389,6 +390,7 @@ namespace ElleLia.VF.Raids.Logic
             _isLose = p_register.GetValue<bool>(8);
             _timer = p_register.GetValue<float>(9);
             _time = p_register.GetValue<float>(10);
+            _isCancelled = p_register.GetValue<bool>(11);
 
             // The list stays null if nothing loads, so a saved empty reward loads as null.
             _reward?.Clear();

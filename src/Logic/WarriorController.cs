@@ -389,7 +389,7 @@ namespace ElleLia.VF.Raids.Logic
 
         #region SAVE
         /// <summary>
-        /// Slot numbers 0 to 12 must match the reads in CreateAndLoad. Empty slots store the
+        /// Slot numbers 0 to 15 must match the reads in CreateAndLoad. Empty slots store the
         /// default ID, which the loader treats as "none".
         /// </summary>
         internal void Save(ISaveRegisterController p_register)
@@ -409,6 +409,10 @@ namespace ElleLia.VF.Raids.Logic
             p_register.SetValue(10u, _armor?.Item.ID ?? default, true);
             p_register.SetValue(11u, _shield?.Item.ID ?? default, true);
             p_register.SetValue(12u, _becomingWarriorMinute, true);
+
+            p_register.SetValue(13u, _unpaidWage, true);
+            p_register.SetValue(14u, _unpaidPeriod, true);
+            p_register.SetValue(15u, _wagePayFactor, true);
         }
 
         /// <summary>
@@ -458,6 +462,10 @@ namespace ElleLia.VF.Raids.Logic
                 
                 Drafted = p_register.GetValue<bool>(6, true),
                 IsOnExpedition = p_register.GetValue<bool>(7, true),
+
+                _unpaidWage = p_register.GetValue<int>(13, true),
+                _unpaidPeriod = p_register.GetValue<int>(14, true),
+                _wagePayFactor = p_register.GetValue<float>(15, true),
             };
             
             // A drafted warrior that was not on an expedition is undrafted on load.
@@ -471,23 +479,25 @@ namespace ElleLia.VF.Raids.Logic
             var armorID = p_register.GetValue<UlongID>(10, true);
             var shieldID = p_register.GetValue<UlongID>(11, true);
 
-            // The main weapon and shield are taken from stacks already in the settler's inventory,
-            // matched by saved item ID.
+            // The main weapon, shield and second weapon are taken from stacks already in the
+            // settler's inventory, matched by saved item ID.
             var mainWeaponStack = controller._settlerEquipment.Inventory.GetStack(mainWeaponID);
             controller._mainWeapon = mainWeaponStack?.Item as IEquippableItem;
           
             var shieldStack = controller._settlerEquipment.Inventory.GetStack(shieldID);
             controller._shield = shieldStack?.Item as IEquippableItem;
             
-            // The second weapon and armor are not looked up in the inventory. New instances are
-            // built from their item schemes, so their saved durability is not restored.
+            // Armor is not kept in the inventory, so a new instance is built from its item scheme
+            // and its saved durability is not restored. A second weapon missing from the inventory
+            // is built the same way.
             if (secondWeaponID != default)
             {
                 var scheme = itemsDatabase.GetElementByID(secondWeaponID.GetUintID(), false);
                 
                 if (scheme != null)
                 {
-                    controller._secondWeapon = scheme.CreateEntityInstance(p_sceneContainer) as IEquippableItem;
+                    controller._secondWeapon = controller._settlerEquipment.Inventory.GetStack(secondWeaponID)?.Item as IEquippableItem
+                        ?? scheme.CreateEntityInstance(p_sceneContainer) as IEquippableItem;
                 }
                 else
                 {
