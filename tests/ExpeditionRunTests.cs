@@ -1,5 +1,6 @@
 using System.Linq;
 using ElleLia.VF.Notification.Logic;
+using ElleLia.VF.Raids.Data;
 using ElleLia.VF.Raids.Example;
 using ElleLia.VF.Raids.Logic;
 using Xunit;
@@ -16,6 +17,8 @@ namespace ElleLia.VF.Raids.Tests
         [Fact]
         public void ARunIsRaidedAtHalfTimeAndReturnsWithRewardsAndExperience()
         {
+            // The village gives two round shields, which do not stack.
+            Inspector.SetField(_scene.Assets.Get<ExpeditionRewardsItemListConfigSO>("Rewards_Coastal_Village").LimitedAssortment.Items[0], "_amount", 2);
             ExpeditionController village = Send(_scene, "Coastal_Village", First, Second);
             Assert.True(village.IsRunning);
             Assert.Equal(0, _scene.Raids.BoatsController.GetFreeBoatsCount());
@@ -34,6 +37,7 @@ namespace ElleLia.VF.Raids.Tests
             Assert.Equal(1, _scene.Raids.BoatsController.GetFreeBoatsCount());
             Assert.Equal(30f, First.Experience);
             Assert.Contains(_scene.Raids.Rewards, stack => stack.Item.Name == "Silver" && stack.Amount > 0);
+            Assert.Equal(2, _scene.Raids.Rewards.Count(stack => stack.Item.Name == "Round shield" && stack.Amount == 1));
         }
 
         [Fact]

@@ -100,8 +100,11 @@ namespace ElleLia.VF.Raids.Tests
             Assert.True(_table.Sectors["North_Coast"].Pawns.activeSelf && _table.Sectors["North_Coast"].Map.activeSelf);
             Assert.False(_table.Sectors["Far_Isles"].Pawns.activeSelf || _table.Sectors["Far_Isles"].Map.activeSelf);
 
+            ExpeditionSectorSO reported = null;
+            _scene.Raids.OnSectorUnlocked += sector => reported = sector;
             _scene.Raids.GetSectorController(_scene.Assets.Get<ExpeditionSectorSO>("Far_Isles")).Unlock();
 
+            Assert.Equal("Far_Isles", reported?.name);
             Assert.True(_table.Sectors["Far_Isles"].Pawns.activeSelf && _table.Sectors["Far_Isles"].Map.activeSelf);
             Assert.True(_table.Sectors["North_Coast"].Pawns.activeSelf);
             Assert.False(_table.Sectors["North_Coast"].Map.activeSelf);

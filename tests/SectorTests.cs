@@ -11,6 +11,7 @@ namespace ElleLia.VF.Raids.Tests
         private readonly SectorController _sector;
         private readonly ExpeditionController _first;
         private readonly ExpeditionController _blocked;
+        private readonly ExpeditionController _other;
 
         public SectorTests()
         {
@@ -22,12 +23,14 @@ namespace ElleLia.VF.Raids.Tests
                 Asset("ElleLia.VF.Raids.Data.ExpeditionRewardsItemListConfigSO", "Rewards", "{}"),
                 Asset("ElleLia.VF.Raids.Data.RaidsSceneConfigSO", "Config", "{}"),
                 Asset("ElleLia.VF.Raids.Data.ExpeditionDefintionSO", "First", string.Format(expedition, 1, "")),
-                Asset("ElleLia.VF.Raids.Data.ExpeditionDefintionSO", "Blocked", string.Format(expedition, 2, "\"First\"")));
+                Asset("ElleLia.VF.Raids.Data.ExpeditionDefintionSO", "Blocked", string.Format(expedition, 2, "\"First\"")),
+                Asset("ElleLia.VF.Raids.Data.ExpeditionDefintionSO", "Other", string.Format(expedition, 3, "")));
 
             _sector = new SectorController(assets.Get<RaidsSceneConfigSO>("Config"), assets.Get<ExpeditionSectorSO>("North"),
-                new[] { assets.Get<ExpeditionDefintionSO>("First"), assets.Get<ExpeditionDefintionSO>("Blocked") });
+                new[] { assets.Get<ExpeditionDefintionSO>("First"), assets.Get<ExpeditionDefintionSO>("Blocked"), assets.Get<ExpeditionDefintionSO>("Other") });
             _first = _sector.Expeditions[0];
             _blocked = _sector.Expeditions[1];
+            _other = _sector.Expeditions[2];
         }
 
         private void Run(ExpeditionController p_expedition, bool p_cancel = false)
@@ -69,6 +72,23 @@ namespace ElleLia.VF.Raids.Tests
             Run(_blocked);
 
             Assert.Equal(1, done);
+        }
+
+        [Fact]
+        public void BlockerStillRunningKeepsTheBlockedExpeditionLockedWhenAnotherIsWon()
+        {
+            _sector.Unlock();
+            var parameters = new ExpeditionCreationParameters { Warriors = new WarriorController[0] };
+            _other.Start(parameters);
+            _sector.Tick(5);
+            _first.Start(parameters);
+
+            // First is raided and won halfway out while Other comes back won.
+            _sector.Tick(5);
+
+            Assert.True(_other.IsDone);
+            Assert.True(_first.IsRunning && !_first.IsLose);
+            Assert.True(_blocked.IsLocked);
         }
 
         [Fact]

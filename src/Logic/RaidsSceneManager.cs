@@ -156,9 +156,10 @@ namespace ElleLia.VF.Raids.Logic
 
             _saveManager.UnsubscribeRegister(Config.SaveReference, Save, Load);
 
-            // Happiness handlers subscribed in initialization are not removed here except the
-            // global modifier.
             _happinessManager?.RemoveHappinessModifier(this);
+            _happinessManager.OnGetSettlerHappinessModifiers -= GetWarriorHappinessModifier;
+            _settlersManager.OnIsSettlerWarrior -= IsSettlerWarrior;
+            _constructionManager.OnConstructionBuilt -= ConstructionBuiltHandler;
 
             _dateTimeManager.OnTimeLapse -= TimeLapseHandler;
             _dateTimeManager.Day.OnMinutesAdded -= TimeMinutesAddedHandler;
@@ -362,7 +363,7 @@ namespace ElleLia.VF.Raids.Logic
 
         private void SectorUnlockedHandler(SectorController p_sectorController)
         {
-            ExpeditionSectorSO sector = p_sectorController.Definition.UnlockSector;
+            ExpeditionSectorSO sector = p_sectorController.Definition;
 
             OnSectorUnlocked?.Invoke(sector);
         }
@@ -398,12 +399,15 @@ namespace ElleLia.VF.Raids.Logic
         {
             foreach ((ItemSchemeSO scheme, int amount) in p_expeditionController.Reward)
             {
-                // Non-stackable items each get their own stack of one; the amount from the reward
-                // is not used for them.
+                // Non-stackable items each get their own stack of one, one stack per unit of the
+                // reward's amount.
                 if (!scheme.Data.CanBeStacked)
                 {
-                    Item item = scheme.CreateEntityInstance(Container, 0, "", true);
-                    _rewards.Add(new ItemStack(Container, item, 1));
+                    for (int i = 0; i < amount; i++)
+                    {
+                        Item item = scheme.CreateEntityInstance(Container, 0, "", true);
+                        _rewards.Add(new ItemStack(Container, item, 1));
+                    }
                     continue;
                 }
 

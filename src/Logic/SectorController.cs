@@ -135,9 +135,10 @@ namespace ElleLia.VF.Raids.Logic
                 bool mayBeUnlocked = true;
                 foreach (ExpeditionDefintionSO blocking in expedition.Definition.BlockedBy)
                 {
-                    // An expedition stays locked while any of its blockers is lost; blockers that
-                    // are not lost do not hold it back.
-                    if(!_idToExpedition[blocking.ElementID.Value].IsLose) continue;
+                    // An expedition stays locked while any of its blockers is lost or still
+                    // running; only blockers that came back won do not hold it back.
+                    ExpeditionController blocker = _idToExpedition[blocking.ElementID.Value];
+                    if(!blocker.IsLose && !blocker.IsRunning) continue;
                     mayBeUnlocked = false;
                     break;
                 }
