@@ -14,7 +14,8 @@ namespace ElleLia.VF.Raids.Tests
             Asset("ElleLia.VF.Raids.Data.ExpeditionRewardsItemListConfigSO", "Rewards", $@"{{
                 ""_limitedAssortment"": {{ ""_items"": [{Reward("Axe", 1)}, {Reward("Fur", 2)}] }},
                 ""_repeatableAssortment"": {{ ""_items"": [{Reward("Mead", 3)}, {Reward("Silver", 20)}] }},
-                ""_additionalAssortment"": {{ ""_items"": [{Reward("Amber", 5)}], ""_totalItemsAmountRange"": {{ ""x"": 4, ""y"": 5 }} }} }}"));
+                ""_additionalAssortment"": {{ ""_items"": [{Reward("Amber", 5)}], ""_excludedItemsFromCalculateAmount"": [""Silver""],
+                    ""_totalItemsAmountRange"": {{ ""x"": 4, ""y"": 5 }} }} }}"));
 
         private ItemSchemeSO Scheme(string p_name) => _assets.Get<ItemSchemeSO>(p_name);
 
@@ -25,8 +26,9 @@ namespace ElleLia.VF.Raids.Tests
 
             List<(ItemSchemeSO, int)> drawn = rewards.DrawItems(new HashSet<ItemSchemeSO> { Scheme("Axe") }, null);
 
-            // Range 4..5 draws 4 stacks in all; three are taken, so the additional list adds one.
-            Assert.Equal(new[] { (Scheme("Fur"), 2), (Scheme("Mead"), 3), (Scheme("Silver"), 20), (Scheme("Amber"), 1) }, drawn);
+            // Range 4..5 draws 4 stacks in all; three are taken, but the silver is excluded from
+            // the count, so the additional list adds two.
+            Assert.Equal(new[] { (Scheme("Fur"), 2), (Scheme("Mead"), 3), (Scheme("Silver"), 20), (Scheme("Amber"), 2) }, drawn);
         }
 
         [Fact]

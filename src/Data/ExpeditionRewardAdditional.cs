@@ -3,6 +3,7 @@ using ElleLia.Core.Architecture.Data;
 using ElleLia.VF.Items.Data;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace ElleLia.VF.Raids.Data {
@@ -15,8 +16,8 @@ namespace ElleLia.VF.Raids.Data {
         private Vector2Int _totalItemsAmountRange;
 
         /// <summary>
-        /// Fills up to a random total item count, minus the number of stacks already created, by
-        /// choosing each index at most once.
+        /// Fills up to a random total item count, minus the number of stacks already created that
+        /// are not excluded from the calculation, by choosing each index at most once.
         /// </summary>
         public List<(ItemSchemeSO, int)> CreateItems(HashSet<ItemSchemeSO> p_lockedItems, List<(ItemSchemeSO, int)> p_alreadyCreated) {
             List<(ItemSchemeSO, int)> l_result = new List<(ItemSchemeSO, int)>();
@@ -24,7 +25,7 @@ namespace ElleLia.VF.Raids.Data {
 
             // System.Random's upper bound is exclusive, so the y value of the range is never
             // drawn.
-            int l_totalItems = new System.Random().Next(_totalItemsAmountRange.x, _totalItemsAmountRange.y) - p_alreadyCreated.Count;
+            int l_totalItems = new System.Random().Next(_totalItemsAmountRange.x, _totalItemsAmountRange.y) - p_alreadyCreated.Count(x => !_excludedItemsFromCalculateAmount.Contains(x.Item1));
 
             while (l_totalItems > 0 && _items.Count > 0) {
                 int l_selectedIndexValue = new System.Random().Next() % _items.Count;

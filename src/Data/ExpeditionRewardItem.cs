@@ -48,12 +48,12 @@ namespace ElleLia.VF.Raids.Data {
         }
 
         /// <summary>
-        /// The curve gets its own copy so that edits do not reach the source item. _amount is not
-        /// copied.
+        /// The curve gets its own copy so that edits do not reach the source item.
         /// </summary>
         public ExpeditionRewardItem(ExpeditionRewardItem p_item) {
             _itemScheme = p_item._itemScheme;
             _range = p_item._range;
+            _amount = p_item._amount;
             _isConstAmount = p_item._isConstAmount;
 
             _probabilityCurve = new AnimationCurve();
