@@ -92,6 +92,8 @@ namespace ElleLia.VF.Raids.Logic
             _saveManager.OnPostGameplayLoad -= SaveLoadedHandler;
 
             UnattachEvents();
+
+            if (_chestInventoryManager != null) _chestInventoryManager.OnInventoryUpdate -= ChestInventoryUpdateHandler;
         }
         #endregion
 
@@ -133,7 +135,7 @@ namespace ElleLia.VF.Raids.Logic
             var chest = _data.LootChestInstaller.ObjectContainer;
 
             // With no chest container, _chestInventoryManager stays null and the chest is never
-            // refreshed here.
+            // refreshed here; RefreshItemsInChest then does nothing.
             if (chest == null) return;
 
             // gets container and subscribes event
@@ -267,6 +269,8 @@ namespace ElleLia.VF.Raids.Logic
         /// </summary>
         private void RefreshItemsInChest()
         {
+            if (_chestInventoryManager == null) return;
+
             _chestInventoryManager.OnInventoryUpdate -= ChestInventoryUpdateHandler;
 
             _chestInventoryManager.RemoveAll();

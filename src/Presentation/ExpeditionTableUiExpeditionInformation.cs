@@ -109,11 +109,10 @@ namespace ElleLia.VF.Raids.Presentation
             string difficulty = _localizationManager.GetLocalizedText("UI", DIFFICULTY_LABEL_KEY);
             _difficulty.text = difficulty + ": " + TranslateDifficulty(_expeditionController.Difficulty);
 
-            // The base duration is scaled by the global modifier. For example, 90 minutes at 1.5
-            // gives 135 minutes, shown as "02:15".
-            float time = (float)_expeditionDefinition.Time.TotalMinutes * _raidsManager.GetExpeditionTimeModifier();
-            // The minutes part uses float modulo, so fractional minutes are rounded by the format
-            // rather than floored.
+            // The base duration is scaled by the global modifier and rounded to whole minutes, so
+            // the minutes part never shows 60. For example, 90 minutes at 1.5 gives 135 minutes,
+            // shown as "02:15".
+            float time = Mathf.Round((float)_expeditionDefinition.Time.TotalMinutes * _raidsManager.GetExpeditionTimeModifier());
             _time.text = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(time / 60f), time % 60f);
 
             UpdateRewardsGroup(p_isReadingRewardsFromChest);

@@ -186,11 +186,12 @@ namespace ElleLia.VF.Raids.Presentation
 
         /// <summary>
         /// Controllers are cleared so a closed tab holds no expedition references; the selected
-        /// pawn loses its highlight but stays referenced.
+        /// pawn loses its highlight and the selection is cleared.
         /// </summary>
         private void DeactivatePawns()
         {
             _selectedPawn?.ToggleSelection(false);
+            _selectedPawn = null;
 
             for (int i = 0; i < _pawns.Length; i++)
             {

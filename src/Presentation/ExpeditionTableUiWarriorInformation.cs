@@ -61,6 +61,7 @@ namespace ElleLia.VF.Raids.Presentation
         private Camera _currentCamera;
 
         private Action<bool> _toggleTooltipAction;
+        private readonly Dictionary<ExpeditionTableUiWarriorEquipment, Action<bool>> _toggleTooltipActions = new();
 
         /// <summary>
         /// Slot 3 is the shield slot; UpdateEquipmentValues fills slots 0-3 by index, so the
@@ -88,6 +89,7 @@ namespace ElleLia.VF.Raids.Presentation
                 // Each lambda captures its own loop variable, so it reads that slot's current Item
                 // when the pointer moves.
                 _toggleTooltipAction = flag => ToggleTooltip(flag, equipment.Item);
+                _toggleTooltipActions[equipment] = _toggleTooltipAction;
                 // Every equipment button needs a TooltipEventPublisher on the same object,
                 // otherwise the subscription below throws.
                 TooltipEventPublisher publisher = equipment.Button.gameObject.GetComponent<TooltipEventPublisher>();
@@ -110,10 +112,9 @@ namespace ElleLia.VF.Raids.Presentation
             foreach (ExpeditionTableUiWarriorEquipment equipment in _equipment)
             {
                 TooltipEventPublisher publisher = equipment.Button.gameObject.GetComponent<TooltipEventPublisher>();
-                // Only the delegate kept from the last slot is unsubscribed; the other slots keep
-                // the handlers added in Initialize.
-                publisher.OnMouseOver -= _toggleTooltipAction;
-                publisher.OnMouseExit -= _toggleTooltipAction;
+                // Each slot's own delegate from Initialize is unsubscribed.
+                publisher.OnMouseOver -= _toggleTooltipActions[equipment];
+                publisher.OnMouseExit -= _toggleTooltipActions[equipment];
                 equipment.Button.onClick.RemoveAllListeners();
             }
 
