@@ -60,7 +60,6 @@ namespace ElleLia.VF.Raids.Presentation
         private ExpeditionTableUISFXCollection _sfxCollection;
         private Camera _currentCamera;
 
-        private Action<bool> _toggleTooltipAction;
         private readonly Dictionary<ExpeditionTableUiWarriorEquipment, Action<bool>> _toggleTooltipActions = new();
 
         /// <summary>
@@ -88,13 +87,13 @@ namespace ElleLia.VF.Raids.Presentation
             {
                 // Each lambda captures its own loop variable, so it reads that slot's current Item
                 // when the pointer moves.
-                _toggleTooltipAction = flag => ToggleTooltip(flag, equipment.Item);
-                _toggleTooltipActions[equipment] = _toggleTooltipAction;
+                Action<bool> toggleTooltipAction = flag => ToggleTooltip(flag, equipment.Item);
+                _toggleTooltipActions[equipment] = toggleTooltipAction;
                 // Every equipment button needs a TooltipEventPublisher on the same object,
                 // otherwise the subscription below throws.
                 TooltipEventPublisher publisher = equipment.Button.gameObject.GetComponent<TooltipEventPublisher>();
-                publisher.OnMouseOver += _toggleTooltipAction;
-                publisher.OnMouseExit += _toggleTooltipAction;
+                publisher.OnMouseOver += toggleTooltipAction;
+                publisher.OnMouseExit += toggleTooltipAction;
                 equipment.Button.onClick.AddListener(() => EquipmentClickedHandler(equipment));
             }
 
