@@ -66,7 +66,7 @@ namespace ElleLia.VF.Raids.Logic
         /// Fraction elapsed from 0 to 1; while resetting it measures against the regeneration time,
         /// since _time holds the run length. Example: 30 of 120 minutes left gives 0.75.
         /// </summary>
-        public float Progress => 1f - 1f * _timer / (!IsResetting ? _time : (float)Definition.RegenerationTime.TotalMinutes);
+        public float Progress => 1f - 1f * _timer / (!IsResetting ? _time : Definition.RegenerationTime.TotalMinutes);
         public bool IsRaided => _isRaided;
         public bool IsLose => _isLose;
         public bool IsLocked => _isLocked;
@@ -116,7 +116,7 @@ namespace ElleLia.VF.Raids.Logic
             DrawRewards();
 
             _state = ExpeditionState.Running;
-            _time = (float)Definition.Time.TotalMinutes * p_parameters.TimeModifier;
+            _time = Definition.Time.TotalMinutes * p_parameters.TimeModifier;
             _timer = _time;
             _isRaided = false;
             _isLose = true;
@@ -256,7 +256,7 @@ namespace ElleLia.VF.Raids.Logic
 
             if (Definition.IsRePlayablity)
             {
-                _timer = (float)Definition.RegenerationTime.TotalMinutes;
+                _timer = Definition.RegenerationTime.TotalMinutes;
                 // A lost run becomes available again at once; only a win starts the regeneration
                 // cooldown or ends the expedition.
                 _state = _isLose ? ExpeditionState.Waiting : ExpeditionState.Resetting;

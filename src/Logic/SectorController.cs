@@ -75,9 +75,9 @@ namespace ElleLia.VF.Raids.Logic
         /// Throws if the definition's ID is not in this sector; the UintID overload returns null
         /// instead.
         /// </summary>
-        public ExpeditionController GetExpeditionController(ExpeditionDefintionSO p_definition) => _idToExpedition[(uint)p_definition.ElementID.Value];
+        public ExpeditionController GetExpeditionController(ExpeditionDefintionSO p_definition) => _idToExpedition[p_definition.ElementID.Value];
 
-        public ExpeditionController GetExpeditionController(UintID p_definitionID) => _idToExpedition.GetValueOrDefault((uint)p_definitionID.Value);
+        public ExpeditionController GetExpeditionController(UintID p_definitionID) => _idToExpedition.GetValueOrDefault(p_definitionID.Value);
 
         private void CreateControllers(ExpeditionDefintionSO[] p_expeditionsDefinitions)
         {

@@ -112,7 +112,7 @@ namespace ElleLia.VF.Raids.Presentation
             // The base duration is scaled by the global modifier and rounded to whole minutes, so
             // the minutes part never shows 60. For example, 90 minutes at 1.5 gives 135 minutes,
             // shown as "02:15".
-            float time = Mathf.Round((float)_expeditionDefinition.Time.TotalMinutes * _raidsManager.GetExpeditionTimeModifier());
+            float time = Mathf.Round(_expeditionDefinition.Time.TotalMinutes * _raidsManager.GetExpeditionTimeModifier());
             _time.text = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(time / 60f), time % 60f);
 
             UpdateRewardsGroup(p_isReadingRewardsFromChest);

@@ -66,7 +66,7 @@ namespace ElleLia.VF.Raids.Presentation
             // Warrior Selection
             _warriorSelection.Initialize(p_raidsManager, p_sfxCollection);
 
-            _godsSceneManager = (p_raidsManager.Container as ISceneContainer).GetElement<IGodsSceneManager>(true);
+            _godsSceneManager = p_raidsManager.Container.GetElement<IGodsSceneManager>(true);
         }
 
         internal override void Dispose()

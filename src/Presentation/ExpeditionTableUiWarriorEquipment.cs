@@ -8,7 +8,6 @@ using ElleLia.VF.Items.Inventory.Equipment.Data;
 using ElleLia.VF.Notification;
 using ElleLia.VF.Raids.Data;
 using ElleLia.VF.UI.Presentation;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -114,18 +113,18 @@ namespace ElleLia.VF.Raids.Presentation
         {
             if (p_mode)
             {
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Name"]).text = p_refs.Name;
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Value"]).text = p_refs.Value.ToString();
+                _itemInfoTooltip.TooltipReferences.Texts["Name"].text = p_refs.Name;
+                _itemInfoTooltip.TooltipReferences.Texts["Value"].text = p_refs.Value.ToString();
 
                 _itemInfoTooltip.TooltipReferences.Texts["Amount"].gameObject.SetActive(false);
                 
                 // Power and Defence rows are hidden when their value is 0 or below; each row is
                 // shown or hidden through the grandparent of its text.
                 _itemInfoTooltip.TooltipReferences.Texts["Statistics"].gameObject.SetActive(true);
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Power"]).transform.parent.parent.gameObject.SetActive(p_refs.Power > 0f);
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Defence"]).transform.parent.parent.gameObject.SetActive(p_refs.Defence > 0f);
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Power"]).text = p_refs.Power.ToString();
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Defence"]).text = p_refs.Defence.ToString();
+                _itemInfoTooltip.TooltipReferences.Texts["Power"].transform.parent.parent.gameObject.SetActive(p_refs.Power > 0f);
+                _itemInfoTooltip.TooltipReferences.Texts["Defence"].transform.parent.parent.gameObject.SetActive(p_refs.Defence > 0f);
+                _itemInfoTooltip.TooltipReferences.Texts["Power"].text = p_refs.Power.ToString();
+                _itemInfoTooltip.TooltipReferences.Texts["Defence"].text = p_refs.Defence.ToString();
                 
                 _itemInfoTooltip.ShowTooltipAndSnapToMouse();
             }

@@ -207,18 +207,18 @@ namespace ElleLia.VF.Raids.Presentation
 
             if (p_mode)
             {
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Name"]).text = p_refs.Item.LocalizedName.GetLocalizedString();
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Value"]).text = p_refs.Item.GetValue().ToString();
+                _itemInfoTooltip.TooltipReferences.Texts["Name"].text = p_refs.Item.LocalizedName.GetLocalizedString();
+                _itemInfoTooltip.TooltipReferences.Texts["Value"].text = p_refs.Item.GetValue().ToString();
 
                 // Equipment tooltips show statistics rather than a stack amount.
                 _itemInfoTooltip.TooltipReferences.Texts["Amount"].gameObject.SetActive(false);
                 _itemInfoTooltip.TooltipReferences.Texts["Statistics"].gameObject.SetActive(true);
 
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Power"]).transform.parent.parent.gameObject.SetActive(powerPointsValue > 0);
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Defence"]).transform.parent.parent.gameObject.SetActive(defencePointsValue > 0);
+                _itemInfoTooltip.TooltipReferences.Texts["Power"].transform.parent.parent.gameObject.SetActive(powerPointsValue > 0);
+                _itemInfoTooltip.TooltipReferences.Texts["Defence"].transform.parent.parent.gameObject.SetActive(defencePointsValue > 0);
 
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Power"]).text = powerPointsValue.ToString();
-                ((TMP_Text)_itemInfoTooltip.TooltipReferences.Texts["Defence"]).text = defencePointsValue.ToString();
+                _itemInfoTooltip.TooltipReferences.Texts["Power"].text = powerPointsValue.ToString();
+                _itemInfoTooltip.TooltipReferences.Texts["Defence"].text = defencePointsValue.ToString();
 
                 // Return so the tooltip is not hidden again right after being shown.
                 _itemInfoTooltip.ShowTooltipAndSnapToMouse();
