@@ -60,16 +60,16 @@ namespace ElleLia.VF.Raids.Presentation
 
         private void InitializeExpeditionsContent()
         {
-            var t = PanelReferences.PanelElements[2];
-            _expeditionsContentController = t.GetReference<ExpeditionTableUiExpeditionsTab>();
-            _expeditionsContentController.Initialize(t, SceneContainer, ItemInfoTooltip, _sfxCollection);
+            var expeditionsElement = PanelReferences.PanelElements[2];
+            _expeditionsContentController = expeditionsElement.GetReference<ExpeditionTableUiExpeditionsTab>();
+            _expeditionsContentController.Initialize(expeditionsElement, SceneContainer, ItemInfoTooltip, _sfxCollection);
         }
 
         private void InitializeWarriorsContent()
         {
-            var t = PanelReferences.PanelElements[3];
-            _warriorsContentController = t.GetReference<ExpeditionTableUiWarriorsTab>();
-            _warriorsContentController.Initialize(t, SceneContainer, ItemInfoTooltip, ItemsListTooltip, _sfxCollection);
+            var warriorsElement = PanelReferences.PanelElements[3];
+            _warriorsContentController = warriorsElement.GetReference<ExpeditionTableUiWarriorsTab>();
+            _warriorsContentController.Initialize(warriorsElement, SceneContainer, ItemInfoTooltip, ItemsListTooltip, _sfxCollection);
         }
 
         public override void OnUpdate() { }
@@ -112,8 +112,8 @@ namespace ElleLia.VF.Raids.Presentation
         {
             // The pawns are read from the table's children on every open, so the expeditions tab
             // reflects whatever that table holds at this moment.
-            var t = _expeditionTableManager.Container.GameObject.GetComponentsInChildren<ExpeditionTablePawn>();
-            _expeditionsContentController.UpdatePawns(t);
+            var pawns = _expeditionTableManager.Container.GameObject.GetComponentsInChildren<ExpeditionTablePawn>();
+            _expeditionsContentController.UpdatePawns(pawns);
             ShowHidePanel();
         }
 
