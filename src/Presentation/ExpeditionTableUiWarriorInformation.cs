@@ -24,8 +24,8 @@ namespace ElleLia.VF.Raids.Presentation
     /// </summary>
     internal class ExpeditionTableUiWarriorInformation : MonoBehaviour
     {
-        public static readonly UintID PowerPointsStatisticId = new UintID(196648);
-        public static readonly UintID DefencePointsStatisticId = new UintID(196647);
+        public static readonly UintID PowerPointsStatisticId = RaidsSceneConfigSO.PowerPointsStatisticId;
+        public static readonly UintID DefencePointsStatisticId = RaidsSceneConfigSO.DefencePointsStatisticId;
 
         [SerializeField]
         private Image _icon = null;
@@ -245,7 +245,6 @@ namespace ElleLia.VF.Raids.Presentation
             // promoted.
             _sfxCollection.PromoteButtonSFX?.Post(_currentCamera.gameObject);
 
-            IRaidsSceneManager raidsSceneManager = CurrentWarrior.Container.Scene.GetElement<IRaidsSceneManager>(true);
             ItemReference[] promoteItems = CurrentWarrior.Rank.PromoteItems;
 
             // Every required item is checked before any is removed, so a failed promotion never
