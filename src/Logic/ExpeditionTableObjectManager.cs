@@ -228,7 +228,7 @@ namespace ElleLia.VF.Raids.Logic
             _interaction.OnStartInteraction += InteractionStartedHandler;
         }      
 
-        public bool TryCreateInteraction(IInteractionObjectManager p_insitgator, RaycastHit p_hitData, out Interaction.Logic.Interaction p_interaction)
+        public bool TryCreateInteraction(IInteractionObjectManager p_instigator, RaycastHit p_hitData, out Interaction.Logic.Interaction p_interaction)
         {
             p_interaction = null;
 
@@ -236,7 +236,7 @@ namespace ElleLia.VF.Raids.Logic
             // clears the field.
             if (_interaction != null) return false;
 
-            _interaction = new ExpeditionTableInteraction(p_insitgator, this);
+            _interaction = new ExpeditionTableInteraction(p_instigator, this);
             p_interaction = _interaction;
 
             return true;
