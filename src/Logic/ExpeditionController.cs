@@ -331,13 +331,13 @@ namespace ElleLia.VF.Raids.Logic
 
         private float CalculateExperience()
         {
-            float experienceMltiplier = 1;
+            float experienceMultiplier = 1;
             if (OnGetExperienceMultiplier != null)
             {
-                experienceMltiplier += DelegateExtensions.InvokeAllMembers(OnGetExperienceMultiplier, MathDelegateOperation.Add);
+                experienceMultiplier += DelegateExtensions.InvokeAllMembers(OnGetExperienceMultiplier, MathDelegateOperation.Add);
             }
 
-            return Definition.Experience * experienceMltiplier;
+            return Definition.Experience * experienceMultiplier;
         }
 
         private float CalculateDurabilityReduction(float p_powerPoints)

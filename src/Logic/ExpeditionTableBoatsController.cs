@@ -46,11 +46,11 @@ namespace ElleLia.VF.Raids.Logic
             {
                 if (pawn.Expedition != null)
                 {
-                    var whole = pawn.Expedition.Progress;
+                    var routeProgress = pawn.Expedition.Progress;
                     // Maps progress 0 to 1 into an out-and-back position: 0 gives 0, 0.5 gives 1
                     // (the route's end), and 1 gives 0 again. At 0.25 the boat sits at 0.5.
-                    whole = 1.0f - Mathf.Abs((whole - 0.5f) * 2.0f);
-                    var positions = pawn.ExpeditionPawn.GetPosition(whole);
+                    routeProgress = 1.0f - Mathf.Abs((routeProgress - 0.5f) * 2.0f);
+                    var positions = pawn.ExpeditionPawn.GetPosition(routeProgress);
                     var position = positions.Item1;
                     var target = positions.Item2;
                     

@@ -551,15 +551,15 @@ namespace ElleLia.VF.Raids.Logic
             // New warriors always start at the first rank in the database.
             WarriorRankSO warriorRank = _warriorRanksDatabase.Elements[0];
 
-            WarriorController wc = new WarriorController(p_settler, warriorRank, Config, _workSceneConfig);
+            WarriorController warriorController = new WarriorController(p_settler, warriorRank, Config, _workSceneConfig);
 
             // Points are computed before the warrior is announced, so listeners see real values.
-            UpdateWarriorPowerPoints(wc);
-            UpdateWarriorDefencePoints(wc);
-            wc.OnWarriorPromoted += WarriorPromotedHandler;
+            UpdateWarriorPowerPoints(warriorController);
+            UpdateWarriorDefencePoints(warriorController);
+            warriorController.OnWarriorPromoted += WarriorPromotedHandler;
 
-            _warriors.Add(wc);
-            OnWarriorAdded?.Invoke(wc);
+            _warriors.Add(warriorController);
+            OnWarriorAdded?.Invoke(warriorController);
 
             SortWarriors();
             _happinessManager.ForceHappinessCalculation(false);
@@ -578,17 +578,17 @@ namespace ElleLia.VF.Raids.Logic
 
         public bool RemoveWarrior(ISettlerAiManager p_settler)
         {
-            WarriorController wc = GetWarrior(p_settler);
-            if (wc == null)
+            WarriorController warriorController = GetWarrior(p_settler);
+            if (warriorController == null)
                 return false;
 
             // The workplace subscription is removed only when the warrior was actually listed.
-            if (!_warriors.Remove(wc))
+            if (!_warriors.Remove(warriorController))
                 return false;
 
-            wc.OnWarriorPromoted -= WarriorPromotedHandler;
+            warriorController.OnWarriorPromoted -= WarriorPromotedHandler;
 
-            OnWarriorRemoved?.Invoke(wc);
+            OnWarriorRemoved?.Invoke(warriorController);
 
             _happinessManager.ForceHappinessCalculation(false);
 
